@@ -1,0 +1,138 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+
+public class Explosion : MonoBehaviour {
+	public GameObject Sparks;
+	public GameObject Flash;
+	public GameObject smok;
+	public LayerMask teki;
+	public LayerMask helo;
+	public ShotKind tamaS;
+	private bool grounded;
+	private bool grounded2;
+	public bool IsMinionShot;
+	public bool Boss;
+	public int one;
+	AudioSource sund;
+	public AudioClip PoiSound;
+	public AudioClip BangSound;
+	public AudioClip PoiHitSound;
+	public AudioClip BangHitSound;
+	public enum ShotKind{
+		Explosive,
+		Poison,
+		Water,
+		Fire
+	};
+	void Start () {
+		sund = GetComponent<AudioSource>();
+
+		if (tamaS == ShotKind.Explosive) {
+			StartCoroutine ("Dtime");
+		} else if (tamaS == ShotKind.Poison) {
+			StartCoroutine ("Dtime2");
+		}else if (tamaS == ShotKind.Fire) {
+			StartCoroutine ("Dtime1");
+		}else if (tamaS == ShotKind.Water) {
+			StartCoroutine ("Dtime1");
+		}
+	}
+	
+	void  Update () {
+	
+	}
+	IEnumerator Dtime () {
+		sund.PlayOneShot(BangSound);
+		yield return new WaitForSeconds (0.3f);
+
+		ParticleSystem pt = Sparks.GetComponents<ParticleSystem> ()[0];
+		pt.Stop ();
+
+		ParticleSystem pt1 = Flash.GetComponents<ParticleSystem> ()[0];
+		pt1.Stop ();
+
+		yield return new WaitForSeconds (1.0f);
+
+		ParticleSystem pt2 = smok.GetComponents<ParticleSystem> ()[0];
+		pt2.Stop ();
+
+
+		yield return new WaitForSeconds (5.0f);
+
+		Destroy (this.gameObject);
+	}
+	IEnumerator Dtime2 () {
+		sund.PlayOneShot(PoiSound);
+		yield return new WaitForSeconds (5.0f);
+
+		Destroy (this.gameObject);
+	}
+	IEnumerator Dameone () {
+		yield return new WaitForSeconds (1.0f);
+		one = 0;
+
+		Destroy (this.gameObject);
+	}
+	IEnumerator Dameone2 () {
+		yield return new WaitForSeconds (0.5f);
+		one = 0;
+	}
+	void adi () {
+		if (tamaS==ShotKind.Explosive) {
+			sund.PlayOneShot (BangHitSound);
+		} else if (tamaS==ShotKind.Poison) {
+			sund.PlayOneShot (PoiHitSound);
+		}
+
+	}
+	public void OnTriggerEnter2D (Collider2D col) {
+		if(col.gameObject.tag == "HELO" &&one==0){
+			if (IsMinionShot || Boss) {
+				if (tamaS==ShotKind.Explosive) {
+					int a= (col.gameObject.GetComponent<Hero> ().HP);
+					col.gameObject.GetComponent<Hero> ().HP = a - 20;
+					StartCoroutine ("Dameone");
+					adi ();
+					one = 1;
+				} else if (tamaS == ShotKind.Poison) {
+					col.gameObject.GetComponent<Hero> ().HP -=1;
+					StartCoroutine ("Dameone2");
+					adi ();
+					one = 1;
+				}
+			}
+		}
+
+		if(col.gameObject.tag == "ZAKO" && !IsMinionShot &&one==0){
+			if (tamaS==ShotKind.Explosive) {
+				int a= (col.gameObject.GetComponent<Enemy> ().HP);
+				col.gameObject.GetComponent<Enemy> ().HP = a - 10;
+				StartCoroutine ("Dameone");
+				adi ();
+				one = 1;
+			} else if (tamaS==ShotKind.Poison) {
+				col.gameObject.GetComponent<Enemy> ().HP -=1;
+				StartCoroutine ("Dameone2");
+				adi ();
+				one = 1;
+			}
+		}
+
+		if(col.gameObject.tag == "BOSS" && !IsMinionShot &&one==0){
+			if (tamaS==ShotKind.Explosive) {
+				int a= (col.gameObject.GetComponent<bosscl> ().HP);
+				col.gameObject.GetComponent<bosscl> ().HP = a - 10;
+				StartCoroutine ("Dameone");
+				adi ();
+				one = 1;
+			} else if (tamaS==ShotKind.Poison) {
+				col.gameObject.GetComponent<bosscl> ().HP-=1;
+				StartCoroutine ("Dameone2");
+				adi ();
+				one = 1;
+			}
+		}
+	}
+}

@@ -1,0 +1,1274 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+public class Hero : MonoBehaviour {
+	
+	public int HP = 100;
+	public int Lives = 5;
+	public float walkForce = 5f;
+	public float flyForce = 10f;
+	public float maxWalkSpeed = 3f;
+	
+	public LayerMask ground;
+	public  LayerMask wall;
+	
+	public LayerMask dsit;
+	
+	public GameObject gunpo;
+	public GameObject bunnsin;
+	public GameObject hontai;
+	public GameObject hontai2;
+
+	public GameObject Background;
+	
+	public GameObject herocame;
+	public GameObject Bster;
+	
+	public GameObject guntama;
+	public GameObject guntama2;
+	public GameObject guntama3;
+	
+	public GameObject deadob;
+	public GameObject RespawnPoint;
+	
+	public GameObject ExploadObj;
+
+	public GameObject wrokEF;
+	
+	public GameObject Weapon0;
+	public GameObject Weapon1;
+	public GameObject Weapon2;
+	public GameObject Weapon3;
+	public GameObject Weapon4;
+	public GameObject Weapon5;
+	public GameObject Weapon6;
+	
+	public GameObject HelperPrefab;
+	
+	public GameObject BusterSpawnA;
+	public GameObject BusterSpawnB;
+	
+	public Vector3 vect;
+	
+	Animator anim;
+	Animator anim2;
+	Rigidbody2D rid2;
+	
+	bool jump = false;
+	bool jpani = false;
+	
+	bool isRunning = false;
+	
+	public int bukitama = 1;
+	int own = 1;
+	int onw = 1;
+	
+	
+	
+	bool grounded = false;
+	bool grounded1 = false;
+	
+	bool mi = false;
+	
+	bool dedon = false;
+	
+	bool audwrk = false;
+	
+	public enum zigen{hero3D, hero2D};
+	public zigen Hzigen;
+	
+	public float Horizontal;
+	public float velocityX;
+	public float flagY;
+	
+	public bool pra = false;
+	
+	public bool opap = false;
+	public bool opap2 = false;
+	
+	public bool stgeon;
+	
+	public bool dedon2 = false;
+	public bool reply = false;
+	public bool dedcoll = false;
+	
+	public bool bossST = false;
+	public bool bossgoll = false;
+	
+	public bool bossstOP;
+	
+	int dedo = 0;
+	int dem = 0;
+	
+	int ppone = 0;
+	
+	bool Sded = false;
+	
+	public enum WeaponType {HUTU, Bubble,Bazooka,Fireball,LongLaser,Lance,Lazer,Plasma,Spread};
+	
+	public WeaponType buki;
+	
+	bool bub = false;
+	
+	public bool isShooting = false;
+	
+	public bool RLon = false;
+	
+	public bool stopfly=false;
+	
+	public bool facingRight;
+	
+	public bool damge;
+	
+	public bool introActive = true;//trueにスタート
+	
+	int sttopone;
+	
+	int bbfl = 0;
+	
+	int olll = 0;
+	
+	public bool heroOP;
+	
+	public bool bossclea = false;
+	
+	int bosint;
+	
+	public bool firing = false;
+	
+	public AudioSource sound01;
+	public AudioSource sund2;
+	public AudioSource sund3;
+	
+	AudioSource sund;
+	public AudioClip[] sounds;
+	//SE
+	//0ジャンプにんげん
+	//1レーザー
+	//2レモン
+	//3おとしづめ1
+	//4おとしづめ2
+	//5チャージレーザー
+	//6ラウンド
+	//7ロケットニンゲン
+	//8ハンマー投げ
+	//9スクリュー
+	
+	
+	//10プレイヤー＿死亡
+	//11目玉に移動3
+	//12着地
+	//13小爆発
+	//14大爆発
+	//15敵に変形6,一度入ると反応なし。
+	// Use this for initialization
+	
+	
+	
+	
+	void Start () {
+		
+		bunnsin.SetActive(false);
+		
+		anim = hontai.gameObject.GetComponent<Animator>();
+		anim2 = hontai2.gameObject.GetComponent<Animator>();
+		
+		sund = GetComponent<AudioSource>();
+		
+		sund2.clip = sounds[11];
+		sund2.loop = true;
+		
+		buki = WeaponType.HUTU;
+		
+		introActive = true;
+		
+		if(Hzigen == zigen.hero3D)
+		{
+		}
+		
+		
+		else if(Hzigen == zigen.hero2D)
+		{
+			rid2 = GetComponent<Rigidbody2D>();
+		}
+		
+		
+	}
+	
+	// Update is called once per frame
+	
+	
+	
+	
+	void Update () {
+		
+		grounded1 = Physics2D.Linecast(transform.position, transform.position - transform.up * 0.7f, ground);
+		Sded = Physics2D.Linecast (transform.position, transform.position - transform.up * 0.7f, dsit);
+		
+		grounded = Physics2D.OverlapCircle(transform.position, 0.6f, wall);
+		
+		if(HP > 100)
+		{
+			HP = 100;
+		}
+		
+		if(bossstOP)
+		{
+			rid2.gravityScale = 0f ;
+			bosint = 1;
+		}
+		if(!bossstOP)
+		{
+			rid2.gravityScale = 1f ;
+		}
+		
+		
+		if(Sded && olll == 0)
+		{
+			HP = 0;
+			olll = 1;
+		}
+		else if(!Sded && olll == 1)
+		{
+			olll = 0;
+		}
+		
+		if(introActive && grounded1)
+		{
+			
+			if(sttopone == 1)
+			{
+				if(bosint == 1)
+				{
+					StartCoroutine("STend2");
+				}
+				else if(bosint == 0)
+				{
+					StartCoroutine("STend");
+				}
+				sund2.clip = sounds[12];
+				sund2.Stop ();
+				sund.PlayOneShot(sounds[14]);
+				sttopone = 2;
+			}			
+		}
+		else if(introActive && !grounded1)
+		{
+			anim.SetBool("jp",true);
+			if(sttopone == 0)
+			{
+				sund2.clip = sounds[15];
+				sund2.Play ();
+				sttopone = 1;
+			}
+			
+		}
+		
+		if(!introActive && HP > 0)
+		{
+			
+			if(heroOP && herocame.gameObject.GetComponent<heroC>().OPEND && ppone ==0)
+			{
+				if(bossST)
+				{
+					Horizontal = 0f;
+				}
+				StartCoroutine("OPen");
+				ppone = 1;
+				
+			}
+			
+			if(opap && Horizontal <=4f)
+			{
+				Horizontal = Horizontal+0.1f;
+			}
+			if(opap2 && flagY == 0f)
+			{
+				bossgoll= true;
+				bunnsin.SetActive(true);
+				flagY = 1f;
+			}
+			
+			
+			if(!heroOP)
+			{
+				if(!stopfly && !damge)
+				{
+					Horizontal = Input.GetAxis("Horizontal");
+				}
+				else
+				{
+					Horizontal=0f;
+				}
+				
+				
+				if(HP > 0 || heroOP == false)
+				{
+					bbfl = 0;
+					dedo = 0;
+					dedon = false;
+					if(Input.GetButtonDown("Jump") && grounded1 && (!stopfly))
+					{
+						sund.PlayOneShot(sounds[0]);
+						jump = true;
+					}
+					
+					if(buki == WeaponType.HUTU)
+					{
+						bukitama = 1;
+						Weapon0.SetActive(false);
+						Weapon1.SetActive(false);
+						Weapon2.SetActive(false);
+						Weapon3.SetActive(false);
+						Weapon4.SetActive(false);
+						Weapon5.SetActive(false);
+						Weapon6.SetActive(true);
+						if(Input.GetKey(KeyCode.Z) && own == 1)
+						{
+							firing = true;
+							sund.PlayOneShot(sounds[1]);
+							isShooting = true;
+							StartCoroutine("Startshot");	
+						}
+						else
+						{
+							isShooting = false;
+						}
+					}
+					
+					if(buki != WeaponType.HUTU)
+					{
+						
+						if(bukitama > 0)
+						{
+							if(buki == WeaponType.Bubble)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(true);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[2]);
+									isShooting = true;
+									StartCoroutine("Startshot2");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							
+							else if(buki == WeaponType.Bazooka)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[3]);
+									isShooting = true;
+									StartCoroutine("Startshot");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							else if(buki == WeaponType.Fireball)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[4]);
+									isShooting = true;
+									StartCoroutine("Startshot8");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							else if(buki == WeaponType.LongLaser)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(true);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[5]);
+									isShooting = true;
+									StartCoroutine("Startshot7");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							else if(buki == WeaponType.Lance)
+							{
+								Weapon0.SetActive(true);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[6]);
+									isShooting = true;
+									StartCoroutine("Startshot6");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							else if(buki == WeaponType.Lazer)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(true);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[7]);
+									isShooting = true;
+									StartCoroutine("Startshot3");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							
+							else if(buki == WeaponType.Plasma)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(false);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(true);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund.PlayOneShot(sounds[8]);
+									isShooting = true;
+									StartCoroutine("Startshot4");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+							else if(buki == WeaponType.Spread)
+							{
+								Weapon0.SetActive(false);
+								Weapon1.SetActive(true);
+								Weapon2.SetActive(false);
+								Weapon3.SetActive(false);
+								Weapon4.SetActive(false);
+								Weapon5.SetActive(false);
+								Weapon6.SetActive(false);
+								if(Input.GetKey(KeyCode.Z) && own == 1)
+								{
+									firing = true;
+									sund3.PlayOneShot(sounds[9]);
+									isShooting = true;
+									StartCoroutine("Startshot5");	
+								}
+								else
+								{
+									isShooting = false;
+								}
+							}
+						}
+						
+						
+						else if(bukitama <= 0)
+						{
+							buki = WeaponType.HUTU;
+						}
+					}
+				}
+				
+				else if(heroOP == true)
+				{
+					Weapon0.SetActive(false);
+					Weapon1.SetActive(false);
+					Weapon2.SetActive(false);
+					Weapon3.SetActive(false);
+					Weapon4.SetActive(false);
+					Weapon5.SetActive(false);
+					Weapon6.SetActive(false);
+				}
+				
+				if(bossclea)
+				{
+					if(Input.GetKey(KeyCode.X) && onw == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot2");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					if(Input.GetKey(KeyCode.C) && onw == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot3");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					if(Input.GetKey(KeyCode.V) && own == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot4");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					if(Input.GetKey(KeyCode.B) && onw == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot5");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					if(Input.GetKey(KeyCode.N) && onw == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot6");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					if(Input.GetKey(KeyCode.M) && onw == 1)
+					{
+						isShooting = true;
+						StartCoroutine("Startshot7");	
+					}
+					else
+					{
+						isShooting = false;
+					}
+					
+					
+				}
+				
+			}
+			if(grounded1)
+			{
+				stopfly = false;
+			}
+			
+			velocityX= rid2.velocity.x;
+			
+			if(velocityX == 0 && !grounded1 && grounded)
+			{
+				stopfly = true;
+			}
+			
+			
+			if(damge && HP > 0)
+			{
+				if(dem <= 3)
+				{
+					StartCoroutine("demo");
+				}
+				StartCoroutine("Dame2");
+			}
+			
+			else if(damge == false)
+			{
+				dem = 0;
+			}
+			
+			
+			if(grounded1 == false)
+			{
+				jpani = true;
+				wrokEF.SetActive(false);
+			}
+			
+			if(jpani && grounded1 == true)
+			{
+				jpstop();
+				
+			}
+		}
+		
+		else if(HP <= 0)
+		{
+			Horizontal = 0f;
+			
+			if(dedo <= 5)
+			{
+				StartCoroutine("ded");
+			}
+			
+			else if(dedo > 5 && dedon == false)
+			{
+				sund.PlayOneShot(sounds[10]);
+				PlayDeathAnim();
+				dedon = true;
+				
+				if(Lives > 0 && bbfl == 0)
+				{
+					StartCoroutine("lifeon");
+				}
+			}
+			
+		}
+		
+		if(Horizontal == 0f && grounded1 && audwrk == true)
+		{
+			audwrk = false;
+		}
+		else if(Horizontal != 0f && grounded1 && audwrk == false)
+		{
+			audwrk = true;
+		}
+	}
+	
+	
+	void FixedUpdate()
+	{
+		if(!introActive)
+		{
+			
+			if(HP > 0)
+			{
+				if(Horizontal > 0 && !facingRight || Horizontal<0 && facingRight)
+				{
+					
+					facingRight = Horizontal > 0;
+					transform.localRotation = new Quaternion (0, facingRight ? 0f : 1f, 0, 0);
+				}
+			}
+			
+			if(jump && HP > 0)
+			{
+				rid2.velocity = new Vector2(0, flyForce*50 * Time.deltaTime);
+				PlayJumpAnim();
+				jump = false;
+			}
+			
+			if(HP > 0)
+			{
+				if(Horizontal == 0f && grounded1)
+				{
+					
+					
+					wrokEF.SetActive(false);
+					UpdateMoveAnim();
+					
+				}
+				else if(Horizontal != 0f && grounded1)
+				{
+					wrokEF.SetActive(true);
+					PlayWalkAnim();
+				}
+				
+			}
+			
+			
+			rid2.velocity = new Vector2(0, rid2.velocity.y);
+			
+			if(!facingRight)
+			{
+				rid2.velocity = new Vector2(Horizontal * walkForce*100* Time.deltaTime, rid2.velocity.y);
+			}
+			
+			if(facingRight)
+			{
+				rid2.velocity = new Vector2(Horizontal * walkForce*100* Time.deltaTime, rid2.velocity.y);
+			}
+		}
+		
+		if(flagY == 1)
+		{
+			bunnsin.gameObject.transform.position += transform.up  * 20 * Time.deltaTime;
+		}
+	}
+	
+	
+	public void PlayJumpAnim()
+	{
+		
+		anim.SetBool("jp",true);
+	}
+	
+	public void  UpdateMoveAnim()
+	{
+		
+		if(Horizontal == 0f)
+		{
+			anim.SetBool("wk",false);	
+		}
+		else if(Horizontal != 0f)
+		{
+			anim.SetBool("wk",true);
+		}
+		
+		
+		if(grounded1)
+		{
+			anim.SetBool("jp",false);	
+		}
+		else if(grounded1 == false)
+		{
+			anim.SetBool("jp",true);
+		}
+		
+		
+	}
+	
+	public void PlayWalkAnim()
+	{
+		if(jpani == false)
+		{
+			anim.SetBool("wk",true);	
+		}
+	}
+	
+	
+	public void PlayDeathAnim()
+	{
+		anim.SetBool("wk",false);
+		anim.SetBool("jp",false);
+		anim.SetBool("dm",false);
+		
+		anim.Play("di",0,0f);
+	}
+	
+	
+	IEnumerator Dame2()
+	{
+		Horizontal=0f;
+		anim.SetBool("dm",true);
+		yield return new WaitForSeconds(1f);
+		anim.SetBool("dm",false);
+		damge = false;
+	}
+	
+	IEnumerator lifeon()
+	{
+		yield return new WaitForSeconds(2f);
+		
+		dedcoll = true;
+		
+		GameObject dob = Instantiate(deadob, RespawnPoint.transform.position,  transform.rotation) as GameObject;
+		dob.gameObject.GetComponent<bosoef>().ATAC = bosoef.AttackKind.Player;
+		
+		yield return new WaitForSeconds(3f);
+		
+		Lives--;
+		if(Lives > 0)
+		{
+			transform.position = new Vector3(vect.x,vect.y,vect.z);
+			anim.Play("sty",0,0f);
+			HP = 100;
+			dedcoll = false;
+			
+		}
+		else if(Lives <= 0)
+		{
+			dedon2 = true;
+			
+		}
+		
+		bbfl = 1;
+	}
+	
+	public void jpstop()
+	{
+		if(Horizontal == 0f)
+		{
+			anim.SetBool("jp",false);	
+		}
+		else if(Horizontal != 0f)
+		{
+			anim.SetBool("jp",false);
+			anim.SetBool("wk",true);
+			
+			sund.PlayOneShot(sounds[12]);
+		}
+		
+		jpani = false;
+	}
+	
+	IEnumerator Startshot()
+	{
+		if(isShooting && own == 1)
+		{
+			own = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.HUTU;
+			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Blast;
+			shot.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			
+			if(stgeon)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			
+			if(facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+			}
+			
+			
+			
+			yield return new WaitForSeconds(0.5f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			own = 1;
+		}
+	}
+	
+	IEnumerator Startshot2()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot2 =  Instantiate(guntama2, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			
+			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot2.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			if(stgeon)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			
+			if(facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = false;
+			}
+			
+			
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			
+			
+			
+			yield return new WaitForSeconds(1f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	IEnumerator Startshot3()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			for(int a = 1; a <= 8; a++)
+			{
+				
+				Quaternion targetRotation = Quaternion.Euler(0, 0, Random.Range(-25f, 25f));
+				
+				GameObject shot3 =  Instantiate(guntama3, gunpo.transform.position, targetRotation) as GameObject;
+				GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+				yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lazer;
+				shot3.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+				shot3.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+				if(stgeon)
+				{
+					shot3.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+				}
+				if(facingRight)
+				{
+					yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+					shot3.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				}
+				else if(!facingRight)
+				{
+					yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+					shot3.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				}
+			}
+			
+			
+			
+			
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			
+			yield return new WaitForSeconds(0.5f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	
+	
+	
+	
+	
+	IEnumerator Startshot4()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Pulse;
+			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Pillar;
+			shot.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			if(stgeon)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			
+			if(facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+				
+			}
+			else if(!facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR =false;
+			}
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			
+			yield return new WaitForSeconds(1f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	IEnumerator Startshot5()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Sabre;
+			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot2.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Shuriken;
+			shot2.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			if(stgeon)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			if(facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+			}
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			yield return new WaitForSeconds(0.5f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	IEnumerator Startshot6()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lance;
+			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot2.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Lance;
+			shot2.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			if(stgeon)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			if(facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot2.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+			}
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			yield return new WaitForSeconds(0.7f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	IEnumerator Startshot7()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot3 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lightning;
+			shot3.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot3.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Laser;
+			shot3.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			
+			if(stgeon)
+			{
+				shot3.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			
+			if(facingRight)
+			{
+				shot3.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot3.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+			}
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			yield return new WaitForSeconds(2f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	IEnumerator Startshot8()
+	{
+		if(isShooting && onw == 1)
+		{
+			onw = 0;
+			anim.Play("Action",0,0f);
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Fireball;
+			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
+			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Fireball;
+			shot.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
+			if(stgeon)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().MuteSound = true;
+			}
+			
+			if(facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = true;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = true;
+			}
+			else if(!facingRight)
+			{
+				shot.gameObject.GetComponent<EnemyBullet>().heroR = false;
+				yka.gameObject.GetComponent<PelletProjectile>().heroR = false;
+			}
+			if(bossclea == false)
+			{
+				bukitama--;
+			}
+			
+			yield return new WaitForSeconds(0.5f);
+			anim.Play("sty",0,0f);
+			firing = false;
+			onw = 1;
+		}
+	}
+	
+	
+	
+	IEnumerator OPen()
+	{
+		
+		anim.Play("WWOP",0,0f);
+		
+		yield return new WaitForSeconds(2f);
+		
+		anim2.Play("PP",0,0f);
+		sound01.PlayOneShot (sound01.clip);
+		
+		yield return new WaitForSeconds(1.5f);
+		
+		GameObject buu =  Instantiate(Bster, BusterSpawnA.gameObject.transform.position, gunpo.transform.rotation) as GameObject;
+		GameObject buu2 =  Instantiate(Bster, BusterSpawnB.gameObject.transform.position, gunpo.transform.rotation) as GameObject;
+		
+		buu.gameObject.GetComponent<buster>().TrackedObject = BusterSpawnA;
+		buu2.gameObject.GetComponent<buster>().TrackedObject = BusterSpawnB;
+		
+		if(bossST)
+		{
+			buu.gameObject.GetComponent<buster>().useAlt = true;
+			buu2.gameObject.GetComponent<buster>().useAlt = true;
+		}
+		
+		
+		yield return new WaitForSeconds(0.3f);
+		if(bossST && Background != null)
+		{
+			Background.gameObject.GetComponent<busbot>().bosuon = true;
+			opap2 = true;
+		}
+		else if(!bossST)
+		{
+			opap = true;
+		}
+	}
+	
+	IEnumerator demo()
+	{
+		
+		if(isRunning)
+		{
+			yield break;
+		}
+		isRunning = true;
+		float rx = Random.Range(-1F,1F);
+		float rf = Random.Range(0F,1F);
+		
+		Vector3 bf = new Vector3(transform.position.x + rx,transform.position.y + rf, transform.position.z);
+		
+		Instantiate(ExploadObj,bf,Quaternion.identity);
+		
+		dem++;
+		sund.PlayOneShot(sounds[13]);
+		yield return new WaitForSeconds(0.2f);
+		isRunning = false;
+	}
+	
+	
+	IEnumerator ded()
+	{
+		if(bub)
+		{
+			yield break;
+		}
+		bub = true;
+		float rx = Random.Range(-1F,1F);
+		float rf = Random.Range(0F,1F);
+		
+		Vector3 bf = new Vector3(transform.position.x + rx,transform.position.y + rf, transform.position.z);
+		
+		Instantiate(ExploadObj,bf,Quaternion.identity);
+		
+		dedo++;
+		sund.PlayOneShot(sounds[14]);
+		yield return new WaitForSeconds(0.3f);
+		bub = false;
+	}
+	
+	
+	
+	
+	IEnumerator STend()
+	{
+		anim.Play("jumpOP",0,0f);
+		
+		yield return new WaitForSeconds(2f);
+		introActive = false;
+		
+		yield return new WaitForSeconds(2f);
+		anim.Play("sty",0,0f);
+	}
+	
+	
+	IEnumerator STend2()
+	{
+		anim.Play("jumpOP",0,0f);
+		
+		yield return new WaitForSeconds(4f);
+		introActive = false;
+		anim.Play("sty",0,0f);
+	}
+	
+}

@@ -1,0 +1,39 @@
+/*
+ * Each LateUpdate advances every listed spring bone and copies collid into its cod field. Update
+ * toggles this component's enabled state from off, and one records which toggle ran last.
+ */
+using UnityEngine;
+
+public class SpringManager : MonoBehaviour
+{
+    public SpringBone[] springBones;
+    public bool collid = true;
+    public bool off;
+    int one;
+
+    void Update()
+    {
+        if(off == true && one ==0)
+        {
+            gameObject.GetComponent<SpringManager>().enabled = false;
+            one = 1;
+        }
+
+        if(off == false && one == 1)
+        {
+            gameObject.GetComponent<SpringManager>().enabled = true;
+            one = 0;
+        }
+    }
+
+    void LateUpdate()
+    {
+		// Each springBones entry must be assigned. Bones update in array order, and cod is written
+		// after each bone's UpdateSpring call.
+		for( int i = 0 ; i < springBones.Length ; ++i )
+		{
+            springBones[i].UpdateSpring();
+            springBones[i].cod = collid;
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using System.Collections;
+
+public class heroDD : MonoBehaviour{
+	public bool damge;//ダメージエフェクトの判定
+	public bool isRunning;//このクラスでのコルーチンが動いているか
+	public bool isRunning2;//このクラスでのコルーチンが動いているか
+	public bool IsInvulnerable;//このクラスでのコルーチンが動いているか
+	public GameObject Player;
+	private AudioSource sund;
+	public AudioClip DamageClip;
+	public AudioClip HitClip;
+	public int one;//ダブルヒット防止
+	public SkinnedMeshRenderer[] skinR;
+	private int ini;
+	private int ini2;
+
+	void Start () {
+		sund = GetComponent<AudioSource>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		if (Player.gameObject.GetComponent<Hero> ().HP > 0) {
+					damge = Player.gameObject.GetComponent<Hero> ().damge ;
+
+				}
+
+
+		if (Player.gameObject.GetComponent<Hero> ().dedcoll || Player.gameObject.GetComponent<Hero>().bossgoll) {
+			while (ini < skinR.Length) {
+				skinR [ini].enabled = false;
+				ini++;
+			}
+		} else if (Player.gameObject.GetComponent<Hero> ().dedcoll == false && ini >= skinR.Length) {
+			while (ini2 < skinR.Length) {
+				skinR [ini2].enabled = true;
+				ini2++;
+			}
+			if (ini == ini2) {
+				ini = 0;
+				ini2 = 0;
+			}
+		}
+	}
+	public void OnTriggerEnter2D(Collider2D col)
+	{
+		if (Player.gameObject.GetComponent<Hero> ().HP > 0) {
+				if (damge == false && IsInvulnerable == false) {
+				if (col.gameObject.tag == "ZAKO" || col.gameObject.tag == "BOSS") {
+					StartCoroutine ("dddm");
+					} ;
+				}
+
+				if (col.gameObject.tag == "SS" && one == 0) {
+					if (col.gameObject.GetComponent<EnemyBullet> ().Boss) {
+					sund.PlayOneShot(HitClip);
+					Player.gameObject.GetComponent<Hero> ().damge = true;
+						Player.gameObject.GetComponent<Hero> ().HP--;
+					one = 1;
+					Destroy (col.gameObject);
+					StartCoroutine ("sttim");
+					}
+				}else if (col.gameObject.tag == "SS2" && one == 0) {
+					if (col.gameObject.GetComponent<EnemyBullet> ().Boss || col.gameObject.GetComponent<EnemyBullet> ().IsMinion) {
+					sund.PlayOneShot(HitClip);
+					Player.gameObject.GetComponent<Hero> ().damge = true;
+						int gott = Player.gameObject.GetComponent<Hero> ().HP;
+						Player.gameObject.GetComponent<Hero> ().HP = gott - 4;
+					one = 1;
+				Destroy (col.gameObject);
+				StartCoroutine ("sttim");
+					}
+		}
+	}
+}
+	IEnumerator dddm(){
+		if (isRunning) {
+			yield break;
+		}		
+		isRunning = true;
+		IsInvulnerable =true;
+		sund.PlayOneShot(DamageClip);
+		int got = Player.gameObject.GetComponent<Hero> ().HP - 2;
+		Player.gameObject.GetComponent<Hero>().HP=got;
+		Player.gameObject.GetComponent<Hero>().damge=true;
+
+		yield return new WaitForSeconds (1f);
+		IsInvulnerable =false;
+
+		isRunning = false;
+	}
+	IEnumerator sttim(){
+		if (isRunning2) {
+			yield break;
+		}		
+		isRunning2 = true;
+		yield return new WaitForSeconds (0.1f);
+
+		one = 0;
+		isRunning2 = false;
+	}
+}

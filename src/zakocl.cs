@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class zakocl : MonoBehaviour {
+    public bool damge;
+    public bool isRunning;
+    public int one;
+    public GameObject Target;
+    AudioSource sund;
+    public AudioClip HitSound;
+
+    void Start () {
+        sund = GetComponent<AudioSource>();
+    }
+
+    void Update () {
+        if (one == 1) {
+            StartCoroutine ("Startshot");
+        }
+    }
+
+    public void OnTriggerEnter2D(Collider2D col) {
+        if(col.gameObject.tag == "SS" && one == 0) {
+            sund.PlayOneShot (HitSound);
+            Target.gameObject.GetComponent<Enemy> ().HP--;
+            one = 1;
+            Destroy (col.gameObject);
+        }
+        if (col.gameObject.tag == "SS2" && one ==0) {
+            sund.PlayOneShot(HitSound);
+            int tono = Target.gameObject.GetComponent<Enemy> ().HP;
+            Target.gameObject.GetComponent<Enemy> ().HP = tono - 4;
+            one = 1;
+            Destroy (col.gameObject);
+        }
+    }
+
+    IEnumerator Startshot () {
+        if (isRunning) yield break;
+        isRunning = true;
+        yield return new WaitForSeconds (0.1f);
+        one = 0;
+        isRunning = false;
+
+    }
+}
