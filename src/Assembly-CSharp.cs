@@ -585,7 +585,7 @@ public class StageHud : MonoBehaviour
 		hit.color = new Color (0f, 1f, 0f, 1f);
 		LifeText.color = new Color (1f, 0f, 0f, 1f);
 		ScoreText.color = new Color (0f, 1f, 1f, 1f);
-		if (hero.gameObject.GetComponent<Hero> ().buki == Hero.WeaponType.hutu) {
+		if (hero.gameObject.GetComponent<Hero> ().buki == Hero.WeaponType.HUTU) {
 			buki = WeaponKind.HUTU;
 			tami.sprite = plainIcon;
 		} else if (hero.gameObject.GetComponent<Hero> ().buki == Hero.WeaponType.Bubble) {

@@ -334,8 +334,8 @@ public class EnemyBullet : MonoBehaviour {
                 }
             }
             if (col.gameObject.tag == "ZAKO" && !IsMinion && one == 0) {
-                int tama = (col.gameObject.GetComponent<Enemy> ().HP) - damege;
-                col.gameObject.GetComponent<Enemy> ().HP = tama;
+                int tama = (col.gameObject.GetComponent<Enemy> ().Health) - damege;
+                col.gameObject.GetComponent<Enemy> ().Health = tama;
                 audAT ();
                 one = 1;
                 if (tamaS != BulletType.Laser) {

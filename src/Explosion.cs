@@ -107,13 +107,13 @@ public class Explosion : MonoBehaviour {
 
 		if(col.gameObject.tag == "ZAKO" && !IsMinionShot &&one==0){
 			if (tamaS==ShotKind.Explosive) {
-				int a= (col.gameObject.GetComponent<Enemy> ().HP);
-				col.gameObject.GetComponent<Enemy> ().HP = a - 10;
+				int a= (col.gameObject.GetComponent<Enemy> ().Health);
+				col.gameObject.GetComponent<Enemy> ().Health = a - 10;
 				StartCoroutine ("Dameone");
 				adi ();
 				one = 1;
 			} else if (tamaS==ShotKind.Poison) {
-				col.gameObject.GetComponent<Enemy> ().HP -=1;
+				col.gameObject.GetComponent<Enemy> ().Health -=1;
 				StartCoroutine ("Dameone2");
 				adi ();
 				one = 1;

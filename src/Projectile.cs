@@ -23,7 +23,7 @@ public class Projectile : MonoBehaviour
             {
                 if (col.gameObject.tag == "ZAKO" && Owner.gameObject.GetComponent<Hero>().firing)
                 {
-                    col.gameObject.GetComponent<Enemy>().HP = 0;
+                    col.gameObject.GetComponent<Enemy>().Health = 0;
                     Owner.gameObject.GetComponent<Hero>().firing = false;
                 }
                 else if (col.gameObject.tag == "BOSS" && Owner.gameObject.GetComponent<Hero>().firing)

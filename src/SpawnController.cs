@@ -77,15 +77,15 @@ public class SpawnController : MonoBehaviour
                    
                     if (r2 <= 5)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A1;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack1;
                     }
                     else if (r2>=8)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A4;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack4;
                     }
                     else if (r2 == 6 || r2 == 7)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A2;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack2;
                     }
                 }
                 else if (stge == Stage.Stage2)
@@ -95,19 +95,19 @@ public class SpawnController : MonoBehaviour
 
                     if (r2 <= 4)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A1;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack1;
                     }
                     else if (r2 >= 8)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A4;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack4;
                     }
                     else if (r2 == 5 || r2 == 6)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A2;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack2;
                     }
                     else if (r2 == 7)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A3;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack3;
                     }
                 }
                 else if (stge == Stage.Stage3)
@@ -117,19 +117,19 @@ public class SpawnController : MonoBehaviour
 
                     if (r2 <= 4)
                     {
-                       ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A2;
+                       ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack2;
                     }
                     else if (r2 >= 8)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A4;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack4;
                     }
                     else if (r2 == 5 || r2 == 6)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A3;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack3;
                     }
                     else if (r2 == 7)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A5;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack5;
                     }
                 }
                 else if (stge == Stage.Stage4)
@@ -139,19 +139,19 @@ public class SpawnController : MonoBehaviour
                    
                     if (r2 <= 3)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A4;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack4;
                     }
                     else if (r2 >= 8)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A2;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack2;
                     }
                     else if (r2 == 4 || r2 == 5)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A3;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack3;
                     }
                     else if(r2 == 6 || r2 == 7)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A5;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack5;
                     }
                 }
                 else if (stge == Stage.Stage5)
@@ -161,15 +161,15 @@ public class SpawnController : MonoBehaviour
                    
                     if (r2 <= 4)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A4;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack4;
                     }
                     else if (r2 >= 8)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A2;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack2;
                     }
                     else if (r2 == 5 || r2 == 6 || r2 == 7)
                     {
-                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.ATac.A5;
+                     ClonePrefeb.gameObject.GetComponent<Enemy>().ATAC = Enemy.AttackKind.Attack5;
                     } 
                 }
 

@@ -35,7 +35,7 @@ public class dessit : MonoBehaviour
             if (col.gameObject.tag == "ZAKO")
         {
             col.gameObject.GetComponent<Enemy>().otita = true;
-            col.gameObject.GetComponent<Enemy>().HP = 0;
+            col.gameObject.GetComponent<Enemy>().Health = 0;
         }
 
         if (col.gameObject.tag == "SITA")

@@ -23,14 +23,14 @@ public class zakocl : MonoBehaviour {
     public void OnTriggerEnter2D(Collider2D col) {
         if(col.gameObject.tag == "SS" && one == 0) {
             sund.PlayOneShot (HitSound);
-            Target.gameObject.GetComponent<Enemy> ().HP--;
+            Target.gameObject.GetComponent<Enemy> ().Health--;
             one = 1;
             Destroy (col.gameObject);
         }
         if (col.gameObject.tag == "SS2" && one ==0) {
             sund.PlayOneShot(HitSound);
-            int tono = Target.gameObject.GetComponent<Enemy> ().HP;
-            Target.gameObject.GetComponent<Enemy> ().HP = tono - 4;
+            int tono = Target.gameObject.GetComponent<Enemy> ().Health;
+            Target.gameObject.GetComponent<Enemy> ().Health = tono - 4;
             one = 1;
             Destroy (col.gameObject);
         }

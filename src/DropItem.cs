@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class item : MonoBehaviour {
+public class DropItem : MonoBehaviour {
 	public enum PickupKind
 	{
 		PU,
