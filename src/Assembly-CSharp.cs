@@ -529,7 +529,7 @@ public class StageHud : MonoBehaviour
 		}
 		if (bos.gameObject.GetComponent<Stet> ().scoo == true) {
 			scoa.SetActive (true);
-			scoani ();//スコア画面
+			StartCoroutine ("scoani");//スコア画面
 		}
 
 

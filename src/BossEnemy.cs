@@ -159,7 +159,6 @@ public class BossEnemy : MonoBehaviour
         agent.updateRotation = false;
         agent.speed = speed;
         buki = WeaponKind.HUTU;
-        stge = StageLevel.Stage1;
         jump = false;
         sx = 1;
 

@@ -206,6 +206,7 @@ public class Enemy : MonoBehaviour
 			{
 				sund.PlayOneShot(HurtSound);
 				LastHealth = Health;
+				ScorePending = true;
 			}
 		}
 	}

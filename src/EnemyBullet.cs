@@ -103,8 +103,12 @@ public class EnemyBullet : MonoBehaviour {
                 StartCoroutine ("Dtime");
             }
         } else if (IsMinion == false || Boss) {
-            if (tamaS == BulletType.Blast) {
-                BlastEffect.SetActive (true);
+            if (tamaS == BulletType.Blast || tamaS == BulletType.Fireball) {
+                if (tamaS == BulletType.Fireball) {
+                    FireballEffect.SetActive (true);
+                } else {
+                    BlastEffect.SetActive (true);
+                }
                 damege = 2;
                 if (audone == 0 && MuteSound == false) {
                     sund.PlayOneShot (Sounds[8]);
@@ -254,7 +258,7 @@ public class EnemyBullet : MonoBehaviour {
         if (heroR == true) {
             rid2.velocity = transform.right.normalized * (speed + 4);
         } else if (heroR == false) {
-            rid2.velocity = transform.position - transform.right.normalized * (speed + 4);
+            rid2.velocity = - transform.right.normalized * (speed + 4);
         }
         yield return new WaitForSeconds (0.2f);
         ShotgunFired = true;

@@ -63,6 +63,11 @@ public class Explosion : MonoBehaviour {
 
 		Destroy (this.gameObject);
 	}
+	IEnumerator Dtime1 () {
+		yield return new WaitForSeconds (5.0f);
+
+		Destroy (this.gameObject);
+	}
 	IEnumerator Dtime2 () {
 		sund.PlayOneShot(PoiSound);
 		yield return new WaitForSeconds (5.0f);

@@ -50,7 +50,7 @@ public class StageController : MonoBehaviour
 
     void Update()
     {
-       
+        if (stge >= StageKind.Bonus1) { SyncStageFromStet(); SpawnBlocks(); }
         switch (stge){
             case StageKind.Stage1:
                 if (GollTriggerOne.GetComponent<gollcl>().GOLL && one == false)

@@ -96,7 +96,7 @@ public class Stet : MonoBehaviour
             PlayerSpawned = false;
             StartPositionSet = false;
             PortalPositionSet = false;
-            if (stge2 == StageId.Start2)
+            if (stge2 == StageId.Start2 || stge2 == StageId.Boss5)
             {
                 stge2 = StageId.Stage1;
             }
@@ -366,6 +366,7 @@ public class Stet : MonoBehaviour
                     {
                         PlayerPrefs.SetInt(key, 1);
                         FadeManager.Instance.LoadLevel("start", 2f);
+                        goll = false;
                         Debug.Log("sta");
                     }
                     break;
@@ -433,6 +434,7 @@ public class Stet : MonoBehaviour
                     {
                         PlayerPrefs.SetInt(key, 1);
                         FadeManager.Instance.LoadLevel("start", 2f);
+                        goll = false;
                         Debug.Log("sta");
                     }
                     break;

@@ -390,8 +390,8 @@ public class aites : MonoBehaviour
                     }
                     if (pox >= 4f && pox <= 4.5f)
                     {
-                        JumpStartX = -4f;
-                        JumpEndX = -4.5f;
+                        JumpStartX = 4.5f;
+                        JumpEndX = 4f;
                         JumpPush = 7f;
                         wolk = false;
                         mi1a = true;
@@ -399,8 +399,8 @@ public class aites : MonoBehaviour
                     }
                     if (pox >= 3.5f && pox <= 4f)
                     {
-                        JumpStartX = -3.5f;
-                        JumpEndX = -4f;
+                        JumpStartX = 4f;
+                        JumpEndX = 3.5f;
                         JumpPush = 1f;
                         wolk = false;
                         mi1b = true;
