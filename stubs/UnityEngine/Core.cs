@@ -64,6 +64,7 @@ namespace UnityEngine
         {
             c.owner = this;
             components.Add(c);
+            Engine.version++;
         }
 
         public GameObject gameObject => this;
@@ -75,6 +76,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
+            Engine.version++;
             if (value) Engine.AwakeTree(this);
         }
 

@@ -21,6 +21,7 @@ namespace UnityEngine
         static string pendingScene;
         internal static string activeScene = "";
         internal static long frame;
+        internal static int version;
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static HashSet<string> buttonsDown = new HashSet<string>();
@@ -64,6 +65,7 @@ namespace UnityEngine
         {
             go.transform.SetParent(null);
             go.prefab = true;
+            version++;
             return go;
         }
 
@@ -121,7 +123,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Register(GameObject go) => world.Add(go);
+        internal static void Register(GameObject go) { world.Add(go); version++; }
 
         internal static void Added(MonoBehaviour mb)
         {
@@ -212,7 +214,7 @@ namespace UnityEngine
             foreach (Object o in list)
             {
                 if (o is GameObject go) { if (!go.destroyedFlag) Kill(go); }
-                else if (o is Component c && !(c is Transform)) { c.removed = true; c.gameObject.components.Remove(c); }
+                else if (o is Component c && !(c is Transform)) { c.removed = true; c.gameObject.components.Remove(c); version++; }
                 else o.destroyedFlag = true;
             }
         }
@@ -225,6 +227,7 @@ namespace UnityEngine
             go.destroyedFlag = true;
             if (go.transform.parent != null && !go.transform.parent.gameObject.destroyedFlag) go.transform.parent.children.Remove(go.transform);
             world.Remove(go);
+            version++;
         }
 
         internal static void LoadScene(string name) => pendingScene = name;
@@ -247,6 +250,7 @@ namespace UnityEngine
             List<MonoBehaviour> list = toAwake;
             toAwake = new List<MonoBehaviour>();
             foreach (MonoBehaviour mb in list) TryAwake(mb);
+            FlushDestroys();
         }
 
         // Instantiate: copies the object tree with every component and points references into the

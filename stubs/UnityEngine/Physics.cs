@@ -25,6 +25,9 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
+        internal Vector2 at;
+        internal int mark;
+        internal bool solid;
         internal Vector2 Center(Vector2 shift) => (Vector2)transform.position + offset + shift;
         internal abstract Vector2 Half { get; }
         internal Rigidbody2D Body
@@ -67,14 +70,56 @@ namespace UnityEngine
 
         internal static void Reset() => touching = new HashSet<(Collider2D, Collider2D)>();
 
+        static List<Collider2D> cache;
+        static (long, int) cacheKey = (-1, -1);
+
+        // The enabled colliders of active live objects, gathered with their positions once a frame
+        // and again after the world changes; callers must not change the list.
         static List<Collider2D> Colliders()
         {
-            List<Collider2D> list = new List<Collider2D>();
+            if (cache != null && cacheKey == (Engine.frame, Engine.version)) return cache;
+            cacheKey = (Engine.frame, Engine.version);
+            List<Collider2D> list = cache = new List<Collider2D>();
             foreach (GameObject go in Engine.Live())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
                         if (c is Collider2D col && col.enabled) list.Add(col);
+            Sync(list);
             return list;
+        }
+
+        // Positions are taken, and the colliders filed into columns of the x axis, so a query looks
+        // only at the columns it spans.
+        const float Cell = 4;
+        static readonly Dictionary<int, List<Collider2D>> columns = new Dictionary<int, List<Collider2D>>();
+        static int stamp;
+
+        static void Sync(List<Collider2D> list)
+        {
+            foreach (List<Collider2D> column in columns.Values) column.Clear();
+            foreach (Collider2D c in list)
+            {
+                c.at = c.Center(Vector2.zero);
+                for (int i = Column(c.at.x - c.Half.x); i <= Column(c.at.x + c.Half.x); i++)
+                {
+                    if (!columns.TryGetValue(i, out List<Collider2D> column)) columns[i] = column = new List<Collider2D>();
+                    column.Add(c);
+                }
+            }
+        }
+
+        static int Column(float x) => (int)Math.Floor(x / Cell);
+
+        static List<Collider2D> Near(float minX, float maxX)
+        {
+            Colliders();
+            List<Collider2D> found = new List<Collider2D>();
+            stamp++;
+            for (int i = Column(minX); i <= Column(maxX); i++)
+                if (columns.TryGetValue(i, out List<Collider2D> column))
+                    foreach (Collider2D c in column)
+                        if (c.mark != stamp) { c.mark = stamp; found.Add(c); }
+            return found;
         }
 
         static bool InMask(Collider2D c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
@@ -98,7 +143,7 @@ namespace UnityEngine
         // The fraction along start→end where the segment first meets the shape, or -1.
         static float Hit(Collider2D c, Vector2 s, Vector2 e)
         {
-            Vector2 o = c.Center(Vector2.zero), d = e - s;
+            Vector2 o = c.at, d = e - s;
             if (c is CircleCollider2D circle)
             {
                 Vector2 f = s - o;
@@ -130,7 +175,7 @@ namespace UnityEngine
         {
             RaycastHit2D best = default;
             float bestT = 2;
-            foreach (Collider2D c in Colliders())
+            foreach (Collider2D c in Near(Math.Min(start.x, end.x), Math.Max(start.x, end.x)))
             {
                 if (!InMask(c, layerMask)) continue;
                 float t = Hit(c, start, end);
@@ -141,33 +186,44 @@ namespace UnityEngine
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
-            foreach (Collider2D c in Colliders())
+            foreach (Collider2D c in Near(point.x - radius, point.x + radius))
                 if (InMask(c, layerMask) && CircleBoxOrCircle(c, point, radius)) return c;
             return null;
         }
 
         static bool CircleBoxOrCircle(Collider2D c, Vector2 p, float r) =>
-            c is CircleCollider2D k ? (c.Center(Vector2.zero) - p).magnitude < k.radius + r : CircleBox(p, r, c.Center(Vector2.zero), c.Half);
+            c is CircleCollider2D k ? (c.at - p).magnitude < k.radius + r : CircleBox(p, r, c.at, c.Half);
 
         internal static void Simulate()
         {
             float dt = Engine.FixedStep;
-            List<Collider2D> all = Colliders();
-            List<Collider2D> solid = all.FindAll(c => !c.isTrigger && (c.Body == null || c.Body.bodyType != RigidbodyType2D.Dynamic));
+            Dictionary<Rigidbody2D, List<Collider2D>> own = new Dictionary<Rigidbody2D, List<Collider2D>>();
+            Sync(Colliders());
+            foreach (Collider2D c in Colliders())
+            {
+                c.solid = false;
+                if (c.isTrigger) continue;
+                Rigidbody2D body = c.Body;
+                if (body == null || body.bodyType != RigidbodyType2D.Dynamic) c.solid = true;
+                else if (own.TryGetValue(body, out List<Collider2D> list)) list.Add(c);
+                else own[body] = new List<Collider2D> { c };
+            }
             foreach (GameObject go in Engine.Live())
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component comp in go.components.ToArray())
                 {
-                    if (comp is Rigidbody2D rb) Move(rb, all, solid, dt);
+                    if (comp is Rigidbody2D rb) Move(rb, own.TryGetValue(rb, out List<Collider2D> mine) ? mine : new List<Collider2D>(), dt);
                     else if (comp is Rigidbody body) go.transform.position += body.velocity * dt;
                     else if (comp is NavMeshAgent agent && agent.enabled) agent.Advance(dt);
                 }
             }
-            Triggers(Colliders());
+            List<Collider2D> all = new List<Collider2D>(Colliders());
+            Sync(all);
+            Triggers(all);
         }
 
-        static void Move(Rigidbody2D rb, List<Collider2D> all, List<Collider2D> solid, float dt)
+        static void Move(Rigidbody2D rb, List<Collider2D> own, float dt)
         {
             if (rb.bodyType == RigidbodyType2D.Static) return;
             if (rb.bodyType == RigidbodyType2D.Dynamic)
@@ -176,7 +232,14 @@ namespace UnityEngine
                 rb.force = Vector2.zero;
             }
             Vector2 delta = rb.velocity * dt;
-            List<Collider2D> own = rb.bodyType == RigidbodyType2D.Dynamic ? all.FindAll(c => !c.isTrigger && c.Body == rb) : new List<Collider2D>();
+            List<Collider2D> solid = new List<Collider2D>();
+            if (rb.bodyType != RigidbodyType2D.Dynamic) own = new List<Collider2D>();
+            foreach (Collider2D c in own)
+            {
+                float x = c.Center(Vector2.zero).x, reach = c.Half.x + Math.Abs(delta.x) + 0.01f;
+                foreach (Collider2D s in Near(x - reach, x + reach))
+                    if (s.solid && !solid.Contains(s) && Near(c, s, delta)) solid.Add(s);
+            }
             Vector2 moved = Vector2.zero;
             for (int axis = 0; axis < 2; axis++)
             {
@@ -195,33 +258,40 @@ namespace UnityEngine
             rb.transform.position += (Vector3)moved;
         }
 
-        // Whether a shift of the body's own colliders enters a solid collider it was not already in.
+        static bool Near(Collider2D a, Collider2D b, Vector2 delta)
+        {
+            Vector2 ca = a.Center(Vector2.zero), cb = b.at, h = a.Half + b.Half;
+            return Math.Abs(ca.x - cb.x) <= h.x + Math.Abs(delta.x) + 0.01f && Math.Abs(ca.y - cb.y) <= h.y + Math.Abs(delta.y) + 0.01f;
+        }
+
+        // Whether a shift of the body's own colliders enters a solid collider, or goes deeper into
+        // one it is already in.
         static bool Blocked(List<Collider2D> own, List<Collider2D> solid, Vector2 from, Vector2 to)
         {
             foreach (Collider2D c in own)
                 foreach (Collider2D s in solid)
                 {
                     if (s.gameObject == c.gameObject) continue;
-                    Vector2 cs = s.Center(Vector2.zero);
-                    if (Overlap(c, c.Center(to), s, cs) && !Overlap(c, c.Center(from), s, cs)) return true;
+                    Vector2 cs = s.at, a = c.Center(from), b = c.Center(to);
+                    if (Overlap(c, b, s, cs) && (!Overlap(c, a, s, cs) || (b - cs).magnitude < (a - cs).magnitude)) return true;
                 }
             return false;
         }
 
         static void Triggers(List<Collider2D> all)
         {
-            all.Sort((a, b) => (a.Center(Vector2.zero).x - a.Half.x).CompareTo(b.Center(Vector2.zero).x - b.Half.x));
+            all.Sort((a, b) => (a.at.x - a.Half.x).CompareTo(b.at.x - b.Half.x));
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
                 Collider2D a = all[i];
-                Vector2 ca = a.Center(Vector2.zero);
+                Vector2 ca = a.at;
                 float maxX = ca.x + a.Half.x;
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D b = all[j];
-                    Vector2 cb = b.Center(Vector2.zero);
+                    Vector2 cb = b.at;
                     if (cb.x - b.Half.x > maxX) break;
                     if (!a.isTrigger && !b.isTrigger) continue;
                     Rigidbody2D ra = a.Body, rbb = b.Body;
