@@ -70,13 +70,10 @@ public static partial class Scenes
 		return i;
 	}
 
-	// The kept "stet" of an earlier scene is reused: a second one would die in its Awake, but the
-	// stand-in still gives it one frame of Update, which overwrites the hero's state.
+	// Every scene holds a "stet"; when one is kept from an earlier scene, the new one dies in Awake.
 	public static GameObject Stet()
 	{
-		var go = GameObject.Find("stet");
-		if (go != null) return go;
-		go = new GameObject("stet");
+		var go = new GameObject("stet");
 		go.AddComponent<global::Stet>();
 		return go;
 	}
