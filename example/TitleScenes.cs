@@ -29,6 +29,8 @@ public static partial class Scenes
 		s.FadeImageFive = Img("TitleImage5", canvas);
 		s.FadeImageSix = Img("TitleImage6", canvas);
 		s.FadeImageSeven = Img("TitleImage7", canvas);
+		foreach (var img in new[] { s.FadeImageOne, s.FadeImageTwo, s.FadeImageThree, s.FadeImageFour, s.FadeImageFive, s.FadeImageSix, s.FadeImageSeven })
+			img.color = new Color(1, 1, 1, 0); // they fade in
 		s.StealthMaterialOne = Mat("stealth1");
 		s.StealthMaterialTwo = Mat("stealth2");
 		s.StealthMaterialThree = Mat("stealth3");

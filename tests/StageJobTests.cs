@@ -1,0 +1,500 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 6, 7, 10, 11, 12 and 16 in the stage scene "stt", then the rules they rest on: shot and blast
+// damage by kind and target, enemy health by kind and stage, the drop table.
+public class StageJobTests
+{
+	// Added to a prefab, it lists every live clone of it.
+	public class Seen : MonoBehaviour
+	{
+		public static readonly List<GameObject> all = new List<GameObject>();
+		void Awake() { all.Add(gameObject); }
+	}
+
+	// Enters "stt" as the game does: a kept Stet set to the stage with fresh HP. Without blocks the
+	// StageController never starts, which keeps the scene small.
+	static Stet Load(Stet.StageId stage, bool blocks, int seed = 1)
+	{
+		Engine.Reset();
+		Scenes.Register();
+		Random.InitState(seed);
+		Seen.all.Clear();
+		Stet s = Scenes.Stet().GetComponent<Stet>();
+		s.stge2 = stage;
+		s.hpoff = true;
+		SceneManager.LoadScene("stt");
+		Engine.Step();
+		Object.FindObjectOfType<StageController>().enabled = blocks;
+		return s;
+	}
+
+	static Hero TheHero() { return GameObject.Find("hero").GetComponent<Hero>(); }
+	static GameObject Zako() { return Object.FindObjectOfType<StageController>().Aste.GetComponent<SpawnController>().zako; }
+	static List<T> Clones<T>() where T : Component { return Seen.all.FindAll(g => g != null).ConvertAll(g => g.GetComponent<T>()).FindAll(c => c != null); }
+
+	static Enemy Spawn(Enemy.AttackKind kind, int stage, float x, float y)
+	{
+		Enemy e = Object.Instantiate(Zako(), new Vector3(x, y, 0), Quaternion.identity).GetComponent<Enemy>();
+		e.heropo = GameObject.Find("hero");
+		e.ATAC = kind;
+		e.stte = stage;
+		return e;
+	}
+
+	// health of an enemy by kind (Attack1..5) and stage tier (1-2, 3, 4-5)
+	static readonly int[,] Life = { { 4, 6, 8 }, { 5, 8, 12 }, { 3, 4, 5 }, { 5, 8, 12 }, { 6, 8, 15 } };
+	static int LifeOf(Enemy.AttackKind k, int stage) { return Life[(int)k - 1, stage <= 2 ? 0 : stage == 3 ? 1 : 2]; }
+
+	[Fact]
+	public void StageBuildsBlockRowsThatSpawnTheStagesEnemies()
+	{
+		Load(Stet.StageId.Stage3, true);
+		StageController sc = Object.FindObjectOfType<StageController>();
+		sc.Aste.AddComponent<Seen>();
+		sc.Bste.AddComponent<Seen>();
+		Zako().AddComponent<Seen>();
+		Engine.Run(0.06f);
+		Assert.Equal(StageController.StageKind.Stage3, sc.stge);
+		List<SpawnController> blocks = Clones<SpawnController>();
+		List<Enemy> enemies = Clones<Enemy>();
+		int[] rows = new int[6];
+		HashSet<(float, float)> tops = new HashSet<(float, float)>();
+		foreach (SpawnController b in blocks)
+		{
+			Vector3 p = b.transform.position;
+			Assert.Equal(SpawnController.Stage.Stage3, b.stge);
+			Assert.Same(sc.Hero, b.hero);
+			Assert.Contains(p.x % 7f, new[] { 0f, 3.5f });
+			Assert.InRange(p.x, 0f, 563.5f);
+			rows[(int)(p.y / 5)]++;
+			Assert.Equal(p.y, 5f * (int)(p.y / 5));
+			tops.Add((p.x, p.y + 2));
+		}
+		Assert.Equal(0, rows[0]);
+		Assert.True(rows[1] > rows[3] && rows[3] > rows[5] && rows[5] > 0);
+		Assert.InRange(enemies.Count, blocks.Count / 4, blocks.Count / 2);
+		HashSet<Enemy.AttackKind> kinds = new HashSet<Enemy.AttackKind>();
+		foreach (Enemy e in enemies)
+		{
+			Assert.Contains((e.StartPosition.x, (float)System.Math.Round(e.StartPosition.y, 1)), tops); // dropped one frame
+			Assert.Equal(3, e.stte);
+			Assert.Same(sc.Hero, e.heropo);
+			Assert.Equal(LifeOf(e.ATAC, 3), e.Health);
+			kinds.Add(e.ATAC);
+		}
+		Assert.Equal(new HashSet<Enemy.AttackKind> { Enemy.AttackKind.Attack2, Enemy.AttackKind.Attack3, Enemy.AttackKind.Attack4, Enemy.AttackKind.Attack5 }, kinds);
+	}
+
+	[Fact]
+	public void StageFourDressingFloorPiecesAndBombs()
+	{
+		Load(Stet.StageId.Stage4, true);
+		Engine.Run(0.06f);
+		sitaAA f = Object.FindObjectOfType<sitaAA>();
+		Hero h = TheHero();
+		Assert.Equal(sitaAA.StageKind.s4, f.stge);
+		Assert.Equal(Color.green, f.haikei.color);
+		Assert.Equal(Color.red, f.bossMaterial.color);
+		foreach (GameObject o in new[] { f.tenten, f.rebornOne, f.rebornTwo, f.reru, f.reru3, f.bous, f.bous2 })
+			Assert.True(o.activeSelf);
+		Assert.False(f.reru2.activeSelf || f.reru4.activeSelf);
+		// each sign misses one piece (spawn mode 1) and has a piece that falls (boss mode 2)
+		sitaab falling = null;
+		foreach (GameObject sign in new[] { f.sign1, f.sign2, f.sign3, f.sign4, f.sign5, f.sign6, f.sign7, f.sign8 })
+		{
+			sitaa s = sign.GetComponent<sitaa>();
+			Assert.Equal(1, s.spawnMode);
+			Assert.Equal(2, s.bossMode);
+			GameObject[] slots = { s.Slot0, s.Slot1, s.Slot2, s.Slot3, s.Slot4 };
+			Assert.Single(slots, o => !o.activeSelf);
+			Assert.Contains(slots, o => o.GetComponent<sitaab>().sitaon);
+			falling = falling ?? System.Array.Find(slots, o => o.activeSelf && o.GetComponent<sitaab>().sitaon)?.GetComponent<sitaab>();
+		}
+		Rigidbody2D piece = falling.GetComponent<Rigidbody2D>();
+		Assert.Equal(RigidbodyType2D.Static, piece.bodyType);
+		h.transform.position = new Vector3(falling.transform.position.x, 0.5f, 0);
+		Engine.Run(0.1f);
+		Assert.Equal(RigidbodyType2D.Dynamic, piece.bodyType);
+		Assert.Equal(1f, piece.gravityScale);
+		// past x 140 the first bomb is let loose and bursts on the ground
+		Assert.False(f.bombOne.activeSelf);
+		f.bombOne.GetComponent<Bomb>().efeded.AddComponent<Seen>();
+		h.transform.position = new Vector3(150, 0.5f, 0);
+		Engine.Step();
+		Assert.True(f.bombOne.activeSelf);
+		Assert.False(f.bombTwo.activeSelf);
+		GameObject bomb = f.bombOne;
+		for (int i = 0; i < 200 && bomb != null; i++) Engine.Step();
+		Assert.True(bomb == null);
+		AttackEffect blast = Clones<AttackEffect>()[0];
+		Assert.Equal(AttackEffect.AttackKind.Bomber, blast.ATAC);
+		Assert.True(blast.BombEffect.activeSelf && blast.BombWallObject.activeSelf);
+		// a bomb that meets the hero kills it
+		h.transform.position = new Vector3(345, 0.5f, 0);
+		Engine.Step();
+		Assert.True(f.bombTwo.activeSelf);
+		Assert.True(h.HP > 0);
+		f.bombTwo.transform.position = h.transform.position + new Vector3(0, 2.5f, 0);
+		Engine.Step();
+		Assert.True(f.bombTwo == null);
+		Assert.Equal(0, h.HP);
+		Assert.Equal(2, Clones<AttackEffect>().Count);
+	}
+
+	[Fact]
+	public void EnemiesShootOrChaseTakeHitsAndDieWithEffectScoreAndDrop()
+	{
+		Stet stet = Load(Stet.StageId.Stage1, false);
+		Hero h = TheHero();
+		Enemy proto = Zako().GetComponent<Enemy>();
+		proto.efeded.AddComponent<Seen>();
+		proto.itemob.AddComponent<Seen>();
+		proto.guntama2.AddComponent<Seen>();
+		Engine.Run(2.6f); // the hero's intro drop
+		Enemy shooter = Spawn(Enemy.AttackKind.Attack2, 1, -4, 0.7f);
+		Enemy walker = Spawn(Enemy.AttackKind.Attack3, 1, -19, 0.5f);
+		float top = 0;
+		for (int i = 0; i < 25; i++)
+		{
+			Engine.Step();
+			top = Mathf.Max(top, walker.transform.position.y);
+			if (i == 4)
+			{
+				EnemyBullet fire = Clones<EnemyBullet>()[0];
+				Assert.True(fire.IsMinion && fire.tamaS == EnemyBullet.BulletType.Fireball);
+				Assert.True(fire.transform.position.x < -5.3f);
+			}
+		}
+		Assert.Equal(new Vector3(-4, 0.7f, 0), shooter.transform.position);
+		Assert.Equal(5, shooter.Health);
+		Assert.True(walker.transform.position.x > -18f);
+		Assert.True(top > 2f);
+		Engine.SetKey(KeyCode.Z, true);
+		while (shooter.Health == 5) Engine.Step();
+		Assert.Equal(2, shooter.Health); // a plain shot: 2 from the shot, 1 from zakocl
+		Vector3 at = shooter.transform.position;
+		for (int i = 0; i < 100 && shooter != null; i++) Engine.Step();
+		Engine.SetKey(KeyCode.Z, false);
+		Assert.True(shooter == null);
+		Engine.Step();
+		AttackEffect fx = Clones<AttackEffect>()[0];
+		Assert.Equal(AttackEffect.AttackKind.Attack2, fx.ATAC);
+		Assert.True(fx.Effect2.activeSelf && !fx.Effect1.activeSelf);
+		Assert.Equal(220, stet.Score); // the hit's bonus 20, then the kill's 200
+		DropItem item = Clones<DropItem>()[0]; // seed 1 rolls a drop
+		Assert.False(item.boss);
+		Assert.Equal(at, item.transform.position);
+	}
+
+	[Fact]
+	public void ShotsFlyCasingsVanishAndADiagonalShotBurstsOnce()
+	{
+		Load(Stet.StageId.Stage1, false);
+		Hero h = TheHero();
+		h.guntama.AddComponent<Seen>();
+		h.HelperPrefab.AddComponent<Seen>();
+		Engine.Run(2.6f);
+		Engine.SetKey(KeyCode.Z, true);
+		Engine.Step();
+		Engine.SetKey(KeyCode.Z, false);
+		EnemyBullet shot = Clones<EnemyBullet>()[0];
+		PelletProjectile casing = Clones<PelletProjectile>()[0];
+		Vector3 s0 = shot.transform.position, c0 = casing.transform.position;
+		// an enemy's diagonal shot held beside the hero
+		EnemyBullet diag = Object.Instantiate(Zako().GetComponent<Enemy>().guntama, h.transform.position + new Vector3(1.5f, 0.2f, 0), Quaternion.identity).GetComponent<EnemyBullet>();
+		diag.IsMinion = true;
+		diag.speed = 0;
+		int hp = h.HP;
+		Engine.Run(0.5f);
+		Assert.True(shot.transform.position.x > s0.x + 7f);
+		Assert.True(casing.transform.position.x < c0.x && casing.transform.position.y > c0.y);
+		Engine.Run(1.7f);
+		Assert.True(diag == null);
+		Explosion blast = Object.FindObjectOfType<Explosion>();
+		Assert.True(blast.IsMinionShot);
+		Assert.Equal(hp - 20, h.HP);
+		Engine.Run(0.9f);
+		Assert.True(blast == null);
+		Assert.True(casing == null); // 3 s
+		Assert.True(shot != null);
+		Engine.Run(1f);
+		Assert.True(shot == null); // 4 s
+		Assert.Equal(hp - 20, h.HP);
+	}
+
+	[Fact]
+	public void PickupsGiveLifeAmmoAndWeaponsAndBossStageOnesComeBack()
+	{
+		Load(Stet.StageId.Stage1, false);
+		Hero h = TheHero();
+		Engine.Run(0.6f);
+		h.HP = 50;
+		GameObject drop = Zako().GetComponent<Enemy>().itemob;
+		DropItem Put(DropItem.PickupKind kind)
+		{
+			DropItem d = Object.Instantiate(drop, h.transform.position, Quaternion.identity).GetComponent<DropItem>();
+			d.Kind = kind;
+			Engine.Run(0.04f);
+			return d;
+		}
+		Assert.True(Put(DropItem.PickupKind.PU) == null);
+		Assert.Equal(60, h.HP);
+		int shots = h.bukitama;
+		Put(DropItem.PickupKind.pz);
+		Assert.Equal(Hero.WeaponType.Plasma, h.buki);
+		Assert.Equal(shots + 10, h.bukitama);
+		Put(DropItem.PickupKind.TT);
+		Assert.Equal(shots + 25, h.bukitama);
+		// a boss-stage pickup stays, hidden, and comes back after its 25 s
+		DropItem ammo = Scenes.BossPickup("ammo", DropItem.PickupKind.TT, h.transform.position).GetComponent<DropItem>();
+		Engine.Run(0.04f);
+		Assert.Equal(shots + 40, h.bukitama);
+		Assert.False(ammo.CylinderModel.activeSelf);
+		GameObject boss = new GameObject("bosscl") { tag = "BOSS" };
+		boss.transform.position = new Vector3(-30, 0.5f, 0);
+		boss.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+		boss.AddComponent<BoxCollider2D>();
+		bosscl bc = boss.AddComponent<bosscl>();
+		bc.enabled = false;
+		ammo.transform.position = boss.transform.position;
+		Engine.Run(24.8f);
+		Assert.Equal(0, bc.bukitama);
+		Assert.False(ammo.CylinderModel.activeSelf);
+		Engine.Run(0.3f);
+		Assert.True(ammo.CylinderModel.activeSelf);
+		// the boss takes it too
+		ammo.transform.position = new Vector3(-30, 20, 0);
+		Engine.Step();
+		ammo.transform.position = boss.transform.position;
+		Engine.Run(0.04f);
+		Assert.Equal(15, bc.bukitama);
+		Assert.False(ammo.CylinderModel.activeSelf);
+		Assert.Equal(shots + 40, h.bukitama);
+	}
+
+	[Fact]
+	public void KillZoneEndsHeroAndEnemyWithoutScoreAndHidesPieces()
+	{
+		Stet stet = Load(Stet.StageId.Stage1, false);
+		Hero h = TheHero();
+		Engine.Run(0.1f);
+		Enemy e = Spawn(Enemy.AttackKind.Attack3, 1, -14, -12);
+		Zako().GetComponent<Enemy>().efeded.AddComponent<Seen>();
+		h.transform.position = new Vector3(-10, -12, 0);
+		sitaab piece = Object.FindObjectOfType<sitaab>();
+		Engine.Step();
+		piece.transform.position = new Vector3(piece.transform.position.x, -19, 0);
+		for (int i = 0; i < 200 && e != null; i++) Engine.Step();
+		Assert.True(e == null);
+		Assert.Equal(AttackEffect.AttackKind.Attack3, Clones<AttackEffect>()[0].ATAC);
+		Assert.Equal(0, stet.Score);
+		Assert.Equal(0, h.HP);
+		Assert.False(piece.GetComponent<MeshRenderer>().enabled);
+	}
+
+	// a target of the tag with its script off (only its health is used), its box tall enough for
+	// a rising pillar shot
+	static Behaviour Target(string tag, float x, float y)
+	{
+		GameObject go = new GameObject(tag) { tag = tag };
+		go.transform.position = new Vector3(x, y, 0);
+		go.AddComponent<BoxCollider2D>().size = new Vector2(1, 6);
+		Behaviour b = tag == "HELO" ? go.AddComponent<Hero>() : tag == "ZAKO" ? go.AddComponent<Enemy>() : go.AddComponent<bosscl>();
+		b.enabled = false;
+		if (b is Hero h) h.HP = 50;
+		else if (b is Enemy e) e.Health = 50;
+		else ((bosscl)b).HP = 50;
+		return b;
+	}
+
+	// health a target has lost
+	static int Lost(Behaviour b) { return 50 - (b is Hero h ? h.HP : b is Enemy e ? e.Health : ((bosscl)b).HP); }
+
+	[Fact]
+	public void ShotDamageByTypeAndTarget()
+	{
+		// damage on a hit: Diagonal and Shotgun never hurt on contact (one bursts, the other is heroDD's)
+		int[] dmg = { 0, 2, 4, 4, 0, 5, 7, 2 };
+		foreach (EnemyBullet.BulletType type in System.Enum.GetValues(typeof(EnemyBullet.BulletType)))
+			for (int owner = 0; owner < 3; owner++) // the hero's, the boss's, a minion's
+			{
+				Engine.Reset();
+				GameObject prefab = Scenes.ShotPrefab("shot", type);
+				Behaviour[] t = { Target("ZAKO", 0, 0), Target("BOSS", 0, 20), Target("HELO", 0, 40) };
+				foreach (Behaviour target in t)
+				{
+					// a minion's shot flies along -x
+					Vector3 from = target.transform.position + new Vector3(owner == 2 ? 1.5f : -1.5f, 0, 0);
+					EnemyBullet b = Object.Instantiate(prefab, from, Quaternion.identity).GetComponent<EnemyBullet>();
+					b.heroR = true;
+					b.Boss = owner == 1;
+					b.IsMinion = owner == 2;
+					b.MuteSound = true;
+				}
+				Engine.Run(0.5f);
+				int d = dmg[(int)type];
+				int minion = type == EnemyBullet.BulletType.Fireball ? 2 : 0;
+				int[] want = owner == 0 ? new[] { d, d, 0 } : owner == 1 ? new[] { d, 0, d } : new[] { 0, 0, minion };
+				Assert.Equal(want, System.Array.ConvertAll(t, b => Lost(b)));
+			}
+	}
+
+	[Fact]
+	public void BlastAndProjectileDamageByKindAndTarget()
+	{
+		foreach (Explosion.ShotKind kind in new[] { Explosion.ShotKind.Explosive, Explosion.ShotKind.Poison })
+			for (int owner = 0; owner < 3; owner++) // the hero's, the boss's, a minion's
+			{
+				Engine.Reset();
+				GameObject prefab = Scenes.ExplosionPrefab("blast", kind);
+				Behaviour[] t = { Target("ZAKO", 0, 0), Target("BOSS", 0, 20), Target("HELO", 0, 40) };
+				foreach (Behaviour target in t)
+				{
+					Explosion x = Object.Instantiate(prefab, target.transform.position, Quaternion.identity).GetComponent<Explosion>();
+					x.Boss = owner == 1;
+					x.IsMinionShot = owner == 2;
+				}
+				Engine.Run(0.1f);
+				int d = kind == Explosion.ShotKind.Explosive ? 10 : 1, hero = d == 10 ? 20 : 1;
+				int[] want = owner == 2 ? new[] { 0, 0, hero } : new[] { d, d, owner == 1 ? hero : 0 };
+				Assert.Equal(want, System.Array.ConvertAll(t, b => Lost(b)));
+			}
+		// one blast over two enemies hurts one of them, once, then is gone
+		Engine.Reset();
+		Behaviour[] two = { Target("ZAKO", 0, 0), Target("ZAKO", 0.5f, 0) };
+		GameObject blast = Object.Instantiate(Scenes.ExplosionPrefab("blast", Explosion.ShotKind.Explosive), Vector3.zero, Quaternion.identity);
+		Engine.Run(0.5f);
+		two[1].transform.position = new Vector3(0, 10, 0);
+		Engine.Step();
+		two[1].transform.position = new Vector3(0.5f, 0, 0);
+		Engine.Run(0.6f);
+		Assert.Equal(10, Lost(two[0]) + Lost(two[1]));
+		Assert.True(blast == null);
+		// Projectile: a firing hero's shot ends an enemy and takes 5 from the boss; a shooting boss's takes 5 from the hero
+		Engine.Reset();
+		Hero gunner = (Hero)Target("HELO", 0, 40);
+		BossEnemy boss = new GameObject("boss").AddComponent<BossEnemy>();
+		boss.enabled = false;
+		boss.HP = 1;
+		Behaviour[] hit = { Target("ZAKO", 0, 0), Target("BOSS", 0, 20), Target("HELO", 0, 60) };
+		Projectile Shot(Behaviour at, bool enemy, GameObject from)
+		{
+			GameObject go = new GameObject("projectile");
+			go.transform.position = at.transform.position + new Vector3(0, 10, 0);
+			go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+			go.AddComponent<CircleCollider2D>().isTrigger = true;
+			Projectile p = go.AddComponent<Projectile>();
+			p.IsEnemyShot = enemy;
+			p.Owner = from;
+			return p;
+		}
+		Projectile[] shots = { Shot(hit[0], false, gunner.gameObject), Shot(hit[1], false, gunner.gameObject), Shot(hit[2], true, boss.gameObject) };
+		foreach (Projectile p in shots)
+		{
+			if (p.IsEnemyShot) boss.IsShooting = true;
+			else gunner.firing = true;
+			p.transform.position -= new Vector3(0, 10, 0);
+			Engine.Step();
+			Assert.False(p.IsEnemyShot ? boss.IsShooting : gunner.firing);
+		}
+		Assert.Equal(new[] { 50, 5, 5 }, System.Array.ConvertAll(hit, b => Lost(b)));
+		// with its owner not firing, it does nothing
+		shots[1].transform.position += new Vector3(0, 10, 0);
+		Engine.Step();
+		shots[1].transform.position -= new Vector3(0, 10, 0);
+		Engine.Step();
+		Assert.Equal(5, Lost(hit[1]));
+	}
+
+	// an enemy of its own, away from everything, that skips the scene's score
+	static Enemy Plain(Enemy.AttackKind kind, int stage, float x)
+	{
+		GameObject go = new GameObject("zako");
+		go.transform.position = new Vector3(x, 0, 0);
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<CircleCollider2D>();
+		go.AddComponent<AudioSource>();
+		Enemy e = go.AddComponent<Enemy>();
+		e.testyou = true;
+		e.ATAC = kind;
+		e.stte = stage;
+		e.heropo = new GameObject("far");
+		e.heropo.transform.position = new Vector3(x, 1000, 0);
+		e.Variant1Root = new GameObject("v1");
+		e.Variant2Root = new GameObject("v2");
+		e.Variant3Root = new GameObject("v3");
+		e.Variant4Root = new GameObject("v4");
+		e.Variant5Root = new GameObject("v5");
+		foreach (GameObject v in new[] { e.Variant1Root, e.Variant2Root, e.Variant3Root, e.Variant4Root, e.Variant5Root }) v.SetActive(false);
+		return e;
+	}
+
+	[Fact]
+	public void EnemyHealthByKindAndStage()
+	{
+		Engine.Reset();
+		List<Enemy> all = new List<Enemy>();
+		for (int k = 0; k <= 5; k++)
+			for (int stage = 0; stage <= 6; stage++)
+				all.Add(Plain((Enemy.AttackKind)k, stage, all.Count * 100));
+		Engine.Step();
+		foreach (Enemy e in all)
+		{
+			// a kind of None or a stage outside 1..5 leaves the health as it was
+			int want = e.ATAC == Enemy.AttackKind.None || e.stte < 1 || e.stte > 5 ? 1 : LifeOf(e.ATAC, e.stte);
+			Assert.Equal(want, e.Health);
+			if (want != 1) Assert.Equal(want, e.LastHealth); // set together, so not counted as a hit
+			GameObject[] roots = { e.Variant1Root, e.Variant2Root, e.Variant3Root, e.Variant4Root, e.Variant5Root };
+			for (int k = 1; k <= 5; k++) Assert.Equal((int)e.ATAC == k, roots[k - 1].activeSelf);
+		}
+	}
+
+	[Fact]
+	public void DropTableBounds()
+	{
+		// the rolls DropItemRoutine makes: tt in 0..9 (above 2 drops), then tt2 in 0..49 (the kind)
+		(int tt, int tt2, DropItem.PickupKind? kind)[] cases =
+		{
+			(2, 0, null), (3, 0, DropItem.PickupKind.PU), (9, 20, DropItem.PickupKind.PU), (3, 21, DropItem.PickupKind.TT),
+			(3, 30, DropItem.PickupKind.TT), (3, 31, DropItem.PickupKind.bb), (3, 34, DropItem.PickupKind.bb),
+			(3, 35, DropItem.PickupKind.sb), (3, 38, DropItem.PickupKind.sb), (3, 39, DropItem.PickupKind.pz),
+			(3, 42, DropItem.PickupKind.pz), (3, 43, DropItem.PickupKind.lt), (3, 45, DropItem.PickupKind.lt),
+			(3, 46, DropItem.PickupKind.ll), (3, 47, DropItem.PickupKind.ll), (3, 48, DropItem.PickupKind.lz),
+			(3, 49, DropItem.PickupKind.lz), (0, 49, null),
+		};
+		foreach ((int tt, int tt2, DropItem.PickupKind? kind) in cases)
+		{
+			int seed = 0;
+			for (; ; seed++)
+			{
+				Random.InitState(seed);
+				if (Random.Range(0, 10) == tt && Random.Range(0, 50) == tt2) break;
+			}
+			Engine.Reset();
+			Seen.all.Clear();
+			Enemy e = Plain(Enemy.AttackKind.Attack1, 1, 3);
+			e.itemob = Engine.Prefab(new GameObject("item"));
+			e.itemob.AddComponent<Seen>();
+			DropItem d = e.itemob.AddComponent<DropItem>();
+			d.Kind = DropItem.PickupKind.bz; // a kind the table never gives
+			d.boss = true;
+			for (int i = 0; i < 2; i++) // the second roll, same seed, does nothing: one roll an enemy
+			{
+				Random.InitState(seed);
+				System.Collections.IEnumerator roll = e.DropItemRoutine();
+				while (roll.MoveNext()) { }
+			}
+			List<DropItem> got = Clones<DropItem>();
+			Assert.Equal(kind == null ? 0 : 1, got.Count);
+			if (kind != null)
+			{
+				Assert.Equal(kind, got[0].Kind);
+				Assert.False(got[0].boss);
+				Assert.Equal(e.transform.position, got[0].transform.position);
+			}
+		}
+	}
+}
