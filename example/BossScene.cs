@@ -103,16 +103,23 @@ public static partial class Scenes
 	// a DropItem pickup of the boss stage (boss = true)
 	public static GameObject BossPickup(string name, DropItem.PickupKind kind, Vector3 pos)
 	{
-		GameObject go = Obj(name, pos);
-		go.layer = Layers.Item;
-		go.AddComponent<BoxCollider2D>().isTrigger = true;
-		go.AddComponent<AudioSource>();
-		DropItem d = go.AddComponent<DropItem>();
+		DropItem d = Pickup(name, pos);
 		d.Kind = kind;
 		d.boss = true;
-		d.LifeModel = Obj("LifeModel", pos, go.transform);
-		d.CylinderModel = Obj("CylinderModel", pos, go.transform);
-		d.CubeModel = Obj("CubeModel", pos, go.transform);
+		return d.gameObject;
+	}
+
+	// a DropItem pickup with its models, materials and sounds
+	public static DropItem Pickup(string name, Vector3 pos)
+	{
+		GameObject go = Obj(name, pos);
+		go.layer = Layers.Item;
+		go.AddComponent<CircleCollider2D>().isTrigger = true;
+		go.AddComponent<AudioSource>();
+		DropItem d = go.AddComponent<DropItem>();
+		d.LifeModel = Child("LifeModel", go.transform);
+		d.CylinderModel = Child("CylinderModel", go.transform);
+		d.CubeModel = Child("CubeModel", go.transform);
 		d.CubeModel.AddComponent<MeshRenderer>();
 		d.BigBatMaterial = Mat("bb");
 		d.BronzeSwordMaterial = Mat("bz");
@@ -125,6 +132,6 @@ public static partial class Scenes
 		d.LifeClip = Clip("life");
 		d.AmmoClip = Clip("ammo");
 		d.WeaponClip = Clip("weapon");
-		return go;
+		return d;
 	}
 }

@@ -152,7 +152,7 @@ public static partial class Scenes
 		e.guntama = ShotPrefab("zakoTama", EnemyBullet.BulletType.Diagonal, "SS2");
 		e.guntama2 = ShotPrefab("zakoTama2", EnemyBullet.BulletType.Fireball, "SS2");
 		e.efeded = effect;
-		e.itemob = ItemPrefab();
+		e.itemob = Engine.Prefab(Pickup("item", Vector3.zero).gameObject); // the pickup an enemy drops
 		e.Variant1Root = Child("Variant1Root", t, 0, 0, false);
 		e.Variant2Root = Child("Variant2Root", t, 0, 0, false);
 		e.Variant3Root = Child("Variant3Root", t, 0, 0, false);
@@ -186,33 +186,6 @@ public static partial class Scenes
 		a.BombWallObject = Child("BombWallObject", t);
 		a.BombEffect = Child("BombEffect", t);
 		a.DeathSound = Clip("zakoDeath");
-		return Engine.Prefab(go);
-	}
-
-	// DropItem: the pickup an enemy drops
-	static GameObject ItemPrefab()
-	{
-		var go = Obj("item", Vector3.zero);
-		go.layer = Layers.Item;
-		go.AddComponent<CircleCollider2D>().isTrigger = true;
-		go.AddComponent<AudioSource>();
-		var d = go.AddComponent<DropItem>();
-		var t = go.transform;
-		d.LifeModel = Child("LifeModel", t);
-		d.CylinderModel = Child("CylinderModel", t);
-		d.CubeModel = Child("CubeModel", t);
-		d.CubeModel.AddComponent<MeshRenderer>();
-		d.BigBatMaterial = Mat("BigBat");
-		d.BronzeSwordMaterial = Mat("BronzeSword");
-		d.FireBallMaterial = Mat("FireBall");
-		d.LaserLanceMaterial = Mat("LaserLance");
-		d.LightTorchMaterial = Mat("LightTorch");
-		d.LaserZapMaterial = Mat("LaserZap");
-		d.PoisonZapMaterial = Mat("PoisonZap");
-		d.SpikeBallMaterial = Mat("SpikeBall");
-		d.LifeClip = Clip("life");
-		d.AmmoClip = Clip("ammo");
-		d.WeaponClip = Clip("weapon");
 		return Engine.Prefab(go);
 	}
 }
