@@ -122,7 +122,12 @@ public static partial class Scenes
 		h.ExploadObj = ExplosionPrefab("heroBlast", Explosion.ShotKind.Explosive, false);
 		h.deadob = DeathPrefab("heroDead");
 		h.Bster = BusterPrefab("buster");
-		var dd = go.AddComponent<heroDD>();
+		// heroDD sits on a trigger hit box of its own, so enemies that walk into the hero reach it
+		var hit = Child("hitbox", go.transform);
+		hit.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 1f);
+		hit.GetComponent<BoxCollider2D>().isTrigger = true;
+		hit.AddComponent<AudioSource>();
+		var dd = hit.AddComponent<heroDD>();
 		dd.Player = go;
 		dd.DamageClip = Clip("damage");
 		dd.HitClip = Clip("hit");
