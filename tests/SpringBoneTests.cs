@@ -53,4 +53,15 @@ public class SpringBoneTests
         Engine.Run(3);
         Assert.True(Vector3.Distance(tip.position, ball.position) < 0.3f);
     }
+
+    [Fact]
+    public void OffDisablesTheManager()
+    {
+        Build(false);
+        SpringManager m = Object.FindObjectOfType<SpringManager>();
+        m.off = true;
+        Engine.Run(1);
+        Assert.False(m.enabled);
+        Assert.True(Vector3.Distance(tip.position, new Vector3(1, -1, 0)) < 0.001f); // carried along, no spring step
+    }
 }
