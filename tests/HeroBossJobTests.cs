@@ -8,43 +8,18 @@ using Xunit;
 // camera, then the rules they rest on: weapon ammo and fallback, boss health and speed by stage.
 public class HeroBossJobTests
 {
-    // Added to a prefab, it lists every live clone of it.
-    public class Made : MonoBehaviour
-    {
-        public static readonly List<GameObject> all = new List<GameObject>();
-        void Awake() { all.Add(gameObject); }
-    }
-
-    // Enters a scene as the select screen does: a kept Stet set to the stage, with fresh HP.
-    // Without its blocks (StageController off) the stage scene is small.
-    static Stet Enter(string scene, Stet.StageId stage = Stet.StageId.Stage1, bool blocks = false)
-    {
-        Engine.Reset();
-        Scenes.Register();
-        Random.InitState(1);
-        Made.all.Clear();
-        Stet s = Scenes.Stet().GetComponent<Stet>();
-        s.stge2 = stage;
-        s.hpoff = true;
-        SceneManager.LoadScene(scene);
-        Engine.Step();
-        StageController sc = Object.FindObjectOfType<StageController>();
-        if (sc != null) sc.enabled = blocks;
-        return s;
-    }
-
     static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
-    static List<GameObject> Clones(GameObject prefab) { return Made.all.FindAll(g => g != null && g.name == prefab.name + "(Clone)"); }
+    static List<GameObject> Clones(GameObject prefab) { return Game.Made.all.FindAll(g => g != null && g.name == prefab.name + "(Clone)"); }
     static string Active() { return SceneManager.GetActiveScene().name; }
 
     [Fact]
     public void HeroDropsWalksJumpsFiresTakesDamageDiesRespawnsAndRunsOutOfLives()
     {
-        Stet stet = Enter("stt");
+        Stet stet = Game.Enter("stt");
         Hero h = Get<Hero>("hero");
         Animator anim = h.hontai.GetComponent<Animator>();
-        h.guntama.AddComponent<Made>();
-        h.ExploadObj.AddComponent<Made>();
+        h.guntama.AddComponent<Game.Made>();
+        h.ExploadObj.AddComponent<Game.Made>();
         Engine.SetAxis("Horizontal", 1);
         Engine.Run(1f);
         Assert.True(h.introActive); // the drop: landed, no walking yet
@@ -123,14 +98,14 @@ public class HeroBossJobTests
     [Fact]
     public void BossOpensRoamsChasesFiresFleesTakesHitsAndDiesIntoTheScoreScreen()
     {
-        Stet stet = Enter("unreal3", Stet.StageId.Boss3);
+        Stet stet = Game.Enter("unreal3", Stet.StageId.Boss3);
         Hero h = Get<Hero>("hero");
         BossEnemy be = Get<BossEnemy>("boss");
         bosscl bc = Get<bosscl>("bosscl");
         NavMeshAgent agent = be.GetComponent<NavMeshAgent>();
         heroC cam = h.herocame.GetComponent<heroC>();
-        h.guntama.AddComponent<Made>();
-        be.ExploadObj.AddComponent<Made>();
+        h.guntama.AddComponent<Game.Made>();
+        be.ExploadObj.AddComponent<Game.Made>();
         Engine.Step();
 
         // opening: the boss lands, the hero floats until it is over, the fight starts 4 s later
@@ -176,7 +151,7 @@ public class HeroBossJobTests
         Assert.True(be.transform.position.x > x + 1f);
 
         // the hero's shots hit, then one ends it
-        h.Bster.AddComponent<Made>();
+        h.Bster.AddComponent<Game.Made>();
         Engine.SetKey(KeyCode.Z, true);
         Assert.True(Until(() => bc.HP < 20, 3f));
         bc.HP = 1;
@@ -222,7 +197,7 @@ public class HeroBossJobTests
     [Fact]
     public void HeroHitsCostTwoOnContactWithAGuardAndOneOrFourByShot()
     {
-        Enter("unreal", Stet.StageId.Boss1);
+        Game.Enter("unreal", Stet.StageId.Boss1);
         Engine.Step();
         Hero h = Get<Hero>("hero");
         heroDD dd = Get<heroDD>("hitbox");
@@ -276,12 +251,12 @@ public class HeroBossJobTests
     [Fact]
     public void GoalAddsTheBonusSavesTheHeroRunsTheOpeningAndLoadsTheBoss()
     {
-        Stet stet = Enter("stt", Stet.StageId.Stage1, true);
+        Stet stet = Game.Enter("stt", Stet.StageId.Stage1, true);
         Hero h = Get<Hero>("hero");
         heroC cam = h.herocame.GetComponent<heroC>();
         gollcl goal = Get<gollcl>("goal1");
         sitaAA flag = Get<sitaAA>("sitaAA");
-        h.Bster.AddComponent<Made>();
+        h.Bster.AddComponent<Game.Made>();
         Assert.True(Until(() => !cam.startOP, 6f)); // the drop and the camera's sweep are over
         h.buki = Hero.WeaponType.Lance;
         h.bukitama = 9;
@@ -328,7 +303,7 @@ public class HeroBossJobTests
     [Fact]
     public void HudShowsTheHeroAndRunAndItsDeathAndScorePanelsButtons()
     {
-        Stet stet = Enter("unreal5", Stet.StageId.Boss5);
+        Stet stet = Game.Enter("unreal5", Stet.StageId.Boss5);
         Engine.Step();
         Engine.Step();
         StageHud hud = Object.FindObjectOfType<StageHud>();
@@ -385,7 +360,7 @@ public class HeroBossJobTests
     [Fact]
     public void CameraSweepsInFollowsTheHeroAndSwitchesForTheBossOpening()
     {
-        Enter("unreal", Stet.StageId.Boss1);
+        Game.Enter("unreal", Stet.StageId.Boss1);
         Engine.Step();
         Hero h = Get<Hero>("hero");
         heroC cam = h.herocame.GetComponent<heroC>();
@@ -424,9 +399,9 @@ public class HeroBossJobTests
     [Fact]
     public void EachWeaponFiresItsShotSpendsAmmoAndFallsBackToThePlainGun()
     {
-        Enter("stt");
+        Game.Enter("stt");
         Hero h = Get<Hero>("hero");
-        foreach (GameObject p in new[] { h.guntama, h.guntama2, h.guntama3 }) p.AddComponent<Made>();
+        foreach (GameObject p in new[] { h.guntama, h.guntama2, h.guntama3 }) p.AddComponent<Game.Made>();
         GameObject[] models = { h.Weapon0, h.Weapon1, h.Weapon2, h.Weapon3, h.Weapon4, h.Weapon5, h.Weapon6 };
         Engine.Run(3f);
         // weapon, its model (none for two), what one press of Z fires
@@ -443,14 +418,14 @@ public class HeroBossJobTests
         };
         foreach (var t in table)
         {
-            Made.all.Clear();
+            Game.Made.all.Clear();
             h.buki = t.w;
             h.bukitama = 2;
             Engine.SetKey(KeyCode.Z, true);
             Engine.Step();
             Assert.All(models, m => Assert.Equal(m == t.model, m.activeSelf));
-            Assert.Equal(t.n, Made.all.Count);
-            Assert.All(Made.all, g => Assert.Equal(t.kind, g.GetComponent<EnemyBullet>().tamaS));
+            Assert.Equal(t.n, Game.Made.all.Count);
+            Assert.All(Game.Made.all, g => Assert.Equal(t.kind, g.GetComponent<EnemyBullet>().tamaS));
             if (t.w == Hero.WeaponType.Bazooka) // it fires the plain gun's way, which spends nothing
             {
                 Engine.SetKey(KeyCode.Z, false);
@@ -459,7 +434,7 @@ public class HeroBossJobTests
             }
             Assert.Equal(1, h.bukitama);
             Assert.True(Until(() => h.buki == Hero.WeaponType.HUTU, 2.5f));
-            Assert.Equal(2 * t.n, Made.all.Count);
+            Assert.Equal(2 * t.n, Game.Made.all.Count);
             Assert.Equal(0, h.bukitama);
             Engine.Step(); // the plain gun, endless
             Assert.True(h.Weapon6.activeSelf);
@@ -486,12 +461,12 @@ public class HeroBossJobTests
         };
         foreach (var t in keys)
         {
-            Made.all.Clear();
+            Game.Made.all.Clear();
             Engine.SetKey(t.k, true);
             Engine.Step();
             Engine.SetKey(t.k, false);
-            Assert.Equal(t.n, Made.all.Count);
-            Assert.All(Made.all, g => Assert.Equal(t.kind, g.GetComponent<EnemyBullet>().tamaS));
+            Assert.Equal(t.n, Game.Made.all.Count);
+            Assert.All(Game.Made.all, g => Assert.Equal(t.kind, g.GetComponent<EnemyBullet>().tamaS));
             Engine.Run(2.1f);
         }
     }
@@ -503,7 +478,7 @@ public class HeroBossJobTests
         int[,] want = { { 50, 10, 10, 10 }, { 60, 12, 15, 18 }, { 70, 13, 20, 15 }, { 80, 14, 20, 18 }, { 90, 15, 25, 25 } };
         for (int level = 1; level <= 5; level++)
         {
-            Stet stet = Enter(level == 1 ? "unreal" : "unreal" + level, Stet.StageId.Boss1 + level - 1);
+            Stet stet = Game.Enter(level == 1 ? "unreal" : "unreal" + level, Stet.StageId.Boss1 + level - 1);
             Engine.Step();
             Engine.Step();
             BossEnemy be = Get<BossEnemy>("boss");

@@ -7,33 +7,9 @@ using Xunit;
 // damage by kind and target, enemy health by kind and stage, the drop table.
 public class StageJobTests
 {
-	// Added to a prefab, it lists every live clone of it.
-	public class Seen : MonoBehaviour
-	{
-		public static readonly List<GameObject> all = new List<GameObject>();
-		void Awake() { all.Add(gameObject); }
-	}
-
-	// Enters "stt" as the game does: a kept Stet set to the stage with fresh HP. Without blocks the
-	// StageController never starts, which keeps the scene small.
-	static Stet Load(Stet.StageId stage, bool blocks, int seed = 1)
-	{
-		Engine.Reset();
-		Scenes.Register();
-		Random.InitState(seed);
-		Seen.all.Clear();
-		Stet s = Scenes.Stet().GetComponent<Stet>();
-		s.stge2 = stage;
-		s.hpoff = true;
-		SceneManager.LoadScene("stt");
-		Engine.Step();
-		Object.FindObjectOfType<StageController>().enabled = blocks;
-		return s;
-	}
-
 	static Hero TheHero() { return GameObject.Find("hero").GetComponent<Hero>(); }
 	static GameObject Zako() { return Object.FindObjectOfType<StageController>().Aste.GetComponent<SpawnController>().zako; }
-	static List<T> Clones<T>() where T : Component { return Seen.all.FindAll(g => g != null).ConvertAll(g => g.GetComponent<T>()).FindAll(c => c != null); }
+	static List<T> Clones<T>() where T : Component { return Game.Made.all.FindAll(g => g != null).ConvertAll(g => g.GetComponent<T>()).FindAll(c => c != null); }
 
 	static Enemy Spawn(Enemy.AttackKind kind, int stage, float x, float y)
 	{
@@ -51,11 +27,11 @@ public class StageJobTests
 	[Fact]
 	public void StageBuildsBlockRowsThatSpawnTheStagesEnemies()
 	{
-		Load(Stet.StageId.Stage3, true);
+		Game.Enter("stt", Stet.StageId.Stage3, true);
 		StageController sc = Object.FindObjectOfType<StageController>();
-		sc.Aste.AddComponent<Seen>();
-		sc.Bste.AddComponent<Seen>();
-		Zako().AddComponent<Seen>();
+		sc.Aste.AddComponent<Game.Made>();
+		sc.Bste.AddComponent<Game.Made>();
+		Zako().AddComponent<Game.Made>();
 		Engine.Run(0.06f);
 		Assert.Equal(StageController.StageKind.Stage3, sc.stge);
 		List<SpawnController> blocks = Clones<SpawnController>();
@@ -91,7 +67,7 @@ public class StageJobTests
 	[Fact]
 	public void StageFourDressingFloorPiecesAndBombs()
 	{
-		Load(Stet.StageId.Stage4, true);
+		Game.Enter("stt", Stet.StageId.Stage4, true);
 		Engine.Run(0.06f);
 		sitaAA f = Object.FindObjectOfType<sitaAA>();
 		Hero h = TheHero();
@@ -121,7 +97,7 @@ public class StageJobTests
 		Assert.Equal(1f, piece.gravityScale);
 		// past x 140 the first bomb is let loose and bursts on the ground
 		Assert.False(f.bombOne.activeSelf);
-		f.bombOne.GetComponent<Bomb>().efeded.AddComponent<Seen>();
+		f.bombOne.GetComponent<Bomb>().efeded.AddComponent<Game.Made>();
 		h.transform.position = new Vector3(150, 0.5f, 0);
 		Engine.Step();
 		Assert.True(f.bombOne.activeSelf);
@@ -147,12 +123,12 @@ public class StageJobTests
 	[Fact]
 	public void EnemiesShootOrChaseTakeHitsAndDieWithEffectScoreAndDrop()
 	{
-		Stet stet = Load(Stet.StageId.Stage1, false);
+		Stet stet = Game.Enter("stt", Stet.StageId.Stage1, false);
 		Hero h = TheHero();
 		Enemy proto = Zako().GetComponent<Enemy>();
-		proto.efeded.AddComponent<Seen>();
-		proto.itemob.AddComponent<Seen>();
-		proto.guntama2.AddComponent<Seen>();
+		proto.efeded.AddComponent<Game.Made>();
+		proto.itemob.AddComponent<Game.Made>();
+		proto.guntama2.AddComponent<Game.Made>();
 		Engine.Run(2.6f); // the hero's intro drop
 		Enemy shooter = Spawn(Enemy.AttackKind.Attack2, 1, -4, 0.7f);
 		Enemy walker = Spawn(Enemy.AttackKind.Attack3, 1, -19, 0.5f);
@@ -192,10 +168,10 @@ public class StageJobTests
 	[Fact]
 	public void ShotsFlyCasingsVanishAndADiagonalShotBurstsOnce()
 	{
-		Load(Stet.StageId.Stage1, false);
+		Game.Enter("stt", Stet.StageId.Stage1, false);
 		Hero h = TheHero();
-		h.guntama.AddComponent<Seen>();
-		h.HelperPrefab.AddComponent<Seen>();
+		h.guntama.AddComponent<Game.Made>();
+		h.HelperPrefab.AddComponent<Game.Made>();
 		Engine.Run(2.6f);
 		Engine.SetKey(KeyCode.Z, true);
 		Engine.Step();
@@ -228,7 +204,7 @@ public class StageJobTests
 	[Fact]
 	public void PickupsGiveLifeAmmoAndWeaponsAndBossStageOnesComeBack()
 	{
-		Load(Stet.StageId.Stage1, false);
+		Game.Enter("stt", Stet.StageId.Stage1, false);
 		Hero h = TheHero();
 		Engine.Run(0.6f);
 		h.HP = 50;
@@ -278,11 +254,11 @@ public class StageJobTests
 	[Fact]
 	public void KillZoneEndsHeroAndEnemyWithoutScoreAndHidesPieces()
 	{
-		Stet stet = Load(Stet.StageId.Stage1, false);
+		Stet stet = Game.Enter("stt", Stet.StageId.Stage1, false);
 		Hero h = TheHero();
 		Engine.Run(0.1f);
 		Enemy e = Spawn(Enemy.AttackKind.Attack3, 1, -14, -12);
-		Zako().GetComponent<Enemy>().efeded.AddComponent<Seen>();
+		Zako().GetComponent<Enemy>().efeded.AddComponent<Game.Made>();
 		h.transform.position = new Vector3(-10, -12, 0);
 		sitaab piece = Object.FindObjectOfType<sitaab>();
 		Engine.Step();
@@ -474,10 +450,10 @@ public class StageJobTests
 				if (Random.Range(0, 10) == tt && Random.Range(0, 50) == tt2) break;
 			}
 			Engine.Reset();
-			Seen.all.Clear();
+			Game.Made.all.Clear();
 			Enemy e = Plain(Enemy.AttackKind.Attack1, 1, 3);
 			e.itemob = Engine.Prefab(new GameObject("item"));
-			e.itemob.AddComponent<Seen>();
+			e.itemob.AddComponent<Game.Made>();
 			DropItem d = e.itemob.AddComponent<DropItem>();
 			d.Kind = DropItem.PickupKind.bz; // a kind the table never gives
 			d.boss = true;
