@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1;
-        public float mass = 1;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         internal Vector2 force;
         public void AddForce(Vector2 f) => force += f;
@@ -23,12 +22,11 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
         internal Vector2 at;
         internal int mark;
         internal bool solid;
-        internal Vector2 Center(Vector2 shift) => (Vector2)transform.position + offset + shift;
+        internal Vector2 Center(Vector2 shift) => (Vector2)transform.position + shift;
         internal abstract Vector2 Half { get; }
         internal Rigidbody2D Body
         {
@@ -59,7 +57,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -179,7 +176,7 @@ namespace UnityEngine
             {
                 if (!InMask(c, layerMask)) continue;
                 float t = Hit(c, start, end);
-                if (t >= 0 && t < bestT) { bestT = t; best = new RaycastHit2D { collider = c, point = start + (end - start) * t }; }
+                if (t >= 0 && t < bestT) { bestT = t; best = new RaycastHit2D { collider = c }; }
             }
             return best;
         }
@@ -228,7 +225,7 @@ namespace UnityEngine
             if (rb.bodyType == RigidbodyType2D.Static) return;
             if (rb.bodyType == RigidbodyType2D.Dynamic)
             {
-                rb.velocity += new Vector2(0, Gravity * rb.gravityScale * dt) + rb.force * (dt / rb.mass);
+                rb.velocity += new Vector2(0, Gravity * rb.gravityScale * dt) + rb.force * dt; // mass 1
                 rb.force = Vector2.zero;
             }
             Vector2 delta = rb.velocity * dt;
