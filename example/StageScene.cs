@@ -1,8 +1,8 @@
 // The stage scene "stt". StageController lays its blocks over x 0..563.5 in rows y 5..25; the
 // ground floor (top at y = 0) runs under the whole stage and on past the goal (x 572), so the
 // hero walks from the start point (-10, 1.5) to the goal and keeps running through the goal
-// opening. The floor pieces (sitaab) lie flush in the floor's top; a falling piece drops through
-// to the kill zone below.
+// opening. The floor pieces (sitaab) lie flush in the floor's top, so a missing or loosed piece
+// leaves no hole: the walk to the goal can be played without jumping.
 using UnityEngine;
 
 public static partial class Scenes
