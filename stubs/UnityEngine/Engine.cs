@@ -85,7 +85,7 @@ namespace UnityEngine
             buttonsPressed = new HashSet<string>();
             List<MonoBehaviour> scripts = Scripts();
             foreach (MonoBehaviour mb in scripts)
-                if (!mb.started && mb.enabled && !mb.IsDestroyed && mb.gameObject.activeInHierarchy)
+                if (!mb.started && Enabled(mb))
                 {
                     mb.started = true;
                     Send(mb, "Start");
@@ -101,7 +101,8 @@ namespace UnityEngine
             frame++;
         }
 
-        static bool Runs(MonoBehaviour mb) => mb.enabled && mb.started && !mb.IsDestroyed && mb.gameObject.activeInHierarchy;
+        static bool Enabled(MonoBehaviour mb) => mb.enabled && !mb.IsDestroyed && mb.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour mb) => mb.started && Enabled(mb);
 
         static List<MonoBehaviour> Scripts()
         {
