@@ -93,6 +93,7 @@ public class Stet : MonoBehaviour
             coin2 = 0;
             buki = WeaponType.HUTU;
             bos = null;
+            one = false;
             PlayerSpawned = false;
             StartPositionSet = false;
             PortalPositionSet = false;

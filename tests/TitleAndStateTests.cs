@@ -191,6 +191,28 @@ public class TitleAndStateTests
         Assert.True(Get<Hero>("hero").bossclea);
     }
 
+    [Fact]
+    public void ABossChosenAfterABoss1ClearAndTheTitleStillEndsInTheScorePanel()
+    {
+        Boot("unreal");
+        Stet stet = Object.FindObjectOfType<Stet>();
+        Engine.Run(2f);
+        Get<BossEnemy>("boss").dead = true;
+        Engine.Step();
+        Object.FindObjectOfType<StageHud>().scoas();
+        Engine.Run(2.2f);
+        Assert.Equal("start", Active());
+        Engine.Run(2f);
+        Get<backrend>("Select").ButtonPush();
+        Engine.Run(4.1f);
+        Get<serectseen>("Boss2").ButtonPush();
+        Engine.Run(4.1f);
+        Assert.Equal("unreal2", Active());
+        Get<BossEnemy>("boss").dead = true;
+        Engine.Step();
+        Assert.True(stet.scoo);
+    }
+
     // each scene holds just a stet and an idle hero
     static Stet PlainScenes(string first)
     {
