@@ -178,6 +178,7 @@ public class StandaloneJobTests
     public void PlayhPatrolsToACornerThenAttacksASeenTarget()
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(2); // the first corner lies south: the guard faces its way, not +z
         Box3D(new Vector3(0, -0.5f, 0), new Vector3(30, 1, 30), Layers.Ground);
         GameObject target = new GameObject("target");
         target.transform.position = new Vector3(0, 1, -100);
@@ -195,8 +196,9 @@ public class StandaloneJobTests
         Assert.Equal(playh.zisin.stop, g.zibunzisin);
         Assert.True(Vector3.Distance(p, new Vector3(Mathf.Sign(p.x) * 10.5f, 1, Mathf.Sign(p.z) * 10.5f)) <= 0.1f);
 
-        target.transform.position = p + new Vector3(0, 0, 3);
-        GameObject wall = Box3D(p + new Vector3(0, 0, 1.5f), new Vector3(2, 4, 0.2f), Layers.Ground);
+        Assert.True(p.z < 0);
+        target.transform.position = p + new Vector3(0, 0, -3);
+        GameObject wall = Box3D(p + new Vector3(0, 0, -1.5f), new Vector3(2, 4, 0.2f), Layers.Ground);
         Engine.Step();
         Assert.Equal(playh.zisin.stopA, g.zibunzisin);
         wall.SetActive(false);

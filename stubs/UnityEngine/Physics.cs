@@ -377,11 +377,14 @@ namespace UnityEngine.AI
             set { if (value.sqrMagnitude < 1e-6f) moving = false; }
         }
 
-        // Walks straight toward the destination at speed; there is no path finding.
+        // Walks straight toward the destination at speed, turned to face the move while updateRotation
+        // is on; there is no path finding.
         internal void Advance(float dt)
         {
             if (!moving) return;
             Vector3 to = destination - transform.position;
+            if (updateRotation && (to.x != 0 || to.z != 0))
+                transform.rotation = Quaternion.Euler(0, (float)Math.Atan2(to.x, to.z) * 180 / (float)Math.PI, 0);
             float step = speed * dt;
             if (to.magnitude <= step) { transform.position = destination; moving = false; }
             else transform.position += to.normalized * step;
