@@ -90,6 +90,7 @@ public static partial class Scenes
 		var t = go.transform;
 		h.Hzigen = global::Hero.zigen.hero2D;
 		h.facingRight = true;
+		h.flyForce = 12; // the feet clear a block's top (y 6.5) from the ground and from a row to the next
 		h.ground = (1 << Layers.Ground) | (1 << Layers.Sita);
 		h.wall = 1 << Layers.Wall;
 		h.gunpo = Child("gunpo", t, 0.8f, 0.2f);

@@ -1,8 +1,9 @@
-// The stage scene "stt". StageController lays its blocks over x 0..563.5 in rows y 5..25; the
-// ground floor (top at y = 0) runs under the whole stage and on past the goal (x 572), so the
-// hero walks from the start point (-10, 1.5) to the goal and keeps running through the goal
-// opening. The floor pieces (sitaab) lie flush in the floor's top, so a missing or loosed piece
-// leaves no hole: the walk to the goal can be played without jumping.
+// The stage scene "stt". StageController lays its blocks over x 0..563.5 in rows y 5..25. Solid
+// ground (top at y = 0) lies left of x 0, under the start point (-10, 1.5), and right of x 560, on
+// past the goal (x 572) for the goal opening's run. Between them the floor is the signs' pieces
+// (sitaab) alone: a missing piece is a hole, a loosed one falls away, and what falls in reaches
+// the kill zone (dessit) below. Blocks are 3.5 x 3, so a row's neighbours touch and an enemy
+// 2 above a block's centre stands on it, at the height of a hero standing there.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,7 +20,8 @@ public static partial class Scenes
 		var hero = Hero(start.transform.position);
 		var cam = HeroCamera(hero);
 		Hud(hero);
-		Floor("ground", new Vector3(580f, -0.5f, 0f), new Vector2(1240f, 1f));
+		Floor("ground", new Vector3(-20f, -0.5f, 0f), new Vector2(40f, 1f));
+		Floor("ground2", new Vector3(880f, -0.5f, 0f), new Vector2(640f, 1f));
 
 		var kill = Obj("dessit", new Vector3(580f, -20f, 0f));
 		var kc = kill.AddComponent<BoxCollider2D>();
@@ -63,7 +65,7 @@ public static partial class Scenes
 			var slots = new GameObject[5];
 			for (int j = 0; j < 5; j++)
 			{
-				// thin piece whose top is the floor's top, so its centre is within reach of the hero
+				// thin piece whose top is the ground's top, so its centre is within reach of the hero
 				var p = Floor("Slot" + j, new Vector3(k * 70f + j * 14f + 7f, -0.05f, 0f), new Vector2(14f, 0.1f), Layers.Sita);
 				p.transform.parent = sign.transform;
 				p.tag = "SITA";
@@ -94,7 +96,7 @@ public static partial class Scenes
 			b.AddComponent<Rigidbody2D>();
 			b.AddComponent<AudioSource>();
 			var bo = b.AddComponent<Bomb>();
-			bo.ground = ground;
+			bo.ground = ground | (1 << Layers.Sita); // the floor pieces too, where the stage has no ground
 			bo.helo = 1 << Layers.Hero;
 			bo.efeded = effect;
 			bo.explosionClip = Clip("bomb");
@@ -131,7 +133,7 @@ public static partial class Scenes
 	// a stage block: a solid ground box that spawns an enemy on top of itself
 	static GameObject BlockPrefab(string name, GameObject zako)
 	{
-		var go = Floor(name, Vector3.zero, new Vector2(3f, 1f));
+		var go = Floor(name, Vector3.zero, new Vector2(3.5f, 3f));
 		go.AddComponent<SpawnController>().zako = zako;
 		return Engine.Prefab(go);
 	}

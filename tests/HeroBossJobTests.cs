@@ -38,7 +38,7 @@ public class HeroBossJobTests
         Engine.PressButton("Jump");
         Engine.Run(0.3f);
         Assert.True(h.transform.position.y > 2f);
-        Engine.Run(2f);
+        Engine.Run(2.5f);
         Assert.Equal(0.5f, h.transform.position.y, 1);
 
         // the plain gun: a shot every 0.5 s while Z is held, along the facing

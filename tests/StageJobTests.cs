@@ -105,7 +105,7 @@ public class StageJobTests
 		GameObject bomb = f.bombOne;
 		for (int i = 0; i < 200 && bomb != null; i++) Engine.Step();
 		Assert.True(bomb == null);
-		AttackEffect blast = Clones<AttackEffect>()[0];
+		AttackEffect blast = Clones<AttackEffect>().Find(a => a.ATAC == AttackEffect.AttackKind.Bomber);
 		Assert.Equal(AttackEffect.AttackKind.Bomber, blast.ATAC);
 		Assert.True(blast.BombEffect.activeSelf && blast.BombWallObject.activeSelf);
 		// a bomb that meets the hero kills it
@@ -117,7 +117,7 @@ public class StageJobTests
 		Engine.Step();
 		Assert.True(f.bombTwo == null);
 		Assert.Equal(0, h.HP);
-		Assert.Equal(2, Clones<AttackEffect>().Count);
+		Assert.Equal(2, Clones<AttackEffect>().FindAll(a => a.ATAC == AttackEffect.AttackKind.Bomber).Count);
 	}
 
 	[Fact]
@@ -163,6 +163,51 @@ public class StageJobTests
 		DropItem item = Clones<DropItem>()[0]; // seed 1 rolls a drop
 		Assert.False(item.boss);
 		Assert.Equal(at, item.transform.position);
+	}
+
+	// the block rows: the hero jumps onto row 1 and on to row 2, a walker crosses a row's blocks,
+	// and the hero and a shooter standing on blocks of a row hit each other
+	[Fact]
+	public void TheBlockRowsCanBeClimbedWalkedAndFoughtOn()
+	{
+		Game.Enter("stt", Stet.StageId.Stage1, false);
+		Hero h = TheHero();
+		GameObject block = Object.FindObjectOfType<StageController>().Aste;
+		block.GetComponent<SpawnController>().enabled = false; // the test puts the enemies
+		for (float x = -31.5f; x < -12; x += 3.5f)
+			Object.Instantiate(block, new Vector3(x, 5, 0), Quaternion.identity);
+		foreach (Vector2 at in new[] { new Vector2(-6.5f, 5), new Vector2(-3, 10), new Vector2(0.5f, 10) })
+			Object.Instantiate(block, at, Quaternion.identity);
+		Engine.Run(2.6f);
+		// the walker's one jump brings it to 5 from the hero; a hero further on draws it on, walking
+		Enemy walker = Spawn(Enemy.AttackKind.Attack3, 1, -31.5f, 7);
+		h.transform.position = new Vector3(-22, 7, 0);
+		Engine.Run(2.5f);
+		h.transform.position = new Vector3(-17.5f, 7, 0);
+		Engine.Run(1.5f);
+		Assert.True(walker.transform.position.x > -23f); // over the seams at -26.25 and -22.75
+		h.transform.position = new Vector3(-10, 0.5f, 0);
+
+		void Jump(float rise, float x)
+		{
+			Engine.PressButton("Jump");
+			Engine.Run(rise);
+			Engine.SetAxis("Horizontal", 1);
+			while (h.transform.position.x < x) Engine.Step();
+			Engine.SetAxis("Horizontal", 0);
+			Engine.Run(1.5f);
+		}
+		Jump(1f, -7.5f);
+		Assert.Equal(7f, h.transform.position.y, 1); // on the row-1 block
+		Jump(0.8f, -3.5f);
+		Assert.Equal(12f, h.transform.position.y, 1); // on the row-2 block
+
+		Enemy shooter = Spawn(Enemy.AttackKind.Attack1, 1, 0.5f, 12);
+		Engine.SetKey(KeyCode.Z, true);
+		Engine.Run(1f);
+		Engine.SetKey(KeyCode.Z, false);
+		Assert.True(shooter.Health < 4);
+		Assert.True(h.HP < 100);
 	}
 
 	[Fact]
@@ -256,14 +301,16 @@ public class StageJobTests
 	{
 		Stet stet = Game.Enter("stt", Stet.StageId.Stage1, false);
 		Hero h = TheHero();
-		Engine.Run(0.1f);
-		Enemy e = Spawn(Enemy.AttackKind.Attack3, 1, -14, -12);
+		Engine.Run(2.6f);
 		Zako().GetComponent<Enemy>().efeded.AddComponent<Game.Made>();
-		h.transform.position = new Vector3(-10, -12, 0);
-		sitaab piece = Object.FindObjectOfType<sitaab>();
-		Engine.Step();
-		piece.transform.position = new Vector3(piece.transform.position.x, -19, 0);
-		for (int i = 0; i < 200 && e != null; i++) Engine.Step();
+		// an enemy over a sign's missing piece falls through; a loosed piece falls away under the hero
+		sitaa sign = Object.FindObjectOfType<sitaa>();
+		GameObject[] slots = { sign.Slot0, sign.Slot1, sign.Slot2, sign.Slot3, sign.Slot4 };
+		Enemy e = Spawn(Enemy.AttackKind.Attack3, 1, System.Array.Find(slots, o => !o.activeSelf).transform.position.x, 0.5f);
+		sitaab piece = System.Array.Find(slots, o => o.activeSelf).GetComponent<sitaab>();
+		piece.sitaon = true; // as sitaa sets it on stages 3-5
+		h.transform.position = new Vector3(piece.transform.position.x, 0.5f, 0);
+		Engine.Run(3f);
 		Assert.True(e == null);
 		Assert.Equal(AttackEffect.AttackKind.Attack3, Clones<AttackEffect>()[0].ATAC);
 		Assert.Equal(0, stet.Score);
