@@ -46,6 +46,11 @@ public static partial class Scenes
 		be.PiercingModel = Obj("PiercingModel", bp, boss.transform);
 		be.LongLaserModel = Obj("LongLaserModel", bp, boss.transform);
 		be.UnarmedModel = Obj("UnarmedModel", bp, boss.transform);
+		foreach (GameObject m in new[] { be.LaserModel, be.StunModel, be.SingleShotModel, be.SpreadModel, be.PiercingModel, be.LongLaserModel, be.UnarmedModel })
+		{
+			m.transform.localPosition = new Vector3(1f, 0f, 0f); // held in front, turning with the boss
+			WeaponHit(m, boss, true);
+		}
 		SkinnedMeshRenderer skin = Obj("bossbody", bp, boss.transform).AddComponent<SkinnedMeshRenderer>();
 		be.LowerLeftPoint = Obj("LowerLeftPoint", new Vector3(3f, 0f, 0f));
 		be.LowerRightPoint = Obj("LowerRightPoint", new Vector3(18f, 0f, 0f));

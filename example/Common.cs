@@ -108,6 +108,8 @@ public static partial class Scenes
 		h.Weapon4 = Child("Weapon4", t, 0.5f, 0, false);
 		h.Weapon5 = Child("Weapon5", t, 0.5f, 0, false);
 		h.Weapon6 = Child("Weapon6", t, 0.5f, 0);
+		foreach (var w in new[] { h.Weapon0, h.Weapon1, h.Weapon2, h.Weapon3, h.Weapon4, h.Weapon5, h.Weapon6 })
+			WeaponHit(w, go, false);
 		h.BusterSpawnA = Child("BusterSpawnA", t, -1f, 1.5f);
 		h.BusterSpawnB = Child("BusterSpawnB", t, 1f, 1.5f);
 		h.RespawnPoint = Child("RespawnPoint", t);
@@ -134,6 +136,15 @@ public static partial class Scenes
 		dd.HitClip = Clip("hit");
 		dd.skinR = new[] { skin };
 		return go;
+	}
+
+	// a weapon model's small hit box: Projectile hurts what it touches while the owner fires
+	public static void WeaponHit(GameObject model, GameObject owner, bool enemy)
+	{
+		model.AddComponent<CircleCollider2D>().isTrigger = true;
+		var p = model.AddComponent<Projectile>();
+		p.IsEnemyShot = enemy;
+		p.Owner = owner;
 	}
 
 	public static GameObject HeroCamera(GameObject hero)

@@ -396,30 +396,23 @@ public class StageJobTests
 		Engine.Run(0.6f);
 		Assert.Equal(10, Lost(two[0]) + Lost(two[1]));
 		Assert.True(blast == null);
-		// Projectile: a firing hero's shot ends an enemy and takes 5 from the boss; a shooting boss's takes 5 from the hero
-		Engine.Reset();
-		Hero gunner = (Hero)Target("HELO", 0, 40);
-		BossEnemy boss = new GameObject("boss").AddComponent<BossEnemy>();
+		// Projectile, on the weapon models of the boss stage: a firing hero's (Weapon6, the plain gun's)
+		// ends an enemy and takes 5 from the boss; a shooting boss's (UnarmedModel) takes 5 from the hero
+		Game.Enter("unreal", Stet.StageId.Boss1);
+		Hero gunner = GameObject.Find("hero").GetComponent<Hero>();
+		BossEnemy boss = GameObject.Find("boss").GetComponent<BossEnemy>();
+		gunner.enabled = false;
 		boss.enabled = false;
-		boss.HP = 1;
-		Behaviour[] hit = { Target("ZAKO", 0, 0), Target("BOSS", 0, 20), Target("HELO", 0, 60) };
-		Projectile Shot(Behaviour at, bool enemy, GameObject from)
+		Engine.Step(); // Stet hands the hero its state
+		gunner.HP = 50;
+		Behaviour[] hit = { Target("ZAKO", 0, 20), Target("BOSS", 0, 40), gunner };
+		Projectile[] shots = { gunner.Weapon6.GetComponent<Projectile>(), gunner.Weapon6.GetComponent<Projectile>(), boss.UnarmedModel.GetComponent<Projectile>() };
+		for (int i = 0; i < 3; i++)
 		{
-			GameObject go = new GameObject("projectile");
-			go.transform.position = at.transform.position + new Vector3(0, 10, 0);
-			go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-			go.AddComponent<CircleCollider2D>().isTrigger = true;
-			Projectile p = go.AddComponent<Projectile>();
-			p.IsEnemyShot = enemy;
-			p.Owner = from;
-			return p;
-		}
-		Projectile[] shots = { Shot(hit[0], false, gunner.gameObject), Shot(hit[1], false, gunner.gameObject), Shot(hit[2], true, boss.gameObject) };
-		foreach (Projectile p in shots)
-		{
+			Projectile p = shots[i];
 			if (p.IsEnemyShot) boss.IsShooting = true;
 			else gunner.firing = true;
-			p.transform.position -= new Vector3(0, 10, 0);
+			p.transform.position = hit[i].transform.position;
 			Engine.Step();
 			Assert.False(p.IsEnemyShot ? boss.IsShooting : gunner.firing);
 		}
