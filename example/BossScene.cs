@@ -99,10 +99,15 @@ public static partial class Scenes
 		bb.SecondTarget = Obj("haikei2", new Vector3(0f, 5f, 20f));
 		h.Background = back;
 
-		// pickups that come back after their delay; the boss walks over them too
+		// pickups that come back after their delay: life, ammo and one of each weapon, on the hero's
+		// way in and among the boss's targets (x 3..18), so the boss walks over them too
 		BossPickup("life", DropItem.PickupKind.PU, new Vector3(-16f, -0.5f, 0f));
 		BossPickup("ammo", DropItem.PickupKind.TT, new Vector3(0f, -0.5f, 0f));
-		BossPickup("weapon", DropItem.PickupKind.bb, new Vector3(12f, -0.5f, 0f));
+		DropItem.PickupKind[] kinds = { DropItem.PickupKind.bz, DropItem.PickupKind.pz, DropItem.PickupKind.lz, DropItem.PickupKind.fb,
+			DropItem.PickupKind.ll, DropItem.PickupKind.bb, DropItem.PickupKind.sb, DropItem.PickupKind.lt };
+		float[] at = { -12f, -6f, 2.5f, 4.5f, 6.5f, 13f, 15f, 17f }; // none under the boss's box at its start (x 9..11)
+		for (int i = 0; i < kinds.Length; i++)
+			BossPickup("weapon" + kinds[i], kinds[i], new Vector3(at[i], -0.5f, 0f));
 	}
 
 	// a DropItem pickup of the boss stage (boss = true)

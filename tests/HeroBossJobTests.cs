@@ -120,26 +120,27 @@ public class HeroBossJobTests
         Assert.True(be.BOST);
         Assert.Equal(13f, agent.speed);
 
-        // no strong weapon and the hero out of sight: walks from target to target
+        // the hero out of sight: walks from target to target and takes the weapons lying on its way
+        // (bb, sb, then lt: a strong one)
         HashSet<float> went = new HashSet<float>();
-        for (int i = 0; i < 60; i++)
+        BossEnemy.WeaponKind[] strong = { BossEnemy.WeaponKind.Fireball, BossEnemy.WeaponKind.LongLaser, BossEnemy.WeaponKind.Laser, BossEnemy.WeaponKind.SpreadShot };
+        for (int i = 0; i < 300 && System.Array.IndexOf(strong, be.buki) < 0; i++)
         {
             Engine.Step();
             Assert.Contains(agent.destination, System.Array.ConvertAll(be.target, t => t.transform.position));
             went.Add(agent.destination.x);
         }
         Assert.True(went.Count >= 2);
+        Assert.Equal(BossEnemy.WeaponKind.Laser, be.buki);
 
-        // a strong weapon (as its pickup gives) on stage 3: goes for the hero, fires on sight
-        bc.buki = bosscl.WeaponKind.Fireball;
-        bc.bukitama = 10;
+        // a strong weapon on stage 3: goes for the hero, takes ll and fb on the way, fires on sight
         Assert.True(Until(() => Vector3.Distance(agent.destination, h.transform.position) < 0.01f, 0.1f));
         Assert.True(Until(() => be.groundedH, 3f));
         Assert.True(Until(() => Clones(h.guntama).Count > 0, 1f));
         EnemyBullet shot = Clones(h.guntama)[0].GetComponent<EnemyBullet>();
         Assert.True(shot.Boss);
         Assert.Equal(EnemyBullet.BulletType.Fireball, shot.tamaS);
-        Assert.Equal(9, bc.bukitama);
+        Assert.Equal(5 + 10 + 10 + 5 + 10 - 1, bc.bukitama); // the five pickups' ammo, less the shot
 
         // low on health with no ammo left and the hero in sight on the right: runs to the far right point
         h.transform.position = new Vector3(0f, -0.5f, 0f);
