@@ -1,9 +1,11 @@
-// Host: loads "start", then runs commands from standard input (see README).
+// Host: loads "start", then runs commands from standard input (see README). A number given as
+// the argument seeds the random rolls, so a run with the same commands plays the same stage again.
 using System;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
+if (args.Length > 0) UnityEngine.Random.InitState(int.Parse(args[0]));
 Scenes.Register();
 SceneManager.LoadScene("start");
 Engine.Step();
