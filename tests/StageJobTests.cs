@@ -106,7 +106,7 @@ public class StageJobTests
 		for (int i = 0; i < 200 && bomb != null; i++) Engine.Step();
 		Assert.True(bomb == null);
 		AttackEffect blast = Clones<AttackEffect>().Find(a => a.ATAC == AttackEffect.AttackKind.Bomber);
-		Assert.Equal(AttackEffect.AttackKind.Bomber, blast.ATAC);
+		Assert.NotNull(blast);
 		Assert.True(blast.BombEffect.activeSelf && blast.BombWallObject.activeSelf);
 		// a bomb that meets the hero kills it
 		h.transform.position = new Vector3(345, 0.5f, 0);
