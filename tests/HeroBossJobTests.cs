@@ -142,6 +142,15 @@ public class HeroBossJobTests
         Assert.Equal(EnemyBullet.BulletType.Fireball, shot.tamaS);
         Assert.Equal(5 + 10 + 10 + 5 + 10 - 1, bc.bukitama); // the five pickups' ammo, less the shot
 
+        // the hero jumps, then drops in from its respawn point: the boss chases it along its floor
+        Engine.PressButton("Jump");
+        for (int i = 0; i < 150; i++)
+        {
+            if (i == 60) h.transform.position = h.vect;
+            Engine.Step();
+            Assert.Equal(0f, be.transform.position.y, 1);
+        }
+
         // low on health with no ammo left and the hero in sight on the right: runs to the far right point
         h.transform.position = new Vector3(0f, -0.5f, 0f);
         bc.HP = 20;

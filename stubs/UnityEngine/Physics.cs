@@ -373,20 +373,23 @@ namespace UnityEngine.AI
 
         public Vector3 velocity
         {
-            get => moving ? (destination - transform.position).normalized * speed : Vector3.zero;
+            get => moving ? Flat().normalized * speed : Vector3.zero;
             set { if (value.sqrMagnitude < 1e-6f) moving = false; }
         }
 
-        // Walks straight toward the destination at speed, turned to face the move while updateRotation
-        // is on; there is no path finding.
+        // The way to the destination in x and z: the agent keeps to its own height, as on its floor.
+        Vector3 Flat() => new Vector3(destination.x - transform.position.x, 0, destination.z - transform.position.z);
+
+        // Walks straight toward the destination at speed on its own floor, turned to face the move while
+        // updateRotation is on; there is no path finding.
         internal void Advance(float dt)
         {
             if (!moving) return;
-            Vector3 to = destination - transform.position;
+            Vector3 to = Flat();
             if (updateRotation && (to.x != 0 || to.z != 0))
                 transform.rotation = Quaternion.Euler(0, (float)Math.Atan2(to.x, to.z) * 180 / (float)Math.PI, 0);
             float step = speed * dt;
-            if (to.magnitude <= step) { transform.position = destination; moving = false; }
+            if (to.magnitude <= step) { transform.position += to; moving = false; }
             else transform.position += to.normalized * step;
         }
     }
