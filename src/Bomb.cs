@@ -24,7 +24,7 @@ public class Bomb : MonoBehaviour
         grounded2 = Physics2D.OverlapCircle(this.transform.position, 2.7f, helo);
         if (grounded==true || grounded2==true)
         {
-            sund.PlayOneShot(explosionClip);
+            AudioSource.PlayClipAtPoint(explosionClip, this.transform.position);
 
             GameObject ClonePrefeb = Instantiate(efeded, this.transform.position, this.transform.rotation);
             ClonePrefeb.gameObject.GetComponent<AttackEffect>().ATAC = AttackEffect.AttackKind.Bomber;

@@ -194,7 +194,7 @@ public class Enemy : MonoBehaviour
 				if (!testyou && !otita)
 				{
 					// Example: a live score of 1000 and a pending Attack2 bonus of 20 gives 1020.
-					bos.gameObject.GetComponent<Stet>().Score = CurrentScore + (ScoreBonus);
+					bos.gameObject.GetComponent<Stet>().Score += (ScoreBonus);
 				}
 
 			ScorePending = false;
@@ -413,7 +413,7 @@ public class Enemy : MonoBehaviour
 		}
 		// The yaw is 0 degrees when facingRight and 180 otherwise.
 		rotation.eulerAngles = new Vector3(0, facingRight ? 0 : 180, 0);
-		transform.localRotation = new Quaternion(0, rotation.y, 0, 0);
+		transform.localRotation = new Quaternion(0, rotation.y, 0, rotation.w);
 	}
 
 	/// <summary>

@@ -71,13 +71,13 @@ public class EnemyBullet : MonoBehaviour {
                     audone = 1;
                 }
                 if (heroR == true) {
-                    rid2.velocity = transform.right.normalized * speed * Time.deltaTime * -80f;
+                    rid2.velocity = transform.right.normalized * speed * Time.fixedDeltaTime * -80f;
                 } else if (heroR == false) {
-                    rid2.velocity = transform.right.normalized * speed * Time.deltaTime * -80f;
+                    rid2.velocity = transform.right.normalized * speed * Time.fixedDeltaTime * -80f;
                 }
                 grounded = Physics2D.OverlapCircle (transform.position, 0.15f, ground);
-                grounded = Physics2D.OverlapCircle (transform.position, 0.15f, teki);
-                if (grounded) {
+                grounded2 = Physics2D.OverlapCircle (transform.position, 0.15f, teki);
+                if (grounded || grounded2) {
                     Destroy (this.gameObject);
                 }
                 StartCoroutine ("Dt");
@@ -94,9 +94,9 @@ public class EnemyBullet : MonoBehaviour {
                     Vector2 dfr = new Vector2 (1.0f, 1f).normalized;
                     Vector2 dfl = new Vector2 (-1.0f, 1f).normalized;
                     if (heroR == true) {
-                        rid2.velocity = dfl * speed * Time.deltaTime * 100f;
+                        rid2.velocity = dfl * speed * Time.fixedDeltaTime * 100f;
                     } else if (heroR == false) {
-                        rid2.velocity = dfr * speed * Time.deltaTime * 100f;
+                        rid2.velocity = dfr * speed * Time.fixedDeltaTime * 100f;
                     }
                     ount = 1;
                 }
@@ -115,9 +115,9 @@ public class EnemyBullet : MonoBehaviour {
                     audone = 1;
                 }
                 if (heroR == true) {
-                    rid2.velocity = transform.right.normalized * speed * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * speed * Time.fixedDeltaTime * 80f;
                 } else if (heroR == false) {
-                    rid2.velocity = transform.right.normalized * speed * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * speed * Time.fixedDeltaTime * 80f;
                 }
                 grounded = Physics2D.OverlapCircle (transform.position, 0.15f, ground);
                 if (grounded) {
@@ -135,17 +135,17 @@ public class EnemyBullet : MonoBehaviour {
                         Vector2 dfr = new Vector2 (1.0f, 0.1f).normalized;
                         Vector2 dfl = new Vector2 (-1.0f, 0.1f).normalized;
                         if (heroR == true) {
-                            rid2.velocity = dfr * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfr * speed * Time.fixedDeltaTime * 60f;
                         } else if (heroR == false) {
-                            rid2.velocity = dfl * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfl * speed * Time.fixedDeltaTime * 60f;
                         }
                     } else if (Boss == false) {
                         Vector2 dfr = new Vector2 (1.0f, 1f).normalized;
                         Vector2 dfl = new Vector2 (-1.0f, 1f).normalized;
                         if (heroR == true) {
-                            rid2.velocity = dfr * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfr * speed * Time.fixedDeltaTime * 60f;
                         } else if (heroR == false) {
-                            rid2.velocity = dfl * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfl * speed * Time.fixedDeltaTime * 60f;
                         }
                     }
                     ount = 1;
@@ -160,9 +160,9 @@ public class EnemyBullet : MonoBehaviour {
                     audone = 1;
                 }
                 if (heroR == true) {
-                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.fixedDeltaTime * 80f;
                 } else if (heroR == false) {
-                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.fixedDeltaTime * 80f;
                 }
                 grounded = Physics2D.OverlapCircle (transform.position, 0.2f, ground);
                 if (grounded) {
@@ -182,17 +182,17 @@ public class EnemyBullet : MonoBehaviour {
                         Vector2 dfr = new Vector2 (1f, 0.1f).normalized;
                         Vector2 dfl = new Vector2 (-1f, 0.1f).normalized;
                         if (heroR == true) {
-                            rid2.velocity = dfr * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfr * speed * Time.fixedDeltaTime * 60f;
                         } else if (heroR == false) {
-                            rid2.velocity = dfl * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfl * speed * Time.fixedDeltaTime * 60f;
                         }
                     } else if (Boss == false) {
                         Vector2 dfr = new Vector2 (1f, 1f).normalized;
                         Vector2 dfl = new Vector2 (-1f, 1f).normalized;
                         if (heroR == true) {
-                            rid2.velocity = dfr * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfr * speed * Time.fixedDeltaTime * 60f;
                         } else if (heroR == false) {
-                            rid2.velocity = dfl * speed * Time.deltaTime * 60f;
+                            rid2.velocity = dfl * speed * Time.fixedDeltaTime * 60f;
                         }
                     }
                     ount = 1;
@@ -231,9 +231,9 @@ public class EnemyBullet : MonoBehaviour {
                     audone = 1;
                 }
                 if (heroR == true) {
-                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.fixedDeltaTime * 80f;
                 } else if (heroR == false) {
-                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.deltaTime * 80f;
+                    rid2.velocity = transform.right.normalized * (speed - 2) * Time.fixedDeltaTime * 80f;
                 }
                 grounded = Physics2D.OverlapCircle (transform.position, 0.2f, ground);
                 if (grounded) {
@@ -244,7 +244,7 @@ public class EnemyBullet : MonoBehaviour {
                 LaserEffect.SetActive (true);
                 damege = 7;
                 if (heroR == true) {
-                    transform.localRotation = new Quaternion (0, 0, 0, 0);
+                    transform.localRotation = new Quaternion (0, 0, 0, 1);
                 } else if (heroR == false) {
                     transform.localRotation = new Quaternion (0, 1, 0, 0);
                 }

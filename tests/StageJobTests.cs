@@ -103,8 +103,10 @@ public class StageJobTests
 		Assert.True(f.bombOne.activeSelf);
 		Assert.False(f.bombTwo.activeSelf);
 		GameObject bomb = f.bombOne;
+		AudioClip boom = bomb.GetComponent<Bomb>().explosionClip;
 		for (int i = 0; i < 200 && bomb != null; i++) Engine.Step();
 		Assert.True(bomb == null);
+		Assert.Same(boom, GameObject.Find("One shot audio").GetComponent<AudioSource>().lastPlayed); // heard past the bomb's end
 		AttackEffect blast = Clones<AttackEffect>().Find(a => a.ATAC == AttackEffect.AttackKind.Bomber);
 		Assert.NotNull(blast);
 		Assert.True(blast.BombEffect.activeSelf && blast.BombWallObject.activeSelf);
@@ -160,6 +162,14 @@ public class StageJobTests
 		Assert.Equal(AttackEffect.AttackKind.Attack2, fx.ATAC);
 		Assert.True(fx.Effect2.activeSelf && !fx.Effect1.activeSelf);
 		Assert.Equal(220, stet.Score); // the hit's bonus 20, then the kill's 200
+		// a kill in the frame that pays a pending bonus keeps both
+		Enemy next = Spawn(Enemy.AttackKind.Attack2, 1, -4, 0.7f);
+		Engine.Run(1.1f);
+		next.Health--;
+		Engine.Step();
+		next.Health = 0;
+		Engine.Step();
+		Assert.Equal(220 + 20 + 200, stet.Score);
 		DropItem item = Clones<DropItem>()[0]; // seed 1 rolls a drop
 		Assert.False(item.boss);
 		Assert.Equal(at, item.transform.position);
@@ -234,6 +244,11 @@ public class StageJobTests
 		Assert.True(casing.transform.position.x < c0.x && casing.transform.position.y > c0.y);
 		Engine.Run(1.7f);
 		Assert.True(diag == null);
+		// a minion's fireball ends on the ground
+		EnemyBullet low = Object.Instantiate(Zako().GetComponent<Enemy>().guntama2, new Vector3(-30, -0.2f, 0), Quaternion.identity).GetComponent<EnemyBullet>();
+		low.IsMinion = true;
+		Engine.Step();
+		Assert.True(low == null);
 		Explosion blast = Object.FindObjectOfType<Explosion>();
 		Assert.True(blast.IsMinionShot);
 		Assert.Equal(hp - 20, h.HP);

@@ -326,6 +326,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FixedStep;
+        public static float fixedDeltaTime => Engine.FixedStep;
         public static float time => Engine.Now;
     }
 

@@ -74,6 +74,17 @@ namespace UnityEngine
         public void Play() { isPlaying = true; lastPlayed = clip; }
         public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) => lastPlayed = clip;
+
+        // Plays the clip from an object of its own at the point, so the sound outlives its caller. A
+        // stand-in clip has no length: the object stays until its scene goes.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject go = new GameObject("One shot audio");
+            go.transform.position = position;
+            AudioSource source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+        }
     }
 
     public static class Gizmos
