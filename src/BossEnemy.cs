@@ -294,7 +294,7 @@ public class BossEnemy : MonoBehaviour
         if (bosspostart)
         {
             rotation.eulerAngles = new Vector3(0f, facingRight ? 0 : 180f, 0);
-            transform.localRotation = new Quaternion(0, rotation.y, 0, 0);
+            transform.localRotation = new Quaternion(0, rotation.y, 0, rotation.w);
 
         }
 
@@ -628,6 +628,7 @@ public class BossEnemy : MonoBehaviour
 
 
                         gg = mannaka.transform.position;
+                        bb = 1;
                         ero = 0;
                     }
                 }
@@ -747,13 +748,13 @@ public class BossEnemy : MonoBehaviour
     {
         if (!ATTIME)
         {
-            anim.Play("jump", 0, 0f);
+            anim.Play("jump", 0);
         }
     }
 
     public void PlayStandAnim()
     {
-        anim.Play("sty", 0, 0f);
+        anim.Play("sty", 0);
     }
 
     public void PlayWalkAnim()
@@ -762,7 +763,7 @@ public class BossEnemy : MonoBehaviour
         {
             if (!ATTIME)
             {
-                anim.Play("WW", 0, 0f);
+                anim.Play("WW", 0);
             }
         }
     }

@@ -132,6 +132,8 @@ public class HeroBossJobTests
         }
         Assert.True(went.Count >= 2);
         Assert.Equal(BossEnemy.WeaponKind.Laser, be.buki);
+        Assert.Equal("WW", be.anim.currentState);
+        Assert.True(be.anim.startedAt < Time.time - 0.5f); // the walk goes on, not started anew each frame
 
         // a strong weapon on stage 3: goes for the hero, takes ll and fb on the way, fires on sight
         Assert.True(Until(() => Vector3.Distance(agent.destination, h.transform.position) < 0.01f, 0.1f));
@@ -141,6 +143,15 @@ public class HeroBossJobTests
         Assert.True(shot.Boss);
         Assert.Equal(EnemyBullet.BulletType.Fireball, shot.tamaS);
         Assert.Equal(5 + 10 + 10 + 5 + 10 - 1, bc.bukitama); // the five pickups' ammo, less the shot
+
+        // the hero on a ledge above the boss, out of its sight: stuck under it for 5 s, it makes for the middle
+        float bx = be.transform.position.x;
+        GameObject ledge = Scenes.Floor("ledge", new Vector3(bx, 3f, 0f), new Vector2(2f, 1f));
+        h.transform.position = new Vector3(bx, 4f, 0f);
+        Assert.True(Until(() => agent.destination.Equals(be.mannaka.transform.position), 7f));
+        Engine.Run(0.2f);
+        Assert.True(be.transform.position.x > bx + 0.5f);
+        Object.Destroy(ledge);
 
         // the hero jumps, then drops in from its respawn point: the boss chases it along its floor
         Engine.PressButton("Jump");

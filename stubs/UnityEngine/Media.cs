@@ -60,8 +60,16 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string currentState;
+        public float startedAt; // the time the current state last started
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public void Play(string stateName, int layer, float normalizedTime) => currentState = stateName;
+
+        // With no normalizedTime, the state that is playing goes on; any other starts over.
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (stateName == currentState && float.IsNegativeInfinity(normalizedTime)) return;
+            currentState = stateName;
+            startedAt = Time.time;
+        }
         public void SetBool(string name, bool value) => bools[name] = value;
     }
 
