@@ -94,6 +94,7 @@ public class Stet : MonoBehaviour
             buki = WeaponType.HUTU;
             bos = null;
             one = false;
+            oo = 0;
             PlayerSpawned = false;
             StartPositionSet = false;
             PortalPositionSet = false;
@@ -118,6 +119,7 @@ public class Stet : MonoBehaviour
             bos = null;
             one = false;
             coin = 0;
+            oo = 0;
             hero2 = GameObject.Find("hero");
             if (stge2 == StageId.Boss1)
             {

@@ -189,6 +189,11 @@ public class TitleAndStateTests
         Assert.Equal("stt", Active());
         Assert.Equal(Stet.StageId.Stage2, stet.stge2);
         Assert.True(Get<Hero>("hero").bossclea);
+        Engine.Run(2f);
+        stet.goll = true;
+        Engine.Run(2.1f);
+        Engine.Step();
+        Assert.True(Get<Hero>("hero").bossstOP); // boss 2 opens as boss 1 did
     }
 
     [Fact]
