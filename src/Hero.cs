@@ -184,6 +184,7 @@ public class Hero : MonoBehaviour {
 		
 		if(Hzigen == zigen.hero3D)
 		{
+			rid2 = GetComponent<Rigidbody2D>();
 		}
 		
 		

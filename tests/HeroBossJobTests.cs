@@ -422,6 +422,7 @@ public class HeroBossJobTests
     {
         Game.Enter("stt");
         Hero h = Get<Hero>("hero");
+        h.Hzigen = Hero.zigen.hero3D; // the other dimension option: the same body, fires the same
         foreach (GameObject p in new[] { h.guntama, h.guntama2, h.guntama3 }) p.AddComponent<Game.Made>();
         GameObject[] models = { h.Weapon0, h.Weapon1, h.Weapon2, h.Weapon3, h.Weapon4, h.Weapon5, h.Weapon6 };
         Engine.Run(3f);
