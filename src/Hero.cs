@@ -394,7 +394,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[4]);
@@ -415,7 +415,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(true);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[5]);
@@ -436,7 +436,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[6]);
@@ -457,7 +457,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[7]);
@@ -479,7 +479,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(true);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[8]);
@@ -500,7 +500,7 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && onw == 1)
 								{
 									firing = true;
 									sund3.PlayOneShot(sounds[9]);

@@ -448,6 +448,10 @@ public class HeroBossJobTests
             Assert.All(models, m => Assert.Equal(m == t.model, m.activeSelf));
             Assert.Equal(t.n, Game.Made.all.Count);
             Assert.All(Game.Made.all, g => Assert.Equal(t.kind, g.GetComponent<EnemyBullet>().tamaS));
+            AudioSource snd = t.w == Hero.WeaponType.Spread ? h.sund3 : h.GetComponent<AudioSource>();
+            snd.lastPlayed = null;
+            Engine.Run(0.2f); // Z held in the cooldown: the firing sound is not played each frame
+            Assert.Null(snd.lastPlayed);
             if (t.w == Hero.WeaponType.Bazooka) // it fires the plain gun's way, which spends nothing
             {
                 Engine.SetKey(KeyCode.Z, false);
