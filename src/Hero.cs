@@ -685,7 +685,7 @@ public class Hero : MonoBehaviour {
 				{
 					
 					facingRight = Horizontal > 0;
-					transform.localRotation = new Quaternion (0, facingRight ? 0f : 1f, 0, 0);
+					transform.localRotation = new Quaternion (0, facingRight ? 0f : 1f, 0, facingRight ? 1f : 0f);
 				}
 			}
 			
