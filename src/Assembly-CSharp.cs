@@ -408,13 +408,17 @@ public class sitaa : MonoBehaviour {
 		} else if (spawnMode == 2) {
 			if (bop == 0 || bop2 == 0) {
 				Slot0.SetActive (false);
-			} else if (bop == 1 || bop2 == 1) {
+			}
+			if (bop == 1 || bop2 == 1) {
 				Slot1.SetActive (false);
-			} else if (bop == 2 || bop2 == 2) {
+			}
+			if (bop == 2 || bop2 == 2) {
 				Slot2.SetActive (false);
-			} else if (bop == 3 || bop2 == 3) {
+			}
+			if (bop == 3 || bop2 == 3) {
 				Slot3.SetActive (false);
-			} else if (bop == 4 || bop2 == 4) {
+			}
+			if (bop == 4 || bop2 == 4) {
 				Slot4.SetActive (false);
 			}
 		}
@@ -434,13 +438,17 @@ public class sitaa : MonoBehaviour {
 		} else if (bossMode == 2) {
 			if (bop3 == 0 || bop4 == 0) {
 				Slot0.gameObject.GetComponent<sitaab>().sitaon=true;
-			} else if (bop3 == 1 || bop4 == 1) {
+			}
+			if (bop3 == 1 || bop4 == 1) {
 				Slot1.gameObject.GetComponent<sitaab>().sitaon=true;
-			} else if (bop3 == 2 || bop4 == 2) {
+			}
+			if (bop3 == 2 || bop4 == 2) {
 				Slot2.gameObject.GetComponent<sitaab>().sitaon=true;
-			} else if (bop3 == 3 || bop4 == 3) {
+			}
+			if (bop3 == 3 || bop4 == 3) {
 				Slot3.gameObject.GetComponent<sitaab>().sitaon=true;
-			} else if (bop3 == 4 || bop4 == 4) {
+			}
+			if (bop3 == 4 || bop4 == 4) {
 				Slot4.gameObject.GetComponent<sitaab>().sitaon=true;
 			}
 		}

@@ -120,6 +120,22 @@ public class StageJobTests
 		Assert.True(f.bombTwo == null);
 		Assert.Equal(0, h.HP);
 		Assert.Equal(2, Clones<AttackEffect>().FindAll(a => a.ATAC == AttackEffect.AttackKind.Bomber).Count);
+		// on stage 4 each sign loosens two pieces (boss mode 2); on stage 5 each misses two (spawn mode 2)
+		foreach (Stet.StageId st in new[] { Stet.StageId.Stage4, Stet.StageId.Stage5 })
+		{
+			Game.Enter("stt", st, true);
+			Engine.Run(0.4f);
+			f = Object.FindObjectOfType<sitaAA>();
+			foreach (GameObject sign in new[] { f.sign1, f.sign2, f.sign3, f.sign4, f.sign5, f.sign6, f.sign7, f.sign8 })
+			{
+				sitaa s = sign.GetComponent<sitaa>();
+				GameObject[] slots = { s.Slot0, s.Slot1, s.Slot2, s.Slot3, s.Slot4 };
+				if (st == Stet.StageId.Stage5)
+					Assert.Equal(2, System.Array.FindAll(slots, o => !o.activeSelf).Length);
+				else
+					Assert.True(System.Array.FindAll(slots, o => o.activeSelf && o.GetComponent<sitaab>().sitaon).Length >= 2);
+			}
+		}
 	}
 
 	[Fact]
