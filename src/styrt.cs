@@ -67,7 +67,7 @@ public class styrt : MonoBehaviour
                 
             }
         }
-        if(FadeInActive == false && EmissionDelayElapsed == false)
+        if(FadeInActive == false && FadeProgress >= 1 && EmissionDelayElapsed == false)
         {
             StartCoroutine("r221");
         }

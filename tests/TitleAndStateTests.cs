@@ -48,6 +48,8 @@ public class TitleAndStateTests
             Assert.Equal(1f, i.color.a);
         foreach (Material m in stealth)
             Assert.InRange(m.GetFloat("_Stealth"), 0f, 0.02f);
+        Assert.False(s.EmissionMaterial.IsKeywordEnabled("_EMISSION")); // the pulse waits 3 s from the fade's end
+        Engine.Run(3.5f);
         Assert.True(s.EmissionMaterial.IsKeywordEnabled("_EMISSION"));
         Color c = s.EmissionMaterial.GetColor("_EmissionColor");
         Assert.True(s.EmissionStrength > 1f); // the pulse has stopped at the top
