@@ -45,7 +45,7 @@ public class playh : MonoBehaviour {
 		}
 	}
 	void AIFunction(){
-		if (((transform.position - gg).sqrMagnitude <attackRange) && (Vector3.Angle (gg - transform.position, transform.forward) <= angle))
+		if (((transform.position - gg).sqrMagnitude <attackRange * attackRange) && (Vector3.Angle (gg - transform.position, transform.forward) <= angle))
 		{
 			zibunzisin = zisin.stopA;//止まる
 			if (!Physics.Linecast (transform.position, gg, ground)) {
@@ -532,10 +532,10 @@ public class StageHud : MonoBehaviour
 		if (onbust == true) {
 			bbut.SetActive (true);
 		}
-		if (bos.gameObject.GetComponent<Stet> ().Gover == true) {
+		if (bos != null && bos.gameObject.GetComponent<Stet> ().Gover == true) {
 			deathPanel.SetActive (true);
 		}
-		if (bos.gameObject.GetComponent<Stet> ().scoo == true) {
+		if (bos != null && bos.gameObject.GetComponent<Stet> ().scoo == true) {
 			scoa.SetActive (true);
 			StartCoroutine ("scoani");//スコア画面
 		}
@@ -549,7 +549,8 @@ public class StageHud : MonoBehaviour
 		ring2.gameObject.GetComponent<RectTransform> ().localRotation = new Quaternion (0, 0, rotation2.z, rotation2.w);
 		ring3.gameObject.GetComponent<RectTransform> ().localRotation = new Quaternion (0, 0, rotation3.z, rotation3.w);
 
-		if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage1) {
+		if (bos == null) {
+		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage1) {
 			stesco = "1";
 		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage2) {
 			stesco = "2";

@@ -25,7 +25,7 @@ public class ClipSwitcher : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!gool&&d==0)
+        if (d==0)
         {
             sund.clip = introClip;
             sund.Play();
