@@ -55,7 +55,7 @@ public class cubeAI : MonoBehaviour
     {
        
 
-        this.transform.position = new Vector3(mypo.x * jansayuu, mypo.y, mypo.z);
+        this.transform.position = new Vector3(mypo.x - 4 + 4 * jansayuu, mypo.y, mypo.z);
 
         yield return new WaitForSeconds(3f);
 

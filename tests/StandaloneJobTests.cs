@@ -105,7 +105,7 @@ public class StandaloneJobTests
         Engine.Run(2.9f);
         Assert.Equal(6, go.transform.position.x);
         Engine.Run(0.2f);
-        Assert.Equal(new Vector3(-6, 0, 5), go.transform.position);
+        Assert.Equal(new Vector3(-2, 0, 5), go.transform.position); // 4 left of its start
         Engine.Run(3);
         Assert.Equal(6, go.transform.position.x);
     }
