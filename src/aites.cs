@@ -205,6 +205,7 @@ public class aites : MonoBehaviour
 
             case EnemyState.jamp2:
                 jap2 = false;
+                jump = false;
                 jump3();
                 wolk = true;
                 jump2();
@@ -355,7 +356,7 @@ public class aites : MonoBehaviour
             jump = false;
             Facing = Direction.migi;
         }
-        if (!grounded1 && grounded && rid2.velocity.x == 0 || WallOnRight)
+        else if (!grounded1 && grounded && rid2.velocity.x == 0 || WallOnRight)
         {
             wolk = true;
             jump = false;

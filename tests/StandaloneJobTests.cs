@@ -172,6 +172,7 @@ public class StandaloneJobTests
         Box2D(-10.3f, 8, 0.2f, 7, Layers.Wall);
         Box2D(-5, 5.5f, 0.2f, 2, Layers.Wall);
         WalkTurnJump(go, new Vector3(-6, 5, 0), () => a.itiwall == aites.BlockLevel.block3 && a.zyoutai == aites.EnemyState.stat);
+        for (int i = 0; i < 50; i++) { Engine.Step(); Assert.True(go.transform.position.y < 9.6f); } // landed: no more hops
     }
 
     [Fact]
