@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour {
                 facingRight = Horizontal > 0;
                 if (facingRight == true)
                 {
-                    transform.localRotation = new Quaternion(0, 0, 0, 0);
+                    transform.localRotation = new Quaternion(0, 0, 0, 1);
                 }
                 else if (facingRight == false)
                 {
