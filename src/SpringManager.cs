@@ -1,7 +1,9 @@
 /*
  * Each LateUpdate advances every listed spring bone and copies collid into its cod field. Update
- * toggles this component's enabled state from off, and one records which toggle ran last.
+ * toggles this component's enabled state from off, and one records which toggle ran last; while the
+ * component is disabled, offwait watches off in its stead.
  */
+using System.Collections;
 using UnityEngine;
 
 public class SpringManager : MonoBehaviour
@@ -17,6 +19,7 @@ public class SpringManager : MonoBehaviour
         {
             gameObject.GetComponent<SpringManager>().enabled = false;
             one = 1;
+            StartCoroutine(offwait());
         }
 
         if(off == false && one == 1)
@@ -24,6 +27,14 @@ public class SpringManager : MonoBehaviour
             gameObject.GetComponent<SpringManager>().enabled = true;
             one = 0;
         }
+    }
+
+    // A disabled component gets no Update, but its coroutines still run: this one waits until off is
+    // false again, then runs Update once so that its second branch enables the manager again.
+    IEnumerator offwait()
+    {
+        while (off == true) yield return null;
+        Update();
     }
 
     void LateUpdate()

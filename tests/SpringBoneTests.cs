@@ -63,5 +63,11 @@ public class SpringBoneTests
         Engine.Run(1);
         Assert.False(m.enabled);
         Assert.True(Vector3.Distance(tip.position, new Vector3(1, -1, 0)) < 0.001f); // carried along, no spring step
+        m.off = false;
+        Engine.Step();
+        Assert.True(m.enabled);
+        bone.position = new Vector3(2, 0, 0);
+        Engine.Step();
+        Assert.True(Vector3.Angle(tip.position - bone.position, Vector3.down) > 30); // springs again
     }
 }
