@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// One test per mend of issue 3; each fails on the code before the mend.
-public class Issue3Tests
+// One test per mended fault; each fails on the code before its mend.
+public class RegressionTests
 {
     static Stet MakeStet()
     {
