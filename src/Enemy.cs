@@ -141,7 +141,7 @@ public class Enemy : MonoBehaviour
 		{
 			if (!testyou)
 				StartCoroutine("DropItemRoutine");
-			GameObject efeds = (GameObject)Instantiate(efeded,gunpo.transform.position,transform.rotation);
+			GameObject efeds = Instantiate(efeded,gunpo.transform.position,transform.rotation);
 			// The effect copies this enemy's kind. With None, the effect's kind is left as its
 			// prefab set it.
 			switch (ATAC)
@@ -431,7 +431,7 @@ public class Enemy : MonoBehaviour
 		int tt2 = Random.Range(0, 50);
 		if (tt > 2)
 		{
-			GameObject item = (GameObject)Instantiate(itemob,transform.position,transform.rotation);
+			GameObject item = Instantiate(itemob,transform.position,transform.rotation);
 			item.gameObject.GetComponent<DropItem>().boss = false;
 			if(tt2 <= 20)
 			item.gameObject.GetComponent<DropItem>().Kind = DropItem.PickupKind.PU;
@@ -464,7 +464,7 @@ public class Enemy : MonoBehaviour
 		isRunning = true;
 
 		sund.PlayOneShot(ShotSound);
-		GameObject shot2 = (GameObject)Instantiate(guntama2, gunpo.transform.position, transform.rotation);
+		GameObject shot2 = Instantiate(guntama2, gunpo.transform.position, transform.rotation);
 		shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = true;
 		if (facingRight)
 		{
@@ -494,7 +494,7 @@ public class Enemy : MonoBehaviour
 		isRunning = true;
 
 		sund.PlayOneShot(ShotSound2);
-		GameObject shot2 = (GameObject)Instantiate(guntama2,gunpo.transform.position, transform.rotation);
+		GameObject shot2 = Instantiate(guntama2,gunpo.transform.position, transform.rotation);
 		shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = true;
 		if (facingRight)
 		{
@@ -508,7 +508,7 @@ public class Enemy : MonoBehaviour
 
 		yield return new WaitForSeconds(3.0f);
 		Vector3 aa = (new Vector3(gunpo.transform.position.x + 1.0f, gunpo.transform.position.y + 1.0f, gunpo.transform.position.z));
-		GameObject shot = (GameObject)Instantiate(guntama,aa, transform.rotation);
+		GameObject shot = Instantiate(guntama,aa, transform.rotation);
 		shot.gameObject.GetComponent<EnemyBullet>().IsMinion = true;
 		if (facingRight)
 		{

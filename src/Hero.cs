@@ -800,7 +800,7 @@ public class Hero : MonoBehaviour {
 		
 		dedcoll = true;
 		
-		GameObject dob = Instantiate(deadob, RespawnPoint.transform.position,  transform.rotation) as GameObject;
+		GameObject dob = Instantiate(deadob, RespawnPoint.transform.position,  transform.rotation);
 		dob.gameObject.GetComponent<bosoef>().ATAC = bosoef.AttackKind.Player;
 		
 		yield return new WaitForSeconds(3f);
@@ -846,8 +846,8 @@ public class Hero : MonoBehaviour {
 		{
 			own = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.HUTU;
 			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Blast;
@@ -884,7 +884,7 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot2 =  Instantiate(guntama2, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot2 =  Instantiate(guntama2, gunpo.transform.position, gunpo.transform.rotation);
 			
 			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot2.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
@@ -929,8 +929,8 @@ public class Hero : MonoBehaviour {
 				
 				Quaternion targetRotation = Quaternion.Euler(0, 0, Random.Range(-25f, 25f));
 				
-				GameObject shot3 =  Instantiate(guntama3, gunpo.transform.position, targetRotation) as GameObject;
-				GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+				GameObject shot3 =  Instantiate(guntama3, gunpo.transform.position, targetRotation);
+				GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 				yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lazer;
 				shot3.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 				shot3.gameObject.GetComponent<EnemyBullet>().DebugId = 1;
@@ -977,8 +977,8 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Pulse;
 			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Pillar;
@@ -1018,8 +1018,8 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Sabre;
 			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot2.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Shuriken;
@@ -1056,8 +1056,8 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lance;
 			shot2.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot2.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Lance;
@@ -1094,8 +1094,8 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot3 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot3 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Lightning;
 			shot3.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot3.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Laser;
@@ -1134,8 +1134,8 @@ public class Hero : MonoBehaviour {
 		{
 			onw = 0;
 			anim.Play("Action",0,0f);
-			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation) as GameObject;
-			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation) as GameObject;
+			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
+			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
 			yka.gameObject.GetComponent<PelletProjectile>().buki = PelletProjectile.PelletKind.Fireball;
 			shot.gameObject.GetComponent<EnemyBullet>().IsMinion = false;
 			shot.gameObject.GetComponent<EnemyBullet>().tamaS = EnemyBullet.BulletType.Fireball;
@@ -1181,8 +1181,8 @@ public class Hero : MonoBehaviour {
 		
 		yield return new WaitForSeconds(1.5f);
 		
-		GameObject buu =  Instantiate(Bster, BusterSpawnA.gameObject.transform.position, gunpo.transform.rotation) as GameObject;
-		GameObject buu2 =  Instantiate(Bster, BusterSpawnB.gameObject.transform.position, gunpo.transform.rotation) as GameObject;
+		GameObject buu =  Instantiate(Bster, BusterSpawnA.gameObject.transform.position, gunpo.transform.rotation);
+		GameObject buu2 =  Instantiate(Bster, BusterSpawnB.gameObject.transform.position, gunpo.transform.rotation);
 		
 		buu.gameObject.GetComponent<buster>().TrackedObject = BusterSpawnA;
 		buu2.gameObject.GetComponent<buster>().TrackedObject = BusterSpawnB;
