@@ -1212,9 +1212,8 @@ public class BossEnemy : MonoBehaviour
         }
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 
@@ -1277,9 +1276,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 
@@ -1335,9 +1333,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 
@@ -1392,9 +1389,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 
@@ -1447,9 +1443,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 
@@ -1502,9 +1497,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(2);
 
@@ -1557,9 +1551,8 @@ public class BossEnemy : MonoBehaviour
 
 
 
-        int bus = tama - 1;
 
-        BossObject.gameObject.GetComponent<bosscl>().bukitama = bus;
+        BossObject.gameObject.GetComponent<bosscl>().bukitama = tama - 1;
 
         yield return new WaitForSeconds(1);
 

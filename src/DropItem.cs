@@ -117,78 +117,68 @@ public class DropItem : MonoBehaviour {
 		if (boss == false) {
 			if (col.gameObject.tag == "HELO" && one == 0) {
 					if (Kind == PickupKind.PU) {
-						int got = col.gameObject.GetComponent<Hero> ().HP;
-						col.gameObject.GetComponent<Hero> ().HP = got+10;
+						col.gameObject.GetComponent<Hero> ().HP += 10;
 					one = 1;
 					sund.PlayOneShot(LifeClip);
 					Destroy (gameObject);
 					}
 				if (Kind == PickupKind.TT) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+15;
+						col.gameObject.GetComponent<Hero> ().bukitama += 15;
 					one = 1;
 					sund.PlayOneShot(AmmoClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.bb) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+						col.gameObject.GetComponent<Hero> ().bukitama += 5;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Bubble;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.bz) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+						col.gameObject.GetComponent<Hero> ().bukitama += 5;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Bazooka;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.fb) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+						col.gameObject.GetComponent<Hero> ().bukitama += 10;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Fireball;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.ll) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+						col.gameObject.GetComponent<Hero> ().bukitama += 5;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.LongLaser;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.lt) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+						col.gameObject.GetComponent<Hero> ().bukitama += 10;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Lance;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.lz) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+						col.gameObject.GetComponent<Hero> ().bukitama += 10;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Lazer;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.pz) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+						col.gameObject.GetComponent<Hero> ().bukitama += 10;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Plasma;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					Destroy (gameObject);
 				}
 				if (Kind == PickupKind.sb) {
-						int got = col.gameObject.GetComponent<Hero> ().bukitama;
-						col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+						col.gameObject.GetComponent<Hero> ().bukitama += 10;
 						col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Spread;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
@@ -199,78 +189,68 @@ public class DropItem : MonoBehaviour {
 			if (col.gameObject.tag == "HELO" && one == 0) {
 
 				if (Kind == PickupKind.PU) {
-					int got = col.gameObject.GetComponent<Hero> ().HP;
-					col.gameObject.GetComponent<Hero> ().HP = got+10;
+					col.gameObject.GetComponent<Hero> ().HP += 10;
 					one = 1;
 					sund.PlayOneShot(LifeClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.TT) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+15;
+					col.gameObject.GetComponent<Hero> ().bukitama += 15;
 					one = 1;
 					sund.PlayOneShot(AmmoClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.bb) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+					col.gameObject.GetComponent<Hero> ().bukitama += 5;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Bubble;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.bz) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+					col.gameObject.GetComponent<Hero> ().bukitama += 5;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Bazooka;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.fb) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+					col.gameObject.GetComponent<Hero> ().bukitama += 10;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Fireball;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.ll) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+5;
+					col.gameObject.GetComponent<Hero> ().bukitama += 5;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.LongLaser;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.lt) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+					col.gameObject.GetComponent<Hero> ().bukitama += 10;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Lance;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.lz) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+					col.gameObject.GetComponent<Hero> ().bukitama += 10;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Lazer;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.pz) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+					col.gameObject.GetComponent<Hero> ().bukitama += 10;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Plasma;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
 					StartCoroutine ("rebut");
 				}
 				if (Kind == PickupKind.sb) {
-					int got = col.gameObject.GetComponent<Hero> ().bukitama;
-					col.gameObject.GetComponent<Hero> ().bukitama = got+10;
+					col.gameObject.GetComponent<Hero> ().bukitama += 10;
 					col.gameObject.GetComponent<Hero> ().buki = Hero.WeaponType.Spread;
 					one = 1;
 					sund.PlayOneShot(WeaponClip);
@@ -283,77 +263,67 @@ public class DropItem : MonoBehaviour {
 			//アイテム設置
 			if (Kind==PickupKind.PU)
 			{
-				int got = col.gameObject.GetComponent<bosscl> ().HP;
-				col.gameObject.GetComponent<bosscl> ().HP = got+10;
+				col.gameObject.GetComponent<bosscl> ().HP += 10;
 				one = 1;
 				sund.PlayOneShot(LifeClip);
 				StartCoroutine ("rebut");
 			}if (Kind == PickupKind.TT) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+15;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 15;
 				one = 1;
 				sund.PlayOneShot(AmmoClip);
 				StartCoroutine ("rebut");
 			}
 			if (Kind==PickupKind.bb) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+5;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 5;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.Bubble;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}
 			if (Kind==PickupKind.bz) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+5;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 5;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.Bazooka;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.fb) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+10;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 10;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.Fireball;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.ll) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+5;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 5;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.LongLaser;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.lt) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+10;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 10;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.TwinLaser;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.lz) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+10;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 10;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.ZLaser;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.pz) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+10;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 10;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.Plasma;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);
 				StartCoroutine ("rebut");
 			}	
 			if (Kind==PickupKind.sb) {
-				int got = col.gameObject.GetComponent<bosscl> ().bukitama;
-				col.gameObject.GetComponent<bosscl> ().bukitama = got+10;
+				col.gameObject.GetComponent<bosscl> ().bukitama += 10;
 				col.gameObject.GetComponent<bosscl> ().buki = bosscl.WeaponKind.Spreadbeam;
 				one = 1;
 				sund.PlayOneShot(WeaponClip);

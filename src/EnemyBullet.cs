@@ -327,8 +327,7 @@ public class EnemyBullet : MonoBehaviour {
             if (col.gameObject.tag == "HELO" && one == 0) {
                 if (IsMinion || Boss) {
                     Debug.Log ("ヒーローが弾を食らったら");
-                    int tama = (col.gameObject.GetComponent<Hero> ().HP) - damege;
-                    col.gameObject.GetComponent<Hero> ().HP = tama;
+                    col.gameObject.GetComponent<Hero> ().HP -= damege;
                     col.gameObject.GetComponent<Hero> ().damge = true;
                     audAT ();
                     one = 1;
@@ -338,8 +337,7 @@ public class EnemyBullet : MonoBehaviour {
                 }
             }
             if (col.gameObject.tag == "ZAKO" && !IsMinion && one == 0) {
-                int tama = (col.gameObject.GetComponent<Enemy> ().Health) - damege;
-                col.gameObject.GetComponent<Enemy> ().Health = tama;
+                col.gameObject.GetComponent<Enemy> ().Health -= damege;
                 audAT ();
                 one = 1;
                 if (tamaS != BulletType.Laser) {
@@ -347,8 +345,7 @@ public class EnemyBullet : MonoBehaviour {
                 }
             }
             if (col.gameObject.tag == "BOSS" && !IsMinion && !Boss && one == 0) {
-                int tama = (col.gameObject.GetComponent<bosscl> ().HP) - damege;
-                col.gameObject.GetComponent<bosscl> ().HP = tama;
+                col.gameObject.GetComponent<bosscl> ().HP -= damege;
                 Debug.Log ("BOSSが弾を食らったら");
                 audAT ();
                 one = 1;

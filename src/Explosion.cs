@@ -96,8 +96,7 @@ public class Explosion : MonoBehaviour {
 		if(col.gameObject.tag == "HELO" &&one==0){
 			if (IsMinionShot || Boss) {
 				if (tamaS==ShotKind.Explosive) {
-					int a= (col.gameObject.GetComponent<Hero> ().HP);
-					col.gameObject.GetComponent<Hero> ().HP = a - 20;
+					col.gameObject.GetComponent<Hero> ().HP -= 20;
 					StartCoroutine ("Dameone");
 					adi ();
 					one = 1;
@@ -112,8 +111,7 @@ public class Explosion : MonoBehaviour {
 
 		if(col.gameObject.tag == "ZAKO" && !IsMinionShot &&one==0){
 			if (tamaS==ShotKind.Explosive) {
-				int a= (col.gameObject.GetComponent<Enemy> ().Health);
-				col.gameObject.GetComponent<Enemy> ().Health = a - 10;
+				col.gameObject.GetComponent<Enemy> ().Health -= 10;
 				StartCoroutine ("Dameone");
 				adi ();
 				one = 1;
@@ -127,8 +125,7 @@ public class Explosion : MonoBehaviour {
 
 		if(col.gameObject.tag == "BOSS" && !IsMinionShot &&one==0){
 			if (tamaS==ShotKind.Explosive) {
-				int a= (col.gameObject.GetComponent<bosscl> ().HP);
-				col.gameObject.GetComponent<bosscl> ().HP = a - 10;
+				col.gameObject.GetComponent<bosscl> ().HP -= 10;
 				StartCoroutine ("Dameone");
 				adi ();
 				one = 1;

@@ -28,8 +28,7 @@ public class Projectile : MonoBehaviour
                 }
                 else if (col.gameObject.tag == "BOSS" && Owner.gameObject.GetComponent<Hero>().firing)
                 {
-                    int newHp = col.gameObject.GetComponent<bosscl>().HP - 5;
-                    col.gameObject.GetComponent<bosscl>().HP = newHp;
+                    col.gameObject.GetComponent<bosscl>().HP -= 5;
                     Owner.gameObject.GetComponent<Hero>().firing = false;
                 }
             }
@@ -40,8 +39,7 @@ public class Projectile : MonoBehaviour
             {
                 if (col.gameObject.tag == "HELO" && Owner.gameObject.GetComponent<BossEnemy>().IsShooting)
                 {
-                    int newHp = col.gameObject.GetComponent<Hero>().HP - 5;
-                    col.gameObject.GetComponent<Hero>().HP = newHp;
+                    col.gameObject.GetComponent<Hero>().HP -= 5;
                     Owner.gameObject.GetComponent<BossEnemy>().IsShooting = false;
                 }
             }

@@ -66,8 +66,7 @@ public class heroDD : MonoBehaviour{
 					if (col.gameObject.GetComponent<EnemyBullet> ().Boss || col.gameObject.GetComponent<EnemyBullet> ().IsMinion) {
 					sund.PlayOneShot(HitClip);
 					Player.gameObject.GetComponent<Hero> ().damge = true;
-						int gott = Player.gameObject.GetComponent<Hero> ().HP;
-						Player.gameObject.GetComponent<Hero> ().HP = gott - 4;
+						Player.gameObject.GetComponent<Hero> ().HP -= 4;
 					one = 1;
 				Destroy (col.gameObject);
 				StartCoroutine ("sttim");
@@ -82,8 +81,7 @@ public class heroDD : MonoBehaviour{
 		isRunning = true;
 		IsInvulnerable =true;
 		sund.PlayOneShot(DamageClip);
-		int got = Player.gameObject.GetComponent<Hero> ().HP - 2;
-		Player.gameObject.GetComponent<Hero>().HP=got;
+		Player.gameObject.GetComponent<Hero>().HP -= 2;
 		Player.gameObject.GetComponent<Hero>().damge=true;
 
 		yield return new WaitForSeconds (1f);

@@ -29,8 +29,7 @@ public class zakocl : MonoBehaviour {
         }
         if (col.gameObject.tag == "SS2" && one ==0) {
             sund.PlayOneShot(HitSound);
-            int tono = Target.gameObject.GetComponent<Enemy> ().Health;
-            Target.gameObject.GetComponent<Enemy> ().Health = tono - 4;
+            Target.gameObject.GetComponent<Enemy> ().Health -= 4;
             one = 1;
             Destroy (col.gameObject);
         }
