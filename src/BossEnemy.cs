@@ -171,7 +171,7 @@ public class BossEnemy : MonoBehaviour
 
         StartCoroutine("gb2");
 
-        float brz1 = GetComponent<Transform>().position.x - bgo;
+        float brz1 = transform.position.x - bgo;
 
         float brz = transform.position.x - xx;
 

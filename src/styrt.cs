@@ -40,13 +40,13 @@ public class styrt : MonoBehaviour
                 
 
                 StartCoroutine("r11");
-                FadeImageOne.GetComponent<Image>().color = new Color(FadeImageOne.GetComponent<Image>().color.r, FadeImageOne.GetComponent<Image>().color.g, FadeImageOne.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageTwo.GetComponent<Image>().color = new Color(FadeImageTwo.GetComponent<Image>().color.r, FadeImageTwo.GetComponent<Image>().color.g, FadeImageTwo.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageThree.GetComponent<Image>().color = new Color(FadeImageThree.GetComponent<Image>().color.r, FadeImageThree.GetComponent<Image>().color.g, FadeImageThree.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageFour.GetComponent<Image>().color = new Color(FadeImageFour.GetComponent<Image>().color.r, FadeImageFour.GetComponent<Image>().color.g, FadeImageFour.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageFive.GetComponent<Image>().color = new Color(FadeImageFive.GetComponent<Image>().color.r, FadeImageFive.GetComponent<Image>().color.g, FadeImageFive.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageSix.GetComponent<Image>().color = new Color(FadeImageSix.GetComponent<Image>().color.r, FadeImageSix.GetComponent<Image>().color.g, FadeImageSix.GetComponent<Image>().color.b, FadeProgress);
-                FadeImageSeven.GetComponent<Image>().color = new Color(FadeImageSeven.GetComponent<Image>().color.r, FadeImageSeven.GetComponent<Image>().color.g, FadeImageSeven.GetComponent<Image>().color.b, FadeProgress);
+                FadeImageOne.color = new Color(FadeImageOne.color.r, FadeImageOne.color.g, FadeImageOne.color.b, FadeProgress);
+                FadeImageTwo.color = new Color(FadeImageTwo.color.r, FadeImageTwo.color.g, FadeImageTwo.color.b, FadeProgress);
+                FadeImageThree.color = new Color(FadeImageThree.color.r, FadeImageThree.color.g, FadeImageThree.color.b, FadeProgress);
+                FadeImageFour.color = new Color(FadeImageFour.color.r, FadeImageFour.color.g, FadeImageFour.color.b, FadeProgress);
+                FadeImageFive.color = new Color(FadeImageFive.color.r, FadeImageFive.color.g, FadeImageFive.color.b, FadeProgress);
+                FadeImageSix.color = new Color(FadeImageSix.color.r, FadeImageSix.color.g, FadeImageSix.color.b, FadeProgress);
+                FadeImageSeven.color = new Color(FadeImageSeven.color.r, FadeImageSeven.color.g, FadeImageSeven.color.b, FadeProgress);
                 StealthMaterialOne.SetFloat("_Stealth", StealthAmount);
                 StealthMaterialTwo.SetFloat("_Stealth", StealthAmount);
                 StealthMaterialThree.SetFloat("_Stealth", StealthAmount);
@@ -56,13 +56,13 @@ public class styrt : MonoBehaviour
             
             else if(FadeProgress >= 1)
             {
-                FadeImageOne.GetComponent<Image>().color = new Color(FadeImageOne.GetComponent<Image>().color.r, FadeImageOne.GetComponent<Image>().color.g, FadeImageOne.GetComponent<Image>().color.b, 1);
-                FadeImageTwo.GetComponent<Image>().color = new Color(FadeImageTwo.GetComponent<Image>().color.r, FadeImageTwo.GetComponent<Image>().color.g, FadeImageTwo.GetComponent<Image>().color.b, 1);
-                FadeImageThree.GetComponent<Image>().color = new Color(FadeImageThree.GetComponent<Image>().color.r, FadeImageThree.GetComponent<Image>().color.g, FadeImageThree.GetComponent<Image>().color.b, 1);
-                FadeImageFour.GetComponent<Image>().color = new Color(FadeImageFour.GetComponent<Image>().color.r, FadeImageFour.GetComponent<Image>().color.g, FadeImageFour.GetComponent<Image>().color.b, 1);
-                FadeImageFive.GetComponent<Image>().color = new Color(FadeImageFive.GetComponent<Image>().color.r, FadeImageFive.GetComponent<Image>().color.g, FadeImageFive.GetComponent<Image>().color.b, 1);
-                FadeImageSix.GetComponent<Image>().color = new Color(FadeImageSix.GetComponent<Image>().color.r, FadeImageSix.GetComponent<Image>().color.g, FadeImageSix.GetComponent<Image>().color.b, 1);
-                FadeImageSeven.GetComponent<Image>().color = new Color(FadeImageSeven.GetComponent<Image>().color.r, FadeImageSeven.GetComponent<Image>().color.g, FadeImageSeven.GetComponent<Image>().color.b, 1);
+                FadeImageOne.color = new Color(FadeImageOne.color.r, FadeImageOne.color.g, FadeImageOne.color.b, 1);
+                FadeImageTwo.color = new Color(FadeImageTwo.color.r, FadeImageTwo.color.g, FadeImageTwo.color.b, 1);
+                FadeImageThree.color = new Color(FadeImageThree.color.r, FadeImageThree.color.g, FadeImageThree.color.b, 1);
+                FadeImageFour.color = new Color(FadeImageFour.color.r, FadeImageFour.color.g, FadeImageFour.color.b, 1);
+                FadeImageFive.color = new Color(FadeImageFive.color.r, FadeImageFive.color.g, FadeImageFive.color.b, 1);
+                FadeImageSix.color = new Color(FadeImageSix.color.r, FadeImageSix.color.g, FadeImageSix.color.b, 1);
+                FadeImageSeven.color = new Color(FadeImageSeven.color.r, FadeImageSeven.color.g, FadeImageSeven.color.b, 1);
                 FadeInActive = false;
                 
             }
