@@ -14,7 +14,7 @@ public class ClipSwitcher : MonoBehaviour
     /// Playback stage: 0 before any clip, 1 after the intro started, 2 after the loop started, so
     /// each branch runs at most once.
     /// </summary>
-    int d;
+    int playStage;
 
     // Start is called before the first frame update
     void Start()
@@ -25,17 +25,17 @@ public class ClipSwitcher : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (d==0)
+        if (playStage==0)
         {
             sund.clip = introClip;
             sund.Play();
-            d = 1;
+            playStage = 1;
         }
-        else if (gool&&d==1)
+        else if (gool&&playStage==1)
         {
             sund.clip = loopClip;
             sund.Play();
-            d = 2;
+            playStage = 2;
         }
     }
 }

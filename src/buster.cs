@@ -19,14 +19,14 @@ public class buster : MonoBehaviour
     void Start()
     {
         sounds = this.GetComponent<AudioSource>();
-        StartCoroutine("D2");
+        StartCoroutine("Ignite");
     }
     void Update()
     {
         this.transform.position = new Vector3(TrackedObject.gameObject.transform.position.x, TrackedObject.gameObject.transform.position.y, TrackedObject.gameObject.transform.position.z);
     }
 
-    private IEnumerator D2()
+    private IEnumerator Ignite()
     {
 
 

@@ -42,7 +42,7 @@ public class heroC : MonoBehaviour
 	void Start ()
 	{
 		cam = GetComponent<Camera>();
-		veyy ();
+		UseMainCamera ();
 	}
 
 	void Update ()
@@ -54,7 +54,7 @@ public class heroC : MonoBehaviour
 					sabcame.enabled = false;
 					ChaseCamera.enabled = true;
 					BossCamera.enabled = false;
-					StartCoroutine ("r012");
+					StartCoroutine ("PlayHeroCameraAnim");
 				} else if (BossObject.gameObject.GetComponent<BossEnemy> ().OpeningDone == false) {
 					cam.enabled = false;
 					sabcame.enabled = false;
@@ -63,7 +63,7 @@ public class heroC : MonoBehaviour
 				}
 			}else if (BossObject.gameObject.GetComponent<BossEnemy> ().bosspostart==true){
 				if(iin==0){
-					veyy ();
+					UseMainCamera ();
 					iin=1;
 				}
 			}
@@ -86,7 +86,7 @@ public class heroC : MonoBehaviour
 			transform.position = new Vector3 (offset3.x , offset3.y, offset3.z );
 		}
 		if (startOP && bosc ) {	
-			StartCoroutine ("rste");			
+			StartCoroutine ("IntroSweep");			
 		} else if (startOP == false && bosc) {
 			OffsetX = 0;
 			OffsetY = 3f;
@@ -99,7 +99,7 @@ public class heroC : MonoBehaviour
 		}
 	
 		if (SecondOpeningPending) {
-			StartCoroutine("r122");
+			StartCoroutine("SecondOpening");
 		}
 		{
 			if (OpeningPending) {
@@ -107,7 +107,7 @@ public class heroC : MonoBehaviour
 					anim.Play (	"newOP", 0, 0f);
 					ins = 10;
 				}
-				StartCoroutine ("r111");
+				StartCoroutine ("SubCameraShot");
 
 				if (ins == 1) {
 					OpeningPending = false;
@@ -115,15 +115,15 @@ public class heroC : MonoBehaviour
 					ins = 2;
 				}
 			} else if (OPEND == true && (PhaseTwoStarted == false)) {
-				StartCoroutine ("r115");
+				StartCoroutine ("PhaseTwoDelay");
 			} else if (PhaseTwoStarted && PhaseThreeStarted == false) {
-				StartCoroutine ("r111");
+				StartCoroutine ("SubCameraShot");
 				if (ins == 3) {
 					PhaseThreeStarted = true;
 					ins = 4;
 				}
 			} else if (PhaseTwoStarted && PhaseThreeStarted && pop == 0) {
-				StartCoroutine ("r111");
+				StartCoroutine ("SubCameraShot");
 				if (ins == 5) {
 					pop = 1;
 					ins = 6;
@@ -132,7 +132,7 @@ public class heroC : MonoBehaviour
 		}
 	}
 
-	void veyy(){
+	void UseMainCamera(){
 	cam.enabled = true;
 	sabcame.enabled = false;
 		if (ChaseCamera != null && BossCamera != null) {
@@ -140,7 +140,7 @@ public class heroC : MonoBehaviour
 			BossCamera.enabled = false;
 		}
 	}
-	IEnumerator r012(){
+	IEnumerator PlayHeroCameraAnim(){
 		if (isRunning2) {
 			yield break;
 		}
@@ -155,7 +155,7 @@ public class heroC : MonoBehaviour
 		isRunning2 = true;
 
 	}	
-	IEnumerator r111(){
+	IEnumerator SubCameraShot(){
 		if (isRunning) {
 			yield break;
 		}
@@ -181,7 +181,7 @@ public class heroC : MonoBehaviour
 
 		isRunning = false;
 	}	
-	IEnumerator rste(){
+	IEnumerator IntroSweep(){
 		if (isRunning) {
 			yield break;
 		}
@@ -217,7 +217,7 @@ public class heroC : MonoBehaviour
 		}
 		isRunning = false;
 	}
-	IEnumerator  r115(){
+	IEnumerator  PhaseTwoDelay(){
 		if (isRunning) {
 			yield break;
 		}		
@@ -226,7 +226,7 @@ public class heroC : MonoBehaviour
 		PhaseTwoStarted = true;
 		isRunning = false;
 	}
-	IEnumerator  r122(){
+	IEnumerator  SecondOpening(){
 		if (isRunning) {
 			yield break;
 		}		

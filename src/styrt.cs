@@ -27,7 +27,7 @@ public class styrt : MonoBehaviour
     public float EmissionStrength = 0.1f;
     void Start()
     {
-        StartCoroutine("r22");
+        StartCoroutine("StartDelay");
     }
 
     void Update()
@@ -39,7 +39,7 @@ public class styrt : MonoBehaviour
             {
                 
 
-                StartCoroutine("r11");
+                StartCoroutine("FadeStep");
                 FadeImageOne.color = new Color(FadeImageOne.color.r, FadeImageOne.color.g, FadeImageOne.color.b, FadeProgress);
                 FadeImageTwo.color = new Color(FadeImageTwo.color.r, FadeImageTwo.color.g, FadeImageTwo.color.b, FadeProgress);
                 FadeImageThree.color = new Color(FadeImageThree.color.r, FadeImageThree.color.g, FadeImageThree.color.b, FadeProgress);
@@ -69,14 +69,14 @@ public class styrt : MonoBehaviour
         }
         if(FadeInActive == false && FadeProgress >= 1 && EmissionDelayElapsed == false)
         {
-            StartCoroutine("r221");
+            StartCoroutine("EmissionDelay");
         }
         if(EmissionDelayElapsed == true && EmissionStrength <= 1)
         {
             StartCoroutine("PulseEmission");
         }
     }
-    IEnumerator r11()
+    IEnumerator FadeStep()
     {
         if (isRunning) { yield break; }
         isRunning = true;
@@ -85,12 +85,12 @@ public class styrt : MonoBehaviour
         StealthAmount = StealthAmount - 0.01f;
         isRunning = false;
     }
-    IEnumerator r22()
+    IEnumerator StartDelay()
     {
         yield return new WaitForSeconds(1);
         FadeInActive = true;
     }
-    IEnumerator r221()
+    IEnumerator EmissionDelay()
     {
         yield return new WaitForSeconds(3);
         EmissionDelayElapsed = true;
