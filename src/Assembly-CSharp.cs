@@ -10,11 +10,11 @@ public class playh : MonoBehaviour {
 	public WallZone itiwall;
 	public PatrolPoint CurrentPatrolPoint;
 	public zisin zibunzisin;
-	private Vector3 gg,gg3,gg2;
+	private Vector3 targetPos,destination,patrolPoint;
 	private float angle = 90f;
 	private float attackRange = 20f;
 	private float sx,sz;
-	private int wcunt = 1;
+	private int walkStep = 1;
 	void Start(){
 	agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
 		itiwall = WallZone.resborn;
@@ -23,10 +23,10 @@ public class playh : MonoBehaviour {
 	}
 	void Update(){
 		grounded1 = Physics.Linecast (transform.position, transform.position - transform.up * 1.6f,ground);//地面判定
-		gg = target.transform.position;
+		targetPos = target.transform.position;
 		AIFunction ();
 		if (grounded1 == true) {
-			agent.SetDestination (gg3);
+			agent.SetDestination (destination);
 		}
 
 		sx = this.transform.position.x;
@@ -45,12 +45,12 @@ public class playh : MonoBehaviour {
 		}
 	}
 	void AIFunction(){
-		if (((transform.position - gg).sqrMagnitude <attackRange * attackRange) && (Vector3.Angle (gg - transform.position, transform.forward) <= angle))
+		if (((transform.position - targetPos).sqrMagnitude <attackRange * attackRange) && (Vector3.Angle (targetPos - transform.position, transform.forward) <= angle))
 		{
 			zibunzisin = zisin.stopA;//止まる
-			if (!Physics.Linecast (transform.position, gg, ground)) {
+			if (!Physics.Linecast (transform.position, targetPos, ground)) {
 				zibunzisin = zisin.attack;//攻撃
-				gg3 = gg;
+				destination = targetPos;
 			}
 		} else {
 			walk ();
@@ -59,50 +59,50 @@ public class playh : MonoBehaviour {
 
 	void walk(){
 		//目的地点をランダムに求める
-		if (wcunt == 1) {
+		if (walkStep == 1) {
 			switch(Random.Range(1,5)){
 			case 1:
-				gg2 = new Vector3 (-10.5f,transform.position.y,10.5f);//四角１
-				wcunt = 2;
+				patrolPoint = new Vector3 (-10.5f,transform.position.y,10.5f);//四角１
+				walkStep = 2;
 				CurrentPatrolPoint = PatrolPoint.zyun1;
 				break;
 			case 2:
-				gg2 = new Vector3 (10.5f,transform.position.y,10.5f);//四角２
-				wcunt = 2;
+				patrolPoint = new Vector3 (10.5f,transform.position.y,10.5f);//四角２
+				walkStep = 2;
 				CurrentPatrolPoint = PatrolPoint.zyun2;
 				break;
 			case 3:
-				gg2 = new Vector3 (-10.5f,transform.position.y,-10.5f);//四角３
-				wcunt = 2;
+				patrolPoint = new Vector3 (-10.5f,transform.position.y,-10.5f);//四角３
+				walkStep = 2;
 				CurrentPatrolPoint = PatrolPoint.zyun3;
 				break;
 			case 4:
-				gg2 = new Vector3 (10.5f,transform.position.y,-10.5f);//四角４
-				wcunt = 2;
+				patrolPoint = new Vector3 (10.5f,transform.position.y,-10.5f);//四角４
+				walkStep = 2;
 				CurrentPatrolPoint = PatrolPoint.zyun4;
 				break;
 			}
-		} else if (wcunt == 2) {
-			float hDistance = Vector3.Distance (gg2, transform.position);
+		} else if (walkStep == 2) {
+			float hDistance = Vector3.Distance (patrolPoint, transform.position);
 
 			zibunzisin = zisin.walk; //歩く
 
-			gg3 = gg2;
+			destination = patrolPoint;
 			if (hDistance <= 0.1f) {
-				wcunt = 3;
-				StartCoroutine ("randtime");//一秒待つ
+				walkStep = 3;
+				StartCoroutine ("PauseAtCorner");//一秒待つ
 			}
 		}
 	}
 
-	IEnumerator randtime() {
+	IEnumerator PauseAtCorner() {
 		zibunzisin = zisin.stop;//止まる
 
-		gg3 = transform.position;
+		destination = transform.position;
 
 		yield return new WaitForSeconds (1f);
-		if (wcunt == 3) {
-			wcunt = 1;
+		if (walkStep == 3) {
+			walkStep = 1;
 		}
 	}
 
@@ -116,11 +116,11 @@ public class playmy : MonoBehaviour
 {
 
 	public LayerMask ground;
-	private bool abo,grounded1;
+	private bool firing,grounded1;
 	private float v,b;
 	private CharacterController cl;
 	public GameObject gunpo,guntama;
-	private int own = 1;
+	private int gunReady = 1;
 
 	public float walkForce = 3f;
 	public float maxWalkSpeed = 3f;
@@ -147,78 +147,78 @@ public class playmy : MonoBehaviour
 			Debug.Log ("NOground");
 		}
 
-		if (Input.GetKey (KeyCode.Z) && own == 1) {
-			abo = true;
+		if (Input.GetKey (KeyCode.Z) && gunReady == 1) {
+			firing = true;
 			StartCoroutine ("Startshot");
 		} else {
-			abo = false;
+			firing = false;
 		}
 
 		cl.Move(moveDirection * walkForce * Time.deltaTime);
 		transform.Rotate (0, b * speed, 0);
 	}
 	IEnumerator Startshot() {
-		if (abo == true && own == 1) {
-			own = 0;
+		if (firing == true && gunReady == 1) {
+			gunReady = 0;
 			Instantiate (guntama, gunpo.transform.position, gunpo.transform.rotation);
 			yield return new WaitForSeconds (0.5f);
-			own = 1;
+			gunReady = 1;
 		}
 	}
 }
 
 public class serectseen : MonoBehaviour {
 	public StageTarget stageChoice;
-	private GameObject bos;
+	private GameObject stet;
 
     public enum StageTarget{ s2,s3,s4,s5,b1,b2,b3,b4,b5 }
 
 	void Start () {
 	}
 	void Update () {
-		if (bos == null) {
-			bos = GameObject.Find ("stet");
+		if (stet == null) {
+			stet = GameObject.Find ("stet");
 		}
 	}
 
 	public void ButtonPush() {
-		if (bos != null) {	
-			bos.gameObject.GetComponent<Stet> ().hpoff = true;
+		if (stet != null) {	
+			stet.gameObject.GetComponent<Stet> ().hpoff = true;
 			if (stageChoice == StageTarget.s2) {
 				Debug.Log ("s2");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage2;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage2;
 				FadeManager.Instance.LoadLevel ("stt", 2);
 			} else if (stageChoice == StageTarget.s3) {
 				Debug.Log ("s3");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage3;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage3;
 				FadeManager.Instance.LoadLevel ("stt", 2);
 			} else if (stageChoice == StageTarget.s4) {
 				Debug.Log ("s4");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage4;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage4;
 				FadeManager.Instance.LoadLevel ("stt", 2);
 			} else if (stageChoice == StageTarget.s5) {
 				Debug.Log ("s5");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage5;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Stage5;
 				FadeManager.Instance.LoadLevel ("stt", 2);
 			} else if (stageChoice == StageTarget.b1) {
 				Debug.Log ("b1");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss1;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss1;
 				FadeManager.Instance.LoadLevel ("unreal", 2);
 			} else if (stageChoice == StageTarget.b2) {
 				Debug.Log ("b2");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss2;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss2;
 				FadeManager.Instance.LoadLevel ("unreal2", 2);
 			} else if (stageChoice == StageTarget.b3) {
 				Debug.Log ("b3");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss3;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss3;
 				FadeManager.Instance.LoadLevel ("unreal3", 2);
 			} else if (stageChoice == StageTarget.b4) {
 				Debug.Log ("b4");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss4;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss4;
 				FadeManager.Instance.LoadLevel ("unreal4", 2);
 			} else if (stageChoice == StageTarget.b5) {
 				Debug.Log ("b5");
-				bos.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss5;
+				stet.gameObject.GetComponent<Stet> ().stge2 = Stet.StageId.Boss5;
 				FadeManager.Instance.LoadLevel ("unreal5", 2);
 			}
 		}
@@ -245,11 +245,11 @@ public class sitaAA : MonoBehaviour {
 		bombOne.SetActive (false);
 		bombTwo.SetActive (false);
 		bombThree.SetActive (false);
-		ccc();
+		ApplyStage();
 	}
 	void Update () {
 		if (stge == StageKind.nu) {
-			ccc ();
+			ApplyStage ();
 		}
 
 		float a = hero2.gameObject.transform.position.x;
@@ -274,7 +274,7 @@ public class sitaAA : MonoBehaviour {
 		
 		}
 	}
-	void ccc() {
+	void ApplyStage() {
 		if (stage.gameObject.GetComponent<StageController>().stge == StageController.StageKind.Stage1) {
 			stge = StageKind.s1;
 			spawnMode = 1;
@@ -290,7 +290,7 @@ public class sitaAA : MonoBehaviour {
 			reru4.SetActive (false);
 			bous2.SetActive (false);
 			bous.SetActive (true);
-			viv();
+			ApplyToSigns();
 		} else if (stage.gameObject.GetComponent<StageController>().stge == StageController.StageKind.Stage2) {
 			stge = StageKind.s2;
 			spawnMode = 1;
@@ -306,7 +306,7 @@ public class sitaAA : MonoBehaviour {
 			reru4.SetActive (false);
 			bous2.SetActive (true);
 			bous.SetActive (false);
-			viv();
+			ApplyToSigns();
 		} else if (stage.gameObject.GetComponent<StageController>().stge == StageController.StageKind.Stage3) {
 			stge = StageKind.s3;
 			spawnMode = 2;
@@ -323,7 +323,7 @@ public class sitaAA : MonoBehaviour {
 			reru4.SetActive (false);
 			bous2.SetActive (false);
 			bous.SetActive (true);
-			viv();
+			ApplyToSigns();
 		} else if (stage.gameObject.GetComponent<StageController>().stge == StageController.StageKind.Stage4) {
 			stge = StageKind.s4;
 			spawnMode = 1;
@@ -340,7 +340,7 @@ public class sitaAA : MonoBehaviour {
 			reru4.SetActive (false);
 			bous2.SetActive (true);
 			bous.SetActive (true);
-			viv();
+			ApplyToSigns();
 		} else if (stage.gameObject.GetComponent<StageController>().stge == StageController.StageKind.Stage5) {
 			stge = StageKind.s5;
 			spawnMode = 2;
@@ -357,10 +357,10 @@ public class sitaAA : MonoBehaviour {
 			reru4.SetActive (true);
 			bous2.SetActive (true);
 			bous.SetActive (true);
-			viv();
+			ApplyToSigns();
 		} 
 	}
-	void viv() {
+	void ApplyToSigns() {
 		sign1.gameObject.GetComponent<sitaa> ().spawnMode = spawnMode;
 		sign1.gameObject.GetComponent<sitaa> ().bossMode = bossPhase;
 		sign2.gameObject.GetComponent<sitaa> ().spawnMode = spawnMode;
@@ -392,7 +392,7 @@ public class sitaa : MonoBehaviour {
 		bop4 = Random.Range (0, 5);
 	}
 	void Update () {
-		vv ();
+		RerollDuplicates ();
 		if (spawnMode == 1) {
 			if (bop == 0) {
 				Slot0.SetActive (false);
@@ -453,7 +453,7 @@ public class sitaa : MonoBehaviour {
 			}
 		}
 	}
-	void vv() {
+	void RerollDuplicates() {
 		if (bop == bop2) {
 			bop2 = Random.Range (0,5);
 		} else if (bop == bop3 || bop2 == bop3) {
@@ -478,11 +478,11 @@ public class sitaab : MonoBehaviour {
 		if (sitaon==true&&IsOnLayer==true) {
 			rid2.bodyType = RigidbodyType2D.Dynamic;
 			rid2.gravityScale = 1;
-			StartCoroutine ("Dt21");
+			StartCoroutine ("Expire");
 			
 		}
 	}
-	IEnumerator Dt21(){
+	IEnumerator Expire(){
 		
 		yield return new WaitForSeconds (5);
 		Destroy (this.gameObject);
@@ -498,14 +498,14 @@ public class StageHud : MonoBehaviour
 	public GameObject ring1,ring2,ring3;
 	public WeaponKind buki;
 	public Sprite plainIcon,bbIcon,bzIcon,fbIcon,llIcon,ltIcon,lzIcon,pzIcon,sbIcon;
-	private int ss,tt,hh,kk,kisco,scs;
+	private int ss,tt,hh,kk,kisco,bossNumber;
 	private float be,be2,be3,clA;
-	private string stesco;
+	private string stageName;
 	private Quaternion rotation = Quaternion.identity;
 	private Quaternion rotation2 = Quaternion.identity;
 	private Quaternion rotation3 = Quaternion.identity;
-	private GameObject bos;
-	private bool isRunning,isRunning2,onbust,cleac;
+	private GameObject stet;
+	private bool isRunning,isRunning2,onbust,gameCleared;
 
 	void Start ()
 	{
@@ -517,31 +517,31 @@ public class StageHud : MonoBehaviour
 
 	void Update ()
 	{
-		bos = GameObject.Find ("stet");
+		stet = GameObject.Find ("stet");
 		tt = hero.gameObject.GetComponent<Hero> ().bukitama;
 		hh = hero.gameObject.GetComponent<Hero> ().HP;
 		kk = hero.gameObject.GetComponent<Hero> ().Lives;
 		kisco = kk * 1000;
 		onbust = hero.gameObject.GetComponent<Hero> ().opap;
-		if (bos != null) {
-			ss = bos.gameObject.GetComponent<Stet> ().Score;
+		if (stet != null) {
+			ss = stet.gameObject.GetComponent<Stet> ().Score;
 		}
-		if (cleac == true) {
+		if (gameCleared == true) {
 			clea.SetActive (true);
 		}
 		if (onbust == true) {
 			bbut.SetActive (true);
 		}
-		if (bos != null && bos.gameObject.GetComponent<Stet> ().Gover == true) {
+		if (stet != null && stet.gameObject.GetComponent<Stet> ().Gover == true) {
 			deathPanel.SetActive (true);
 		}
-		if (bos != null && bos.gameObject.GetComponent<Stet> ().scoo == true) {
+		if (stet != null && stet.gameObject.GetComponent<Stet> ().scoo == true) {
 			scoa.SetActive (true);
-			StartCoroutine ("scoani");//スコア画面
+			StartCoroutine ("ScoreAnimation");//スコア画面
 		}
 
 
-		StartCoroutine ("clc");
+		StartCoroutine ("TurnRings");
 		rotation.eulerAngles = new Vector3 (0, 0, be);
 		rotation2.eulerAngles = new Vector3 (0, 0, be2);
 		rotation3.eulerAngles = new Vector3 (0, 0, be3);
@@ -549,32 +549,32 @@ public class StageHud : MonoBehaviour
 		ring2.gameObject.GetComponent<RectTransform> ().localRotation = new Quaternion (0, 0, rotation2.z, rotation2.w);
 		ring3.gameObject.GetComponent<RectTransform> ().localRotation = new Quaternion (0, 0, rotation3.z, rotation3.w);
 
-		if (bos == null) {
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage1) {
-			stesco = "1";
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage2) {
-			stesco = "2";
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage3) {
-			stesco = "3";
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage4) {
-			stesco = "4";
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage5) {
-			stesco = "5";
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss1) {
-			stesco = "BOSS 1";
-			scs = 1;
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss2) {
-			stesco = "BOSS 2";
-			scs = 2;
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss3) {
-			stesco = "BOSS 3";
-			scs = 3;
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss4) {
-			stesco = "BOSS 4";
-			scs = 4;
-		} else if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss5) {
-			stesco = "BOSS 5";
-			scs = 5;
+		if (stet == null) {
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage1) {
+			stageName = "1";
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage2) {
+			stageName = "2";
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage3) {
+			stageName = "3";
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage4) {
+			stageName = "4";
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Stage5) {
+			stageName = "5";
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss1) {
+			stageName = "BOSS 1";
+			bossNumber = 1;
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss2) {
+			stageName = "BOSS 2";
+			bossNumber = 2;
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss3) {
+			stageName = "BOSS 3";
+			bossNumber = 3;
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss4) {
+			stageName = "BOSS 4";
+			bossNumber = 4;
+		} else if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss5) {
+			stageName = "BOSS 5";
+			bossNumber = 5;
 		}
 
 		if (buki == WeaponKind.HUTU) {
@@ -585,8 +585,8 @@ public class StageHud : MonoBehaviour
 
 		HpText.text = "HP : " + hh;
 		KiText.text = string.Empty + kk;
-		StageText.text = "STAGE " + stesco + " / SCORE : " + ss;
-		StageLabel.text = "STAGE " + scs;
+		StageText.text = "STAGE " + stageName + " / SCORE : " + ss;
+		StageLabel.text = "STAGE " + bossNumber;
 		hit.text = "HIT : " + (ss - kisco);
 		LifeText.text = "LIFE : " + kk;
 		ScoreText.text = "SCORE : " + ss;
@@ -623,7 +623,7 @@ public class StageHud : MonoBehaviour
 			tami.sprite = sbIcon;
 		}
 	}
-	IEnumerator clc() {
+	IEnumerator TurnRings() {
 		if (isRunning)
 			yield break;
 		isRunning = true;
@@ -651,28 +651,28 @@ public class StageHud : MonoBehaviour
 
 		isRunning = false;
 	}
-	IEnumerator scoani() {
+	IEnumerator ScoreAnimation() {
 		if (isRunning2) {
 			yield break;
 		}
 		isRunning2 = true;
 	}
 	public void reeply() {
-		if (bos != null) {
-			bos.gameObject.GetComponent<Stet> ().replay = true;
+		if (stet != null) {
+			stet.gameObject.GetComponent<Stet> ().replay = true;
 		}
 	}
 	public void scoas() {
-		if (bos != null) {
-			bos.gameObject.GetComponent<Stet> ().sconex = true;
-			if (bos.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss5) {
-				cleac = true;
+		if (stet != null) {
+			stet.gameObject.GetComponent<Stet> ().sconex = true;
+			if (stet.gameObject.GetComponent<Stet> ().stge2 == Stet.StageId.Boss5) {
+				gameCleared = true;
 			}
 		}
 	}
 	public void scoas2() {
-		if (bos != null) {
-			bos.gameObject.GetComponent<Stet> ().sconex2 = true;
+		if (stet != null) {
+			stet.gameObject.GetComponent<Stet> ().sconex2 = true;
 		}
 	}
 

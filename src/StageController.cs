@@ -39,10 +39,10 @@ public class StageController : MonoBehaviour
     private int i2 = 1;
     private bool one;
     private bool isRunning;
-    private GameObject Stes;
+    private GameObject stet;
     void Start()
     {
-        Stes = GameObject.Find("stet");
+        stet = GameObject.Find("stet");
         one = false;
         SyncStageFromStet();
         SpawnBlocks();
@@ -57,7 +57,7 @@ public class StageController : MonoBehaviour
                 {
                     camer.gameObject.GetComponent<heroC>().OpeningPending = true;
                     Hero.gameObject.GetComponent<Hero>().heroOP = true;
-                    StartCoroutine("r122");
+                    StartCoroutine("GoalDelay");
                     one = true;
                 }
                 break;
@@ -66,7 +66,7 @@ public class StageController : MonoBehaviour
                 {
                     camer.gameObject.GetComponent<heroC>().OpeningPending = true;
                     Hero.gameObject.GetComponent<Hero>().heroOP = true;
-                    StartCoroutine("r122");
+                    StartCoroutine("GoalDelay");
                     one = true;
                 }
                 break;
@@ -75,7 +75,7 @@ public class StageController : MonoBehaviour
                 {
                     camer.gameObject.GetComponent<heroC>().OpeningPending = true;
                     Hero.gameObject.GetComponent<Hero>().heroOP = true;
-                    StartCoroutine("r122");
+                    StartCoroutine("GoalDelay");
                     one = true;
                 }
                 break;
@@ -84,7 +84,7 @@ public class StageController : MonoBehaviour
                 {
                     camer.gameObject.GetComponent<heroC>().OpeningPending = true;
                     Hero.gameObject.GetComponent<Hero>().heroOP = true;
-                    StartCoroutine("r122");
+                    StartCoroutine("GoalDelay");
                     one = true;
                 }
                 break;
@@ -93,7 +93,7 @@ public class StageController : MonoBehaviour
                 {
                     camer.gameObject.GetComponent<heroC>().OpeningPending = true;
                     Hero.gameObject.GetComponent<Hero>().heroOP = true;
-                    StartCoroutine("r122");
+                    StartCoroutine("GoalDelay");
                     one = true;
                 }
                 break;
@@ -104,16 +104,16 @@ public class StageController : MonoBehaviour
     }
     public void SyncStageFromStet()
     {
-        if(Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage1) { stge = StageKind.Stage1; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage2) { stge = StageKind.Stage2; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage3) { stge = StageKind.Stage3; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage4) { stge = StageKind.Stage4; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage5) { stge = StageKind.Stage5; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss1) { stge = StageKind.Bonus1; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss2) { stge = StageKind.Bonus2; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss3) { stge = StageKind.Bonus3; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss4) { stge = StageKind.Bonus4; }
-        else if (Stes.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss5) { stge = StageKind.Bonus5; }
+        if(stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage1) { stge = StageKind.Stage1; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage2) { stge = StageKind.Stage2; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage3) { stge = StageKind.Stage3; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage4) { stge = StageKind.Stage4; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Stage5) { stge = StageKind.Stage5; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss1) { stge = StageKind.Bonus1; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss2) { stge = StageKind.Bonus2; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss3) { stge = StageKind.Bonus3; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss4) { stge = StageKind.Bonus4; }
+        else if (stet.gameObject.GetComponent<Stet>().stge2 == Stet.StageId.Boss5) { stge = StageKind.Bonus5; }
 
     }
     public void SpawnBlocks()
@@ -152,12 +152,12 @@ public class StageController : MonoBehaviour
         }
 
     }
-    IEnumerator r122()
+    IEnumerator GoalDelay()
     {
         if (isRunning) { yield break; }
         isRunning = true;
         yield return new WaitForSeconds(12f);
-        Stes.gameObject.GetComponent<Stet>().goll = true;
+        stet.gameObject.GetComponent<Stet>().goll = true;
         isRunning = false;
     }
 }

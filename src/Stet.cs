@@ -53,10 +53,10 @@ public class Stet : MonoBehaviour
     private GameObject hero2 = null;
     private string nn;
     private bool steOP = false;
-    private int oo = 0;
-    private int nio = 0;
-    private int coin = 0;
-    private int coin2 = 0;
+    private int bossOpeningSet = 0;
+    private int bossCleared = 0;
+    private int bossStateTaken = 0;
+    private int goalStateTaken = 0;
     private string key = "SavedText";
     private static Stet _instance = null;
     private static Stet instance
@@ -89,12 +89,12 @@ public class Stet : MonoBehaviour
         {
             HP = 100;
             Score = 0;
-            coin = 0;
-            coin2 = 0;
+            bossStateTaken = 0;
+            goalStateTaken = 0;
             buki = WeaponType.HUTU;
             bos = null;
             one = false;
-            oo = 0;
+            bossOpeningSet = 0;
             PlayerSpawned = false;
             StartPositionSet = false;
             PortalPositionSet = false;
@@ -102,7 +102,7 @@ public class Stet : MonoBehaviour
             {
                 stge2 = StageId.Stage1;
             }
-            nio = PlayerPrefs.GetInt(key);
+            bossCleared = PlayerPrefs.GetInt(key);
         }
         else if (nn == "serect")
         {
@@ -118,8 +118,8 @@ public class Stet : MonoBehaviour
         {
             bos = null;
             one = false;
-            coin = 0;
-            oo = 0;
+            bossStateTaken = 0;
+            bossOpeningSet = 0;
             hero2 = GameObject.Find("hero");
             if (stge2 == StageId.Boss1)
             {
@@ -142,7 +142,7 @@ public class Stet : MonoBehaviour
                 stge2 = StageId.Start2;
             }
 
-            if (nio != 0)
+            if (bossCleared != 0)
             {
                 hero2.gameObject.GetComponent<Hero>().bossclea = true;
             }
@@ -153,10 +153,10 @@ public class Stet : MonoBehaviour
                 steOP = true;
             }
 
-            if(goll && coin2 == 0)
+            if(goll && goalStateTaken == 0)
             {
-                vv();
-                coin2 = 1;
+                TakeStateFromHero();
+                goalStateTaken = 1;
             }
 
             if (hero2.gameObject.GetComponent<Hero>().dedon2)
@@ -183,22 +183,22 @@ public class Stet : MonoBehaviour
         {
             bos = GameObject.Find("boss");
             hero2 = GameObject.Find("hero");
-            coin2 = 0;
-            if (nio != 0)
+            goalStateTaken = 0;
+            if (bossCleared != 0)
             {
                 hero2.gameObject.GetComponent<Hero>().bossclea = true;
             }
-            if (oo == 0)
+            if (bossOpeningSet == 0)
             {
                 hero2.gameObject.GetComponent<Hero>().bossstOP = true;
-                oo = 1;
+                bossOpeningSet = 1;
             }
             if (bos != null && bos.gameObject.GetComponent<BossEnemy>().dead && !one)
             {
-                if (coin == 0)
+                if (bossStateTaken == 0)
                 {
-                    vv();
-                    coin = 1;
+                    TakeStateFromHero();
+                    bossStateTaken = 1;
                 }
                 scoo = true;
                 if (sconex)
@@ -239,7 +239,7 @@ public class Stet : MonoBehaviour
                 if (nankaidead == 1)
                 {
                     PlayerSpawned = false;
-                    oo = 0;
+                    bossOpeningSet = 0;
                     nankaidead = 0;
                 }
             }
@@ -274,7 +274,7 @@ public class Stet : MonoBehaviour
                 case StageId.Stage1:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!StartPositionSet)
                     {
@@ -291,7 +291,7 @@ public class Stet : MonoBehaviour
                 case StageId.Stage2:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!StartPositionSet)
                     {
@@ -308,7 +308,7 @@ public class Stet : MonoBehaviour
                 case StageId.Stage3:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!StartPositionSet)
                     {
@@ -325,7 +325,7 @@ public class Stet : MonoBehaviour
                 case StageId.Stage4:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!StartPositionSet)
                     {
@@ -342,7 +342,7 @@ public class Stet : MonoBehaviour
                 case StageId.Stage5:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!StartPositionSet)
                     {
@@ -359,7 +359,7 @@ public class Stet : MonoBehaviour
                 case StageId.Boss1:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!PortalPositionSet)
                     {
@@ -376,7 +376,7 @@ public class Stet : MonoBehaviour
                 case StageId.Boss2:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!PortalPositionSet)
                     {
@@ -393,7 +393,7 @@ public class Stet : MonoBehaviour
                 case StageId.Boss3:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!PortalPositionSet)
                     {
@@ -410,7 +410,7 @@ public class Stet : MonoBehaviour
                 case StageId.Boss4:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!PortalPositionSet)
                     {
@@ -427,7 +427,7 @@ public class Stet : MonoBehaviour
                 case StageId.Boss5:
                     if (!PlayerSpawned)
                     {
-                        bret();
+                        PrepareHero();
                     }
                     if (!PortalPositionSet)
                     {
@@ -520,7 +520,7 @@ public class Stet : MonoBehaviour
         }
     }
 
-    void vv()//HP を　hpに移動する
+    void TakeStateFromHero()//HP を　hpに移動する
     {
         Debug.Log("HP => hp");
         HP = hero2.gameObject.GetComponent<Hero>().HP;
@@ -565,7 +565,7 @@ public class Stet : MonoBehaviour
         }
     }
 
-    void bret()//HPを100にする
+    void PrepareHero()//HPを100にする
     {
         if (stge2 == StageId.Stage1)
         {
@@ -576,13 +576,13 @@ public class Stet : MonoBehaviour
         }
         else if (hpoff)
         {
-            rese();
+            ResetRun();
         }
         ApplyStateToHero();
         PlayerSpawned = true;
     }
 
-    void rese()
+    void ResetRun()
     {
         Debug.Log("HP = 100");
         HP = 100;

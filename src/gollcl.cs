@@ -13,13 +13,13 @@ public class gollcl : MonoBehaviour
     }
     public GoalTier Tier;
 
-    GameObject bos;
+    GameObject stet;
     public bool GOLL;//-----------ゴル判定
 
     public GameObject PlayerObject;
     public GameObject FlagObject;
 
-    int BDB;
+    int tierBonus;
 
     AudioSource sund;
     public AudioClip goalClip;
@@ -34,31 +34,31 @@ public class gollcl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bos = GameObject.Find("stet");
+        stet = GameObject.Find("stet");
 
         if (Tier==GoalTier.Tier1)
         {
-            BDB = 10000;
+            tierBonus = 10000;
             
         }
         else if (Tier == GoalTier.Tier2)
         {
-            BDB = 20000;
+            tierBonus = 20000;
 
         }
         else if (Tier == GoalTier.Tier3)
         {
-            BDB = 30000;
+            tierBonus = 30000;
 
         }
         else if (Tier == GoalTier.Tier4)
         {
-            BDB = 40000;
+            tierBonus = 40000;
 
         }
         else if (Tier == GoalTier.Tier5)
         {
-            BDB = 50000;
+            tierBonus = 50000;
 
         }
 
@@ -68,52 +68,52 @@ public class gollcl : MonoBehaviour
         if (col.gameObject.tag == "HELO")
         {
 
-            if(bos != null) { 
+            if(stet != null) { 
 
                 FlagObject.gameObject.GetComponent<sitaAA>().gool = true;
 
-                bos.gameObject.GetComponent<Stet>().Score = bos.gameObject.GetComponent<Stet>().Score + BDB;
+                stet.gameObject.GetComponent<Stet>().Score = stet.gameObject.GetComponent<Stet>().Score + tierBonus;
                                                                                                         //--ヒットポイント
-                bos.gameObject.GetComponent<Stet>().HP = PlayerObject.gameObject.GetComponent<Hero>().HP;
+                stet.gameObject.GetComponent<Stet>().HP = PlayerObject.gameObject.GetComponent<Hero>().HP;
 
-                bos.gameObject.GetComponent<Stet>().TAMA = PlayerObject.gameObject.GetComponent<Hero>().bukitama;
+                stet.gameObject.GetComponent<Stet>().TAMA = PlayerObject.gameObject.GetComponent<Hero>().bukitama;
 
                 if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.HUTU)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.HUTU;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.HUTU;
                 }
                else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Bubble)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.BigBullet;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.BigBullet;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Bazooka)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Bazooka;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Bazooka;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Fireball)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Fireball;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Fireball;
                     
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.LongLaser)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.LongLaser;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.LongLaser;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Lance)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.TwinLaser;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.TwinLaser;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Lazer)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.ZapLaser;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.ZapLaser;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Plasma)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Plasma;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.Plasma;
                 }
                 else if (PlayerObject.gameObject.GetComponent<Hero>().buki == Hero.WeaponType.Spread)
                 {
-                    bos.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.SuperBeam;
+                    stet.gameObject.GetComponent<Stet>().buki = Stet.WeaponType.SuperBeam;
                 }
             }
 
