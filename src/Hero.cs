@@ -60,8 +60,8 @@ public class Hero : MonoBehaviour {
 	bool isRunning = false;
 	
 	public int bukitama = 1;
-	int own = 1;
-	int onw = 1;
+	int gunReady = 1;
+	int weaponReady = 1;
 	
 	
 	
@@ -100,9 +100,9 @@ public class Hero : MonoBehaviour {
 	int dedo = 0;
 	int dem = 0;
 	
-	int ppone = 0;
+	int openingStarted = 0;
 	
-	bool Sded = false;
+	bool onKillZone = false;
 	
 	public enum WeaponType {HUTU, Bubble,Bazooka,Fireball,LongLaser,Lance,Lazer,Plasma,Spread};
 	
@@ -122,17 +122,17 @@ public class Hero : MonoBehaviour {
 	
 	public bool introActive = true;//trueにスタート
 	
-	int sttopone;
+	int introStep;
 	
-	int bbfl = 0;
+	int lifeLost = 0;
 	
-	int olll = 0;
+	int killZoneHit = 0;
 	
 	public bool heroOP;
 	
 	public bool bossclea = false;
 	
-	int bosint;
+	int bossIntro;
 	
 	public bool firing = false;
 	
@@ -204,7 +204,7 @@ public class Hero : MonoBehaviour {
 	void Update () {
 		
 		grounded1 = Physics2D.Linecast(transform.position, transform.position - transform.up * 0.7f, ground);
-		Sded = Physics2D.Linecast (transform.position, transform.position - transform.up * 0.7f, dsit);
+		onKillZone = Physics2D.Linecast (transform.position, transform.position - transform.up * 0.7f, dsit);
 		
 		grounded = Physics2D.OverlapCircle(transform.position, 0.6f, wall);
 		
@@ -216,7 +216,7 @@ public class Hero : MonoBehaviour {
 		if(bossstOP)
 		{
 			rid2.gravityScale = 0f ;
-			bosint = 1;
+			bossIntro = 1;
 		}
 		if(!bossstOP)
 		{
@@ -224,43 +224,43 @@ public class Hero : MonoBehaviour {
 		}
 		
 		
-		if(Sded && olll == 0)
+		if(onKillZone && killZoneHit == 0)
 		{
 			HP = 0;
-			olll = 1;
+			killZoneHit = 1;
 		}
-		else if(!Sded && olll == 1)
+		else if(!onKillZone && killZoneHit == 1)
 		{
-			olll = 0;
+			killZoneHit = 0;
 		}
 		
 		if(introActive && grounded1)
 		{
 			
-			if(sttopone == 1)
+			if(introStep == 1)
 			{
-				if(bosint == 1)
+				if(bossIntro == 1)
 				{
-					StartCoroutine("STend2");
+					StartCoroutine("EndBossIntro");
 				}
-				else if(bosint == 0)
+				else if(bossIntro == 0)
 				{
-					StartCoroutine("STend");
+					StartCoroutine("EndIntro");
 				}
 				sund2.clip = sounds[12];
 				sund2.Stop ();
 				sund.PlayOneShot(sounds[14]);
-				sttopone = 2;
+				introStep = 2;
 			}			
 		}
 		else if(introActive && !grounded1)
 		{
 			anim.SetBool("jp",true);
-			if(sttopone == 0)
+			if(introStep == 0)
 			{
 				sund2.clip = sounds[15];
 				sund2.Play ();
-				sttopone = 1;
+				introStep = 1;
 			}
 			
 		}
@@ -268,14 +268,14 @@ public class Hero : MonoBehaviour {
 		if(!introActive && HP > 0)
 		{
 			
-			if(heroOP && herocame.gameObject.GetComponent<heroC>().OPEND && ppone ==0)
+			if(heroOP && herocame.gameObject.GetComponent<heroC>().OPEND && openingStarted ==0)
 			{
 				if(bossST)
 				{
 					Horizontal = 0f;
 				}
 				StartCoroutine("OPen");
-				ppone = 1;
+				openingStarted = 1;
 				
 			}
 			
@@ -305,7 +305,7 @@ public class Hero : MonoBehaviour {
 				
 				if(HP > 0 || heroOP == false)
 				{
-					bbfl = 0;
+					lifeLost = 0;
 					dedo = 0;
 					dedon = false;
 					if(Input.GetButtonDown("Jump") && grounded1 && (!stopfly))
@@ -324,12 +324,12 @@ public class Hero : MonoBehaviour {
 						Weapon4.SetActive(false);
 						Weapon5.SetActive(false);
 						Weapon6.SetActive(true);
-						if(Input.GetKey(KeyCode.Z) && own == 1)
+						if(Input.GetKey(KeyCode.Z) && gunReady == 1)
 						{
 							firing = true;
 							sund.PlayOneShot(sounds[1]);
 							isShooting = true;
-							StartCoroutine("Startshot");	
+							StartCoroutine("ShootPlain");	
 						}
 						else
 						{
@@ -351,12 +351,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[2]);
 									isShooting = true;
-									StartCoroutine("Startshot2");	
+									StartCoroutine("ShootBubble");	
 								}
 								else
 								{
@@ -373,12 +373,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && own == 1)
+								if(Input.GetKey(KeyCode.Z) && gunReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[3]);
 									isShooting = true;
-									StartCoroutine("Startshot");	
+									StartCoroutine("ShootPlain");	
 								}
 								else
 								{
@@ -394,12 +394,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[4]);
 									isShooting = true;
-									StartCoroutine("Startshot8");	
+									StartCoroutine("ShootFireball");	
 								}
 								else
 								{
@@ -415,12 +415,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(true);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[5]);
 									isShooting = true;
-									StartCoroutine("Startshot7");	
+									StartCoroutine("ShootLongLaser");	
 								}
 								else
 								{
@@ -436,12 +436,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[6]);
 									isShooting = true;
-									StartCoroutine("Startshot6");	
+									StartCoroutine("ShootLance");	
 								}
 								else
 								{
@@ -457,12 +457,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[7]);
 									isShooting = true;
-									StartCoroutine("Startshot3");	
+									StartCoroutine("ShootLazer");	
 								}
 								else
 								{
@@ -479,12 +479,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(true);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund.PlayOneShot(sounds[8]);
 									isShooting = true;
-									StartCoroutine("Startshot4");	
+									StartCoroutine("ShootPlasma");	
 								}
 								else
 								{
@@ -500,12 +500,12 @@ public class Hero : MonoBehaviour {
 								Weapon4.SetActive(false);
 								Weapon5.SetActive(false);
 								Weapon6.SetActive(false);
-								if(Input.GetKey(KeyCode.Z) && onw == 1)
+								if(Input.GetKey(KeyCode.Z) && weaponReady == 1)
 								{
 									firing = true;
 									sund3.PlayOneShot(sounds[9]);
 									isShooting = true;
-									StartCoroutine("Startshot5");	
+									StartCoroutine("ShootSpread");	
 								}
 								else
 								{
@@ -535,60 +535,60 @@ public class Hero : MonoBehaviour {
 				
 				if(bossclea)
 				{
-					if(Input.GetKey(KeyCode.X) && onw == 1)
+					if(Input.GetKey(KeyCode.X) && weaponReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot2");	
+						StartCoroutine("ShootBubble");	
 					}
 					else
 					{
 						isShooting = false;
 					}
 					
-					if(Input.GetKey(KeyCode.C) && onw == 1)
+					if(Input.GetKey(KeyCode.C) && weaponReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot3");	
+						StartCoroutine("ShootLazer");	
 					}
 					else
 					{
 						isShooting = false;
 					}
 					
-					if(Input.GetKey(KeyCode.V) && own == 1)
+					if(Input.GetKey(KeyCode.V) && gunReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot4");	
+						StartCoroutine("ShootPlasma");	
 					}
 					else
 					{
 						isShooting = false;
 					}
 					
-					if(Input.GetKey(KeyCode.B) && onw == 1)
+					if(Input.GetKey(KeyCode.B) && weaponReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot5");	
+						StartCoroutine("ShootSpread");	
 					}
 					else
 					{
 						isShooting = false;
 					}
 					
-					if(Input.GetKey(KeyCode.N) && onw == 1)
+					if(Input.GetKey(KeyCode.N) && weaponReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot6");	
+						StartCoroutine("ShootLance");	
 					}
 					else
 					{
 						isShooting = false;
 					}
 					
-					if(Input.GetKey(KeyCode.M) && onw == 1)
+					if(Input.GetKey(KeyCode.M) && weaponReady == 1)
 					{
 						isShooting = true;
-						StartCoroutine("Startshot7");	
+						StartCoroutine("ShootLongLaser");	
 					}
 					else
 					{
@@ -616,9 +616,9 @@ public class Hero : MonoBehaviour {
 			{
 				if(dem <= 3)
 				{
-					StartCoroutine("demo");
+					StartCoroutine("DamageBlast");
 				}
-				StartCoroutine("Dame2");
+				StartCoroutine("DamageStun");
 			}
 			
 			else if(damge == false)
@@ -646,7 +646,7 @@ public class Hero : MonoBehaviour {
 			
 			if(dedo <= 5)
 			{
-				StartCoroutine("ded");
+				StartCoroutine("DeathBlast");
 			}
 			
 			else if(dedo > 5 && dedon == false)
@@ -655,9 +655,9 @@ public class Hero : MonoBehaviour {
 				PlayDeathAnim();
 				dedon = true;
 				
-				if(Lives > 0 && bbfl == 0)
+				if(Lives > 0 && lifeLost == 0)
 				{
-					StartCoroutine("lifeon");
+					StartCoroutine("LoseLife");
 				}
 			}
 			
@@ -785,7 +785,7 @@ public class Hero : MonoBehaviour {
 	}
 	
 	
-	IEnumerator Dame2()
+	IEnumerator DamageStun()
 	{
 		Horizontal=0f;
 		anim.SetBool("dm",true);
@@ -794,7 +794,7 @@ public class Hero : MonoBehaviour {
 		damge = false;
 	}
 	
-	IEnumerator lifeon()
+	IEnumerator LoseLife()
 	{
 		yield return new WaitForSeconds(2f);
 		
@@ -820,7 +820,7 @@ public class Hero : MonoBehaviour {
 			
 		}
 		
-		bbfl = 1;
+		lifeLost = 1;
 	}
 	
 	public void jpstop()
@@ -840,11 +840,11 @@ public class Hero : MonoBehaviour {
 		jpani = false;
 	}
 	
-	IEnumerator Startshot()
+	IEnumerator ShootPlain()
 	{
-		if(isShooting && own == 1)
+		if(isShooting && gunReady == 1)
 		{
-			own = 0;
+			gunReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -874,15 +874,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			own = 1;
+			gunReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot2()
+	IEnumerator ShootBubble()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot2 =  Instantiate(guntama2, gunpo.transform.position, gunpo.transform.rotation);
 			
@@ -914,15 +914,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot3()
+	IEnumerator ShootLazer()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			for(int a = 1; a <= 8; a++)
 			{
@@ -962,7 +962,7 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
@@ -971,11 +971,11 @@ public class Hero : MonoBehaviour {
 	
 	
 	
-	IEnumerator Startshot4()
+	IEnumerator ShootPlasma()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -1008,15 +1008,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot5()
+	IEnumerator ShootSpread()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -1046,15 +1046,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot6()
+	IEnumerator ShootLance()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot2 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -1084,15 +1084,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(0.7f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot7()
+	IEnumerator ShootLongLaser()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot3 =  Instantiate(guntama, gunpo.transform.position, gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -1124,15 +1124,15 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(2f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
-	IEnumerator Startshot8()
+	IEnumerator ShootFireball()
 	{
-		if(isShooting && onw == 1)
+		if(isShooting && weaponReady == 1)
 		{
-			onw = 0;
+			weaponReady = 0;
 			anim.Play("Action",0,0f);
 			GameObject shot =  Instantiate(guntama, gunpo.transform.position,  gunpo.transform.rotation);
 			GameObject yka =  Instantiate(HelperPrefab, gunpo.transform.position, gunpo.transform.rotation);
@@ -1163,7 +1163,7 @@ public class Hero : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			anim.Play("sty",0,0f);
 			firing = false;
-			onw = 1;
+			weaponReady = 1;
 		}
 	}
 	
@@ -1206,7 +1206,7 @@ public class Hero : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator demo()
+	IEnumerator DamageBlast()
 	{
 		
 		if(isRunning)
@@ -1228,7 +1228,7 @@ public class Hero : MonoBehaviour {
 	}
 	
 	
-	IEnumerator ded()
+	IEnumerator DeathBlast()
 	{
 		if(bub)
 		{
@@ -1251,7 +1251,7 @@ public class Hero : MonoBehaviour {
 	
 	
 	
-	IEnumerator STend()
+	IEnumerator EndIntro()
 	{
 		anim.Play("jumpOP",0,0f);
 		
@@ -1263,7 +1263,7 @@ public class Hero : MonoBehaviour {
 	}
 	
 	
-	IEnumerator STend2()
+	IEnumerator EndBossIntro()
 	{
 		anim.Play("jumpOP",0,0f);
 		

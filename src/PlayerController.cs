@@ -5,7 +5,7 @@ public class PlayerController : MonoBehaviour {
     public LayerMask teki;
     Rigidbody2D rid2;
     private bool grounded1;
-    private bool tekided;
+    private bool onEnemy;
     public float  Horizontal;
     public float walkForce = 5.0f;
     public float flyForce = 10.0f;
@@ -22,9 +22,9 @@ public class PlayerController : MonoBehaviour {
     {
         //接地に関するメソッド
         grounded1 = Physics2D.Linecast(transform.position, transform.position - transform.up * 0.7f, ground);
-        tekided = Physics2D.Linecast(transform.position, transform.position - transform.up * 0.7f, teki);
+        onEnemy = Physics2D.Linecast(transform.position, transform.position - transform.up * 0.7f, teki);
 
-        if (grounded1 || tekided)
+        if (grounded1 || onEnemy)
         {
             stopfly = false;
         }

@@ -12,8 +12,8 @@ public class heroDD : MonoBehaviour{
 	public AudioClip HitClip;
 	public int one;//ダブルヒット防止
 	public SkinnedMeshRenderer[] skinR;
-	private int ini;
-	private int ini2;
+	private int hiddenCount;
+	private int shownCount;
 
 	void Start () {
 		sund = GetComponent<AudioSource>();
@@ -29,18 +29,18 @@ public class heroDD : MonoBehaviour{
 
 
 		if (Player.gameObject.GetComponent<Hero> ().dedcoll || Player.gameObject.GetComponent<Hero>().bossgoll) {
-			while (ini < skinR.Length) {
-				skinR [ini].enabled = false;
-				ini++;
+			while (hiddenCount < skinR.Length) {
+				skinR [hiddenCount].enabled = false;
+				hiddenCount++;
 			}
-		} else if (Player.gameObject.GetComponent<Hero> ().dedcoll == false && ini >= skinR.Length) {
-			while (ini2 < skinR.Length) {
-				skinR [ini2].enabled = true;
-				ini2++;
+		} else if (Player.gameObject.GetComponent<Hero> ().dedcoll == false && hiddenCount >= skinR.Length) {
+			while (shownCount < skinR.Length) {
+				skinR [shownCount].enabled = true;
+				shownCount++;
 			}
-			if (ini == ini2) {
-				ini = 0;
-				ini2 = 0;
+			if (hiddenCount == shownCount) {
+				hiddenCount = 0;
+				shownCount = 0;
 			}
 		}
 	}
@@ -49,7 +49,7 @@ public class heroDD : MonoBehaviour{
 		if (Player.gameObject.GetComponent<Hero> ().HP > 0) {
 				if (damge == false && IsInvulnerable == false) {
 				if (col.gameObject.tag == "ZAKO" || col.gameObject.tag == "BOSS") {
-					StartCoroutine ("dddm");
+					StartCoroutine ("ContactDamage");
 					} ;
 				}
 
@@ -60,7 +60,7 @@ public class heroDD : MonoBehaviour{
 						Player.gameObject.GetComponent<Hero> ().HP--;
 					one = 1;
 					Destroy (col.gameObject);
-					StartCoroutine ("sttim");
+					StartCoroutine ("ShotHitCooldown");
 					}
 				}else if (col.gameObject.tag == "SS2" && one == 0) {
 					if (col.gameObject.GetComponent<EnemyBullet> ().Boss || col.gameObject.GetComponent<EnemyBullet> ().IsMinion) {
@@ -69,12 +69,12 @@ public class heroDD : MonoBehaviour{
 						Player.gameObject.GetComponent<Hero> ().HP -= 4;
 					one = 1;
 				Destroy (col.gameObject);
-				StartCoroutine ("sttim");
+				StartCoroutine ("ShotHitCooldown");
 					}
 		}
 	}
 }
-	IEnumerator dddm(){
+	IEnumerator ContactDamage(){
 		if (isRunning) {
 			yield break;
 		}		
@@ -89,7 +89,7 @@ public class heroDD : MonoBehaviour{
 
 		isRunning = false;
 	}
-	IEnumerator sttim(){
+	IEnumerator ShotHitCooldown(){
 		if (isRunning2) {
 			yield break;
 		}		
