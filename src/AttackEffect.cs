@@ -21,7 +21,7 @@ public class AttackEffect : MonoBehaviour {
     public GameObject BombWallObject;
     public GameObject BombEffect;
     bool isRunning;
-    int dd;
+    int started;
     AudioSource sund;
     public AudioClip DeathSound;
 
@@ -38,20 +38,20 @@ public class AttackEffect : MonoBehaviour {
     }
 
     void Update () {
-        if (dd == 0 && ATAC != AttackKind.nasi && ATAC != AttackKind.Bomber) {
+        if (started == 0 && ATAC != AttackKind.nasi && ATAC != AttackKind.Bomber) {
             sund.PlayOneShot(DeathSound);
-            StartCoroutine ("Dtk");
-            dd = 1;
+            StartCoroutine ("PlayEffect");
+            started = 1;
         }
 
-        if (dd == 0 && ATAC == AttackKind.Bomber) {
+        if (started == 0 && ATAC == AttackKind.Bomber) {
             BombEffect.SetActive (true);
-            StartCoroutine ("Dtk2");
-            dd = 1;
+            StartCoroutine ("PlayBombEffect");
+            started = 1;
         }
     }
 
-    IEnumerator Dtk () {
+    IEnumerator PlayEffect () {
         if (isRunning) yield break;
         isRunning = true;
 
@@ -76,7 +76,7 @@ public class AttackEffect : MonoBehaviour {
         Destroy (this.gameObject);
     }
 
-    IEnumerator Dtk2 () {
+    IEnumerator PlayBombEffect () {
         if (isRunning) yield break;
         isRunning = true;
 

@@ -79,14 +79,14 @@ public class BossEnemy : MonoBehaviour
     bool ou;
     bool nige;
 
-    bool dedsol;
+    bool deathRunning;
 
-    bool bossanist;
+    bool openingRunning;
 
     public float JumpSpeedDown;
     public float JumpSpeedUp;
 
-    Vector3 gg;
+    Vector3 destination;
     Vector3 gg2;
     Vector3 gg3;
     Vector3 poz;
@@ -108,17 +108,17 @@ public class BossEnemy : MonoBehaviour
     public AudioClip dedb;
     public AudioClip[] bukiad;
 
-    float sx;
+    float targetFlip;
     float sz;
     float stY;
-    float xx;
+    float recentX;
 
-    float eratime;
-    float bgo;
+    float stuckTime;
+    float earlierX;
 
     int pp;
-    int bb;
-    int ero;
+    int holdDestination;
+    int stuckRecovered;
     int jpadi;
     int audwr;
 
@@ -160,27 +160,27 @@ public class BossEnemy : MonoBehaviour
         agent.speed = speed;
         buki = WeaponKind.HUTU;
         jump = false;
-        sx = 1;
+        targetFlip = 1;
 
     }
 
     void Update()
     {
 
-        StartCoroutine("Stt");
+        StartCoroutine("SampleRecentX");
 
-        StartCoroutine("gb2");
+        StartCoroutine("SampleEarlierX");
 
-        float brz1 = transform.position.x - bgo;
+        float driftX = transform.position.x - earlierX;
 
-        float brz = transform.position.x - xx;
+        float stepX = transform.position.x - recentX;
 
 
-        if (brz > 0f)
+        if (stepX > 0f)
         {
             facingRight = true;
         }
-        else if (brz < 0f)
+        else if (stepX < 0f)
         {
             facingRight = false;
         }
@@ -507,11 +507,11 @@ public class BossEnemy : MonoBehaviour
 
                 if (DamageTicks <= 3)
                 {
-                    StartCoroutine("demo2");
+                    StartCoroutine("DamageBlast");
                 }
                 else if (DamageTicks > 3)
                 {
-                    StartCoroutine("Dame");
+                    StartCoroutine("DamageStun");
                     agent.velocity = Vector3.zero;
                     wrokEF.SetActive(false);
                     PlayStandAnim();
@@ -534,7 +534,7 @@ public class BossEnemy : MonoBehaviour
                 {
                     poz = transform.position;
 
-                    StartCoroutine("randtime");
+                    StartCoroutine("CheckDescent");
 
                     pp = 1;
                 }
@@ -580,7 +580,7 @@ public class BossEnemy : MonoBehaviour
             {
 
 
-                agent.SetDestination(gg);
+                agent.SetDestination(destination);
                 wrokEF.SetActive(true);
 
                 if (audwr == 0)
@@ -606,37 +606,37 @@ public class BossEnemy : MonoBehaviour
             }
 
 
-            ek();
+            CheckArrival();
 
 
 
 
             //場所が変わらないときのエラー防止
-            if (brz1 <= 0.1f && brz1 >= -0.1f && wrk)
+            if (driftX <= 0.1f && driftX >= -0.1f && wrk)
             {
 
-                eratime += Time.deltaTime;
+                stuckTime += Time.deltaTime;
 
-                if (eratime >= 5f)
+                if (stuckTime >= 5f)
                 {
 
-                    StartCoroutine("era");
+                    StartCoroutine("StuckRecovery");
 
 
-                    if (ero == 1)
+                    if (stuckRecovered == 1)
                     {
 
 
-                        gg = mannaka.transform.position;
-                        bb = 1;
-                        ero = 0;
+                        destination = mannaka.transform.position;
+                        holdDestination = 1;
+                        stuckRecovered = 0;
                     }
                 }
             }
             else
             {
-                eratime = 0;
-                ero = 0;
+                stuckTime = 0;
+                stuckRecovered = 0;
             }
 
 
@@ -644,18 +644,18 @@ public class BossEnemy : MonoBehaviour
             {
 
                 PickRandomTarget();
-                if (ou == true && bb == 0)
+                if (ou == true && holdDestination == 0)
                 {
-                    gg = heroGO.transform.position;
+                    destination = heroGO.transform.position;
                 }
-                else if (ou == false && bb == 0)
+                else if (ou == false && holdDestination == 0)
                 {
-                    gg = target[runta].transform.position;
+                    destination = target[runta].transform.position;
                 }
             }
             else if (nige)
             {
-                heroiti();
+                PickFleePoint();
             }
 
 
@@ -673,12 +673,12 @@ public class BossEnemy : MonoBehaviour
             {
 
 
-                StartCoroutine("ded2");
+                StartCoroutine("DeathBlast");
 
             }
             else if (dedo > 5 && !dead)
             {
-                StartCoroutine("bodd");
+                StartCoroutine("DeathSequence");
             }
         }
         else if (!BOST && !bosspostart && grounded1)
@@ -690,12 +690,12 @@ public class BossEnemy : MonoBehaviour
 
     IEnumerator bosstart()
     {
-        if (bossanist)
+        if (openingRunning)
         {
             yield break;
         }
 
-        bossanist = true;
+        openingRunning = true;
 
         anim.Play("jumpOP", 0, 0f);
 
@@ -720,22 +720,22 @@ public class BossEnemy : MonoBehaviour
 
     }
 
-    void ek()
+    void CheckArrival()
     {
-        float dist = Vector3.Distance(gg, this.transform.position);
+        float dist = Vector3.Distance(destination, this.transform.position);
 
         if (dist <= 0.2f)
         {
             PreviousTargetIndex = runta;
 
-            if (sx == 1)
+            if (targetFlip == 1)
             {
-                sx = 0;
+                targetFlip = 0;
             }
 
-            else if (sx == 0)
+            else if (targetFlip == 0)
             {
-                sx = 1;
+                targetFlip = 1;
             }
 
 
@@ -807,7 +807,7 @@ public class BossEnemy : MonoBehaviour
 
     }
 
-    IEnumerator randtime()
+    IEnumerator CheckDescent()
     {
 
         yield return new WaitForSeconds(0.2f);
@@ -826,29 +826,29 @@ public class BossEnemy : MonoBehaviour
 
     public void PickRandomTarget()
     {
-        if (sx == 1 && ones == 0)
+        if (targetFlip == 1 && ones == 0)
         {
             runta = Random.Range(0, target.Length);
 
             if (PreviousTargetIndex != runta)
             {
                 ones = 1;
-                if (bb == 1)
+                if (holdDestination == 1)
                 {
-                    bb = 0;
+                    holdDestination = 0;
                 }
             }
         }
-        else if (sx == 0 && ones == 1)
+        else if (targetFlip == 0 && ones == 1)
         {
             runta = Random.Range(0, target.Length);
 
             if (PreviousTargetIndex != runta)
             {
                 ones = 0;
-                if (bb == 1)
+                if (holdDestination == 1)
                 {
-                    bb = 0;
+                    holdDestination = 0;
                 }
             }
         }
@@ -858,37 +858,37 @@ public class BossEnemy : MonoBehaviour
     {
         if (buki == WeaponKind.HUTU)
         {
-            StartCoroutine("Startshot");
+            StartCoroutine("ShootPlain");
         }
         else if (buki != WeaponKind.HUTU)
         {
             if (buki == WeaponKind.SingleShot)
             {
-                StartCoroutine("Startshot2");
+                StartCoroutine("ShootSingleShot");
             }
             else if (buki == WeaponKind.Fireball)
             {
-                StartCoroutine("Startshot8");
+                StartCoroutine("ShootFireball");
             }
             else if (buki == WeaponKind.LongLaser)
             {
-                StartCoroutine("Startshot7");
+                StartCoroutine("ShootLongLaser");
             }
             else if (buki == WeaponKind.Laser)
             {
-                StartCoroutine("Startshot6");
+                StartCoroutine("ShootLaser");
             }
             else if (buki == WeaponKind.SpreadShot)
             {
-                StartCoroutine("Startshot3");
+                StartCoroutine("ShootSpreadShot");
             }
             else if (buki == WeaponKind.PiercingShot)
             {
-                StartCoroutine("Startshot4");
+                StartCoroutine("ShootPiercingShot");
             }
             else if (buki == WeaponKind.SonicBlast)
             {
-                StartCoroutine("Startshot5");
+                StartCoroutine("ShootSonicBlast");
             }
 
 
@@ -903,7 +903,7 @@ public class BossEnemy : MonoBehaviour
   
 
 
-    IEnumerator Dame()
+    IEnumerator DamageStun()
     {
         if (IsDamageRoutineRunning)
         {
@@ -934,30 +934,30 @@ public class BossEnemy : MonoBehaviour
 
 
 
-    public void heroiti()
+    public void PickFleePoint()
     {
 
         float herno = heroGO.transform.position.x;
 
         float herno1 = heroGO.transform.position.y;
 
-        if (bb == 0)
+        if (holdDestination == 0)
         {
-            if (sx == 1)
+            if (targetFlip == 1)
             {
-                sx = 0;
-                bb = 1;
+                targetFlip = 0;
+                holdDestination = 1;
             }
 
-            else if (sx == 0)
+            else if (targetFlip == 0)
             {
-                sx = 1;
-                bb = 1;
+                targetFlip = 1;
+                holdDestination = 1;
             }
 
         }
 
-        if (sx == 1 && ones == 0)
+        if (targetFlip == 1 && ones == 0)
         {
 
             //ヒーローが右の場合
@@ -965,13 +965,13 @@ public class BossEnemy : MonoBehaviour
             {
                 if (herno1 <= stY / 2)
                 {
-                    gg = LowerRightPoint.transform.position;
+                    destination = LowerRightPoint.transform.position;
                     Debug.Log("右下");
                 }
                 else if (herno1 > stY / 2)
                 {
-                    gg = sita1.transform.position;
-                    Debug.Log("右上" + gg);
+                    destination = sita1.transform.position;
+                    Debug.Log("右上" + destination);
                 }
             }
             //ヒーローが左の場合
@@ -980,18 +980,18 @@ public class BossEnemy : MonoBehaviour
 
                 if (herno1 <= stY / 2)
                 {
-                    gg = LowerLeftPoint.transform.position;
+                    destination = LowerLeftPoint.transform.position;
                     Debug.Log("左下");
                 }
                 else if (herno1 > stY / 2)
                 {
-                    gg = sita2.transform.position;
+                    destination = sita2.transform.position;
                     Debug.Log("左上");
                 }
             }
             ones = 1;
         }
-        else if (sx == 0 && ones == 1)
+        else if (targetFlip == 0 && ones == 1)
         {
 
 
@@ -1001,13 +1001,13 @@ public class BossEnemy : MonoBehaviour
             {
                 if (herno1 <= stY / 2)
                 {
-                    gg = LowerRightPoint.transform.position;
+                    destination = LowerRightPoint.transform.position;
                     Debug.Log("右下");
                 }
                 else if (herno1 > stY / 2)
                 {
-                    gg = sita1.transform.position;
-                    Debug.Log("右上" + gg);
+                    destination = sita1.transform.position;
+                    Debug.Log("右上" + destination);
                 }
             }
             //ヒーローが左の場合
@@ -1017,12 +1017,12 @@ public class BossEnemy : MonoBehaviour
 
                 if (herno1 <= stY / 2)
                 {
-                    gg = LowerLeftPoint.transform.position;
+                    destination = LowerLeftPoint.transform.position;
                     Debug.Log("左下");
                 }
                 else if (herno1 > stY / 2)
                 {
-                    gg = sita2.transform.position;
+                    destination = sita2.transform.position;
                     Debug.Log("左上");
                 }
             }
@@ -1034,15 +1034,15 @@ public class BossEnemy : MonoBehaviour
 
 
     //演出
-    IEnumerator bodd()
+    IEnumerator DeathSequence()
     {
 
-        if (dedsol)
+        if (deathRunning)
         {
             yield break;
         }
 
-        dedsol = true;
+        deathRunning = true;
 
         PlayDeadAnim();
 
@@ -1092,11 +1092,11 @@ public class BossEnemy : MonoBehaviour
 
         dead = true;
 
-        dedsol = false;
+        deathRunning = false;
     }
 
 
-    IEnumerator Stt()
+    IEnumerator SampleRecentX()
     {
         if (IsPositionRecording)
         {
@@ -1105,14 +1105,14 @@ public class BossEnemy : MonoBehaviour
 
         IsPositionRecording = true;
 
-        xx = this.gameObject.transform.position.x;
+        recentX = this.gameObject.transform.position.x;
 
         yield return new WaitForSeconds(0.05f);
 
         IsPositionRecording = false;
     }
 
-    IEnumerator gb2()
+    IEnumerator SampleEarlierX()
     {
         if (IsHistoryRecording)
         {
@@ -1121,14 +1121,14 @@ public class BossEnemy : MonoBehaviour
 
         IsHistoryRecording = true;
 
-        bgo = this.gameObject.transform.position.x;
+        earlierX = this.gameObject.transform.position.x;
 
         yield return new WaitForSeconds(0.3f);
 
         IsHistoryRecording = false;
     }
 
-    IEnumerator Startshot()
+    IEnumerator ShootPlain()
     {
         if (isRunning3)
         {
@@ -1177,7 +1177,7 @@ public class BossEnemy : MonoBehaviour
     }
 
 
-    IEnumerator Startshot2()
+    IEnumerator ShootSingleShot()
     {
         if (isRunning3)
         {
@@ -1229,7 +1229,7 @@ public class BossEnemy : MonoBehaviour
     }
 
 
-    IEnumerator Startshot3()
+    IEnumerator ShootSpreadShot()
     {
         if (isRunning3)
         {
@@ -1291,7 +1291,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator Startshot4()
+    IEnumerator ShootPiercingShot()
     {
         if (isRunning3)
         {
@@ -1348,7 +1348,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator Startshot5()
+    IEnumerator ShootSonicBlast()
     {
         if (isRunning3)
         {
@@ -1404,7 +1404,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator Startshot6()
+    IEnumerator ShootLaser()
     {
         if (isRunning3)
         {
@@ -1458,7 +1458,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator Startshot7()
+    IEnumerator ShootLongLaser()
     {
         if (isRunning3)
         {
@@ -1512,7 +1512,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator Startshot8()
+    IEnumerator ShootFireball()
     {
         if (isRunning3)
         {
@@ -1566,7 +1566,7 @@ public class BossEnemy : MonoBehaviour
         isRunning3 = false;
     }
 
-    IEnumerator demo2()
+    IEnumerator DamageBlast()
     {
         if (isRunning)
         {
@@ -1591,7 +1591,7 @@ public class BossEnemy : MonoBehaviour
 
 
 
-    IEnumerator ded2()
+    IEnumerator DeathBlast()
     {
 
         if (IsDeathEffectRunning)
@@ -1617,7 +1617,7 @@ public class BossEnemy : MonoBehaviour
     }
 
 
-    IEnumerator era()
+    IEnumerator StuckRecovery()
     {
         if (isRunning2)
         {
@@ -1630,7 +1630,7 @@ public class BossEnemy : MonoBehaviour
 
 
         yield return new WaitForSeconds(1);
-        ero = 1;
+        stuckRecovered = 1;
 
         Debug.Log("エラーEND");
 

@@ -90,7 +90,7 @@ public class Enemy : MonoBehaviour
 	Rigidbody2D rid2;
 	public Vector3 StartPosition;
 
-	GameObject bos;
+	GameObject stet;
 
 	/// <summary>
 	/// eratime counts seconds since the last bonus payout and is reset only when a pending bonus is
@@ -100,9 +100,9 @@ public class Enemy : MonoBehaviour
 
 	AudioSource sund;
 	/// <summary>
-	/// iin becomes 2 once the enemy may be destroyed.
+	/// readyToDestroy becomes 2 once the enemy may be destroyed.
 	/// </summary>
-	int iin;
+	int readyToDestroy;
 	public AudioClip ShotSound;
 	public AudioClip ShotSound2;
 	public AudioClip HurtSound;
@@ -130,12 +130,12 @@ public class Enemy : MonoBehaviour
 		// CurrentScore is reread every frame, so each addition below starts from the live total.
 		if (!testyou)
 		{
-			bos = GameObject.Find("stet");
-			CurrentScore = bos.gameObject.GetComponent<Stet>().Score;
+			stet = GameObject.Find("stet");
+			CurrentScore = stet.gameObject.GetComponent<Stet>().Score;
 		}
 
 		// DropItemRoutine never reaches a yield that waits, so StartCoroutine runs it to its end
-		// at once and sets iin to 2. The Destroy below therefore happens in this same frame, and
+		// at once and sets readyToDestroy to 2. The Destroy below therefore happens in this same frame, and
 		// the effect and score are added once.
 		if (Health <= 0)
 		{
@@ -170,14 +170,14 @@ public class Enemy : MonoBehaviour
 				// otita blocks both this kill score and the timed bonus below.
 				if (!otita)
 				{
-					bos.gameObject.GetComponent<Stet>().Score = CurrentScore + (ScoreValue);
+					stet.gameObject.GetComponent<Stet>().Score = CurrentScore + (ScoreValue);
 				}
 			}
 			else if (testyou)
 			{
-				iin = 2;
+				readyToDestroy = 2;
 			}
-			if (iin == 2)
+			if (readyToDestroy == 2)
 				Destroy(gameObject);
 
 		}
@@ -194,7 +194,7 @@ public class Enemy : MonoBehaviour
 				if (!testyou && !otita)
 				{
 					// Example: a live score of 1000 and a pending Attack2 bonus of 20 gives 1020.
-					bos.gameObject.GetComponent<Stet>().Score += (ScoreBonus);
+					stet.gameObject.GetComponent<Stet>().Score += (ScoreBonus);
 				}
 
 			ScorePending = false;
@@ -270,7 +270,7 @@ public class Enemy : MonoBehaviour
 					// This start runs every physics step while in range. The isRunning guard
 					// inside the coroutine turns repeat starts into no-ops until the cooldown
 					// ends.
-					StartCoroutine("Startshot2");
+					StartCoroutine("ShootSingle");
 
 				}
 				break;
@@ -283,7 +283,7 @@ public class Enemy : MonoBehaviour
 				if (HeroInRange)
 				{
 					cc2.isTrigger = true;
-					StartCoroutine("Startshot");
+					StartCoroutine("ShootVolley");
 
 				}
 				break;
@@ -352,7 +352,7 @@ public class Enemy : MonoBehaviour
 
 					// Attack4 fires single shots like Attack1 while chasing. Attack5 below uses
 					// the two-shot volley instead.
-					StartCoroutine("Startshot2");
+					StartCoroutine("ShootSingle");
 
 					rid2.velocity = new Vector2(0, rid2.velocity.y);
 					if (!facingRight && !HeroNearby)
@@ -389,7 +389,7 @@ public class Enemy : MonoBehaviour
 						tekiora = false;
 					}
 
-					StartCoroutine("Startshot");
+					StartCoroutine("ShootVolley");
 
 					rid2.velocity = new Vector2(0, rid2.velocity.y);
 					if (!facingRight && !HeroNearby)
@@ -419,7 +419,7 @@ public class Enemy : MonoBehaviour
 	/// <summary>
 	/// isRunning2 limits the drop to one roll. tt in 0..9 above 2 gives a drop 7 times in 10. tt2
 	/// in 0..49 then picks the kind: 0–20 PU, 21–30 TT, four values each for bb, sb and pz, three
-	/// for lt, and two each for ll and lz. iin is set to 2 whether or not an item drops.
+	/// for lt, and two each for ll and lz. readyToDestroy is set to 2 whether or not an item drops.
 	/// </summary>
 	public IEnumerator DropItemRoutine()
 	{
@@ -451,13 +451,13 @@ public class Enemy : MonoBehaviour
 				item.gameObject.GetComponent<DropItem>().Kind = DropItem.PickupKind.lz;
 
 		}
-		iin = 2;
+		readyToDestroy = 2;
 	}
 	/// <summary>
 	/// Fires one guntama2 shot from gunpo with heroR copied from facingRight, then holds isRunning
 	/// for 3 s, so there is at most one shot every 3 s.
 	/// </summary>
-	IEnumerator Startshot2()
+	IEnumerator ShootSingle()
 	{
 		if (isRunning)
 			yield break;
@@ -484,9 +484,9 @@ public class Enemy : MonoBehaviour
 	/// <summary>
 	/// Two-shot volley: guntama2 at gunpo, then after 3 s a guntama shot 1 unit right and 1 unit up
 	/// of gunpo, then another 3 s before isRunning clears. That gives one volley every 6 s,
-	/// blocking Startshot2 too.
+	/// blocking ShootSingle too.
 	/// </summary>
-	IEnumerator Startshot()
+	IEnumerator ShootVolley()
 	{
 
 		if (isRunning)

@@ -80,7 +80,7 @@ public class EnemyBullet : MonoBehaviour {
                 if (grounded || grounded2) {
                     Destroy (this.gameObject);
                 }
-                StartCoroutine ("Dt");
+                StartCoroutine ("Expire");
             } else if (tamaS == BulletType.Diagonal) {
                 damege = 4;
                 if (audone == 0) {
@@ -100,7 +100,7 @@ public class EnemyBullet : MonoBehaviour {
                     }
                     ount = 1;
                 }
-                StartCoroutine ("Dtime");
+                StartCoroutine ("BurstLater");
             }
         } else if (IsMinion == false || Boss) {
             if (tamaS == BulletType.Blast || tamaS == BulletType.Fireball) {
@@ -123,7 +123,7 @@ public class EnemyBullet : MonoBehaviour {
                 if (grounded) {
                     Destroy (this.gameObject);
                 }
-                StartCoroutine ("Dt");
+                StartCoroutine ("Expire");
             } else if (tamaS == BulletType.Diagonal) {
                 damege = 4;
                 if (audone == 0 && MuteSound == false) {
@@ -150,7 +150,7 @@ public class EnemyBullet : MonoBehaviour {
                     }
                     ount = 1;
                 }
-                StartCoroutine ("Dtime");
+                StartCoroutine ("BurstLater");
             } else if (tamaS == BulletType.Shuriken) {
                 ShurikenEffect.SetActive (true);
                 damege = 4;
@@ -168,7 +168,7 @@ public class EnemyBullet : MonoBehaviour {
                 if (grounded) {
                     Destroy (this.gameObject);
                 }
-                StartCoroutine ("Dt");
+                StartCoroutine ("Expire");
             } else if (tamaS == BulletType.Pillar) {
                 damege = 4;
                 PillarEffect.SetActive (true);
@@ -199,7 +199,7 @@ public class EnemyBullet : MonoBehaviour {
                 }
                 grounded = Physics2D.OverlapCircle (transform.position, 0.15f, ground);
                 if (grounded) {
-                    StartCoroutine ("Dtime2");
+                    StartCoroutine ("Burst");
                 }
             } else if (tamaS == BulletType.Shotgun) {
                 ShotgunEffect.SetActive (true);
@@ -219,9 +219,9 @@ public class EnemyBullet : MonoBehaviour {
                     Destroy (this.gameObject);
                 }
                 if (!ShotgunFired) {
-                    StartCoroutine ("ShutG");
+                    StartCoroutine ("FireShotgun");
                 }
-                StartCoroutine ("Dt");
+                StartCoroutine ("Expire");
             } else if (tamaS == BulletType.Lance) {
                 LanceEffect.SetActive (true);
                 damege = 5;
@@ -239,7 +239,7 @@ public class EnemyBullet : MonoBehaviour {
                 if (grounded) {
                     Destroy (this.gameObject);
                 }
-                StartCoroutine ("Dt");
+                StartCoroutine ("Expire");
             } else if (tamaS == BulletType.Laser) {
                 LaserEffect.SetActive (true);
                 damege = 7;
@@ -249,12 +249,12 @@ public class EnemyBullet : MonoBehaviour {
                     transform.localRotation = new Quaternion (0, 1, 0, 0);
                 }
                 boxCollider2D.enabled = true;
-                StartCoroutine ("Dt2");
+                StartCoroutine ("ExpireLaser");
             }
         }
     }
 
-    IEnumerator ShutG () {
+    IEnumerator FireShotgun () {
         if (heroR == true) {
             rid2.velocity = transform.right.normalized * (speed + 4);
         } else if (heroR == false) {
@@ -264,7 +264,7 @@ public class EnemyBullet : MonoBehaviour {
         ShotgunFired = true;
     }
 
-    IEnumerator Dtime () {
+    IEnumerator BurstLater () {
         yield return new WaitForSeconds (2f);
         if (ount == 1) {
             ount = 2;
@@ -276,7 +276,7 @@ public class EnemyBullet : MonoBehaviour {
         }
     }
 
-    IEnumerator Dtime2 () {
+    IEnumerator Burst () {
         if (ount == 1) {
             ount = 2;
             GameObject obj = Instantiate (ExploadObj2, this.transform.position, Quaternion.identity);
@@ -287,17 +287,17 @@ public class EnemyBullet : MonoBehaviour {
         }
     }
 
-    IEnumerator Dt () {
+    IEnumerator Expire () {
         yield return new WaitForSeconds (4f);
         Destroy (this.gameObject);
     }
 
-    IEnumerator Dt2 () {
+    IEnumerator ExpireLaser () {
         yield return new WaitForSeconds (1.5f);
         Destroy (this.gameObject);
     }
 
-    void audAT () {
+    void PlayHitSound () {
         if (tamaS == BulletType.Blast) {
             sund.PlayOneShot (Sounds[0]);
             Debug.Log ("TT.Ta" + DebugId);
@@ -329,7 +329,7 @@ public class EnemyBullet : MonoBehaviour {
                     Debug.Log ("ヒーローが弾を食らったら");
                     col.gameObject.GetComponent<Hero> ().HP -= damege;
                     col.gameObject.GetComponent<Hero> ().damge = true;
-                    audAT ();
+                    PlayHitSound ();
                     one = 1;
                     if (tamaS != BulletType.Laser) {
                         Destroy (this.gameObject);
@@ -338,7 +338,7 @@ public class EnemyBullet : MonoBehaviour {
             }
             if (col.gameObject.tag == "ZAKO" && !IsMinion && one == 0) {
                 col.gameObject.GetComponent<Enemy> ().Health -= damege;
-                audAT ();
+                PlayHitSound ();
                 one = 1;
                 if (tamaS != BulletType.Laser) {
                     Destroy (this.gameObject);
@@ -347,7 +347,7 @@ public class EnemyBullet : MonoBehaviour {
             if (col.gameObject.tag == "BOSS" && !IsMinion && !Boss && one == 0) {
                 col.gameObject.GetComponent<bosscl> ().HP -= damege;
                 Debug.Log ("BOSSが弾を食らったら");
-                audAT ();
+                PlayHitSound ();
                 one = 1;
                 col.gameObject.GetComponent<bosscl> ().dameg = true;
                 if (tamaS != BulletType.Laser) {

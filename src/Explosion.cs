@@ -30,20 +30,20 @@ public class Explosion : MonoBehaviour {
 		sund = GetComponent<AudioSource>();
 
 		if (tamaS == ShotKind.Explosive) {
-			StartCoroutine ("Dtime");
+			StartCoroutine ("Explode");
 		} else if (tamaS == ShotKind.Poison) {
-			StartCoroutine ("Dtime2");
+			StartCoroutine ("Poison");
 		}else if (tamaS == ShotKind.Fire) {
-			StartCoroutine ("Dtime1");
+			StartCoroutine ("Expire");
 		}else if (tamaS == ShotKind.Water) {
-			StartCoroutine ("Dtime1");
+			StartCoroutine ("Expire");
 		}
 	}
 	
 	void  Update () {
 	
 	}
-	IEnumerator Dtime () {
+	IEnumerator Explode () {
 		sund.PlayOneShot(BangSound);
 		yield return new WaitForSeconds (0.3f);
 
@@ -63,28 +63,28 @@ public class Explosion : MonoBehaviour {
 
 		Destroy (this.gameObject);
 	}
-	IEnumerator Dtime1 () {
+	IEnumerator Expire () {
 		yield return new WaitForSeconds (5.0f);
 
 		Destroy (this.gameObject);
 	}
-	IEnumerator Dtime2 () {
+	IEnumerator Poison () {
 		sund.PlayOneShot(PoiSound);
 		yield return new WaitForSeconds (5.0f);
 
 		Destroy (this.gameObject);
 	}
-	IEnumerator Dameone () {
+	IEnumerator ExpireAfterHit () {
 		yield return new WaitForSeconds (1.0f);
 		one = 0;
 
 		Destroy (this.gameObject);
 	}
-	IEnumerator Dameone2 () {
+	IEnumerator HitCooldown () {
 		yield return new WaitForSeconds (0.5f);
 		one = 0;
 	}
-	void adi () {
+	void PlayHitSound () {
 		if (tamaS==ShotKind.Explosive) {
 			sund.PlayOneShot (BangHitSound);
 		} else if (tamaS==ShotKind.Poison) {
@@ -97,13 +97,13 @@ public class Explosion : MonoBehaviour {
 			if (IsMinionShot || Boss) {
 				if (tamaS==ShotKind.Explosive) {
 					col.gameObject.GetComponent<Hero> ().HP -= 20;
-					StartCoroutine ("Dameone");
-					adi ();
+					StartCoroutine ("ExpireAfterHit");
+					PlayHitSound ();
 					one = 1;
 				} else if (tamaS == ShotKind.Poison) {
 					col.gameObject.GetComponent<Hero> ().HP -=1;
-					StartCoroutine ("Dameone2");
-					adi ();
+					StartCoroutine ("HitCooldown");
+					PlayHitSound ();
 					one = 1;
 				}
 			}
@@ -112,13 +112,13 @@ public class Explosion : MonoBehaviour {
 		if(col.gameObject.tag == "ZAKO" && !IsMinionShot &&one==0){
 			if (tamaS==ShotKind.Explosive) {
 				col.gameObject.GetComponent<Enemy> ().Health -= 10;
-				StartCoroutine ("Dameone");
-				adi ();
+				StartCoroutine ("ExpireAfterHit");
+				PlayHitSound ();
 				one = 1;
 			} else if (tamaS==ShotKind.Poison) {
 				col.gameObject.GetComponent<Enemy> ().Health -=1;
-				StartCoroutine ("Dameone2");
-				adi ();
+				StartCoroutine ("HitCooldown");
+				PlayHitSound ();
 				one = 1;
 			}
 		}
@@ -126,13 +126,13 @@ public class Explosion : MonoBehaviour {
 		if(col.gameObject.tag == "BOSS" && !IsMinionShot &&one==0){
 			if (tamaS==ShotKind.Explosive) {
 				col.gameObject.GetComponent<bosscl> ().HP -= 10;
-				StartCoroutine ("Dameone");
-				adi ();
+				StartCoroutine ("ExpireAfterHit");
+				PlayHitSound ();
 				one = 1;
 			} else if (tamaS==ShotKind.Poison) {
 				col.gameObject.GetComponent<bosscl> ().HP-=1;
-				StartCoroutine ("Dameone2");
-				adi ();
+				StartCoroutine ("HitCooldown");
+				PlayHitSound ();
 				one = 1;
 			}
 		}

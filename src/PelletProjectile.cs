@@ -25,13 +25,13 @@ public class PelletProjectile : MonoBehaviour {
     MeshRenderer mr;
     Rigidbody rid;
     int ount;
-    int spp = 5;
+    int speed = 5;
     public bool heroR;
 
     void Start () {
         mr = GetComponent<MeshRenderer>();
         rid = GetComponent<Rigidbody>();
-        vvv();
+        ApplyMaterial();
     }
 
     void Update () {
@@ -39,16 +39,16 @@ public class PelletProjectile : MonoBehaviour {
             Vector3 dfr = new Vector3 (1.0f, 1f, Random.Range(-1f,1f)).normalized;
             Vector3 dfl = new Vector3 (-1.0f, 1f, Random.Range(-1f, 1f)).normalized;
             if (heroR == true) {
-                rid.velocity = dfl * spp;
+                rid.velocity = dfl * speed;
             } else if (heroR == false) {
-                rid.velocity = dfr * spp; 
+                rid.velocity = dfr * speed; 
             }
-            StartCoroutine ("Dt2");
+            StartCoroutine ("Expire");
             ount = 1;
         }
     }
 
-    void vvv () {
+    void ApplyMaterial () {
         if (buki == PelletKind.Ball) {
             mr.material = DefaultMaterial;
         } else if (buki == PelletKind.Bazooka) {
@@ -70,7 +70,7 @@ public class PelletProjectile : MonoBehaviour {
         }
     }
 
-    IEnumerator Dt2 () {
+    IEnumerator Expire () {
         yield return new WaitForSeconds (3f);
         Destroy (this.gameObject);
     }

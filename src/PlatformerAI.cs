@@ -27,8 +27,8 @@ public class PlatformerAI : MonoBehaviour
     /// </summary>
     private bool grounded;         
     private bool grounded1; //地面を歩いているか
-    private bool mi;                    //左側に壁があるか
-    private bool pra;                    //右側に壁があるか
+    private bool wallOnLeft;                    //左側に壁があるか
+    private bool wallOnRight;                    //右側に壁があるか
     private bool RLon;                //左右に指定があるか
     /// <summary>
     /// Y bands split at 4, 9, 14 and 19. block5 has no case in jump1 or jump2, so a walker there
@@ -160,15 +160,15 @@ public class PlatformerAI : MonoBehaviour
         grounded = Physics2D.OverlapCircle(transform.position, 0.6f, ground);
         // 0.6-unit rays to the left and right along transform.right, so they follow the object's
         // rotation.
-        mi = Physics2D.Linecast(transform.position, transform.position - (transform.right * 0.6f), ground2);
-        pra = Physics2D.Linecast(transform.position, transform.position + (transform.right * 0.6f), ground2);
+        wallOnLeft = Physics2D.Linecast(transform.position, transform.position - (transform.right * 0.6f), ground2);
+        wallOnRight = Physics2D.Linecast(transform.position, transform.position + (transform.right * 0.6f), ground2);
 
         //坐標を確認
         pox = transform.position.x;
         poy = transform.position.y;
 
         //左右に指定があるとき
-        if (mi || pra)
+        if (wallOnLeft || wallOnRight)
         {
             RLon = true;
         }
@@ -291,14 +291,14 @@ public class PlatformerAI : MonoBehaviour
     //決まった方向への移動を記入
     IEnumerator wolktime()
     {
-        // Reads mi and pra 0.05 s later, as refreshed by later Updates. If the wall is gone by
+        // Reads wallOnLeft and wallOnRight 0.05 s later, as refreshed by later Updates. If the wall is gone by
         // then, sayuu stays as it was.
         yield return new WaitForSeconds(0.05f);
-        if (mi == true)
+        if (wallOnLeft == true)
         {
             sayuu = 0.07f;
         }
-        else if (pra == true)
+        else if (wallOnRight == true)
         {
             sayuu = -0.07f;
         }

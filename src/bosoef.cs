@@ -22,7 +22,7 @@ public class bosoef : MonoBehaviour
     public GameObject Zone5;
 
     public GameObject BombsObject;
-    int dd = 0;
+    int started = 0;
     private bool isRunning;
     AudioSource sund;
     public AudioClip startClip;
@@ -44,23 +44,23 @@ public class bosoef : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (dd == 0 && ATAC != AttackKind.Player)
+        if (started == 0 && ATAC != AttackKind.Player)
         {
             sund.PlayOneShot(startClip);
-            StartCoroutine("DtkB");
-            dd = 1;
+            StartCoroutine("PlayEffect");
+            started = 1;
         }
 
-        if (dd == 0 && ATAC == AttackKind.Player)
+        if (started == 0 && ATAC == AttackKind.Player)
         {
             BombsObject.SetActive(true);
 
-            StartCoroutine("DtkB2");
-            dd = 1;
+            StartCoroutine("PlayPlayerEffect");
+            started = 1;
         }
     }
     //武器
-    private IEnumerator DtkB()
+    private IEnumerator PlayEffect()
     {
         if (isRunning)
         {
@@ -96,7 +96,7 @@ public class bosoef : MonoBehaviour
 
        
     }
-    private IEnumerator DtkB2()
+    private IEnumerator PlayPlayerEffect()
     {
         if (isRunning)
         {

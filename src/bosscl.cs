@@ -20,7 +20,7 @@ public class bosscl : MonoBehaviour
     public AudioClip hitClip;
 
     public SkinnedMeshRenderer[] skinR;
-    int ini = 0;
+    int hiddenCount = 0;
     // Use this for initialization
     void Start()
     {
@@ -70,10 +70,10 @@ public class bosscl : MonoBehaviour
         if (BossObject.GetComponent<BossEnemy>().dedcoll == true)
         {
 
-            while (ini < skinR.Length)
+            while (hiddenCount < skinR.Length)
             {
-                skinR[ini].enabled = false;
-                ini++;
+                skinR[hiddenCount].enabled = false;
+                hiddenCount++;
             }
         }
 

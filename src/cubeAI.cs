@@ -5,70 +5,70 @@ using UnityEngine.AI;
 
 public class cubeAI : MonoBehaviour
 {
-    NavMeshObstacle agent;
+    NavMeshObstacle obstacle;
 
     public bool wolk;
     public float jansayuu = 1;
-    Vector3 mypo;
-    bool sid;
-    int ss = 0;
+    Vector3 homePosition;
+    bool atRight;
+    int moving = 0;
     void Start()
     {
-        agent = GetComponent<NavMeshObstacle>();
-        agent.carving = true;
+        obstacle = GetComponent<NavMeshObstacle>();
+        obstacle.carving = true;
 
         if (wolk == true)
         {
-            mypo = new Vector3(this.transform.position.x + 4, this.transform.position.y, this.transform.position.z);
-            this.transform.position = mypo;
+            homePosition = new Vector3(this.transform.position.x + 4, this.transform.position.y, this.transform.position.z);
+            this.transform.position = homePosition;
         }
     }
 
     // Update is called once per frame
     void Update()
     {
-        agent.carving = true;
+        obstacle.carving = true;
 
         if (wolk == true)
         {
 
-            if (sid == false && ss == 0)
+            if (atRight == false && moving == 0)
             {
                 jansayuu = 1;
 
-                StartCoroutine("randtime");
-                ss = 1;
+                StartCoroutine("SwitchSide");
+                moving = 1;
             }
-            else if (sid == true && ss == 0)
+            else if (atRight == true && moving == 0)
             {
                 jansayuu = -1;
 
-                StartCoroutine("randtime");
+                StartCoroutine("SwitchSide");
 
-                ss = 1;
+                moving = 1;
             }
         }
     }
 
 
-    private IEnumerator randtime()
+    private IEnumerator SwitchSide()
     {
        
 
-        this.transform.position = new Vector3(mypo.x - 4 + 4 * jansayuu, mypo.y, mypo.z);
+        this.transform.position = new Vector3(homePosition.x - 4 + 4 * jansayuu, homePosition.y, homePosition.z);
 
         yield return new WaitForSeconds(3f);
 
         if (jansayuu == 1)
         {
 
-            sid = true;
-            ss = 0;
+            atRight = true;
+            moving = 0;
         }
         else if (jansayuu == -1)
         {
-            sid = false;
-            ss = 0;
+            atRight = false;
+            moving = 0;
         }
 
 

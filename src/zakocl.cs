@@ -16,7 +16,7 @@ public class zakocl : MonoBehaviour {
 
     void Update () {
         if (one == 1) {
-            StartCoroutine ("Startshot");
+            StartCoroutine ("ResetHit");
         }
     }
 
@@ -35,7 +35,7 @@ public class zakocl : MonoBehaviour {
         }
     }
 
-    IEnumerator Startshot () {
+    IEnumerator ResetHit () {
         if (isRunning) yield break;
         isRunning = true;
         yield return new WaitForSeconds (0.1f);
