@@ -10,12 +10,10 @@ public class Bomb : MonoBehaviour
     public bool grounded;
     public bool grounded2;
     GameObject hero2;
-    AudioSource sund;
     public AudioClip explosionClip;
     void Start()
     {
         hero2 = GameObject.Find("hero");
-        sund = this.GetComponent<AudioSource>();
     }
     // Update is called once per frame
     void Update()
